@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback taking no arguments and returning nothing, usable for completion hooks.
+/// </summary>
+public delegate void CallBack_Void();

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class ChangeRole : MonoBehaviour {
+	
+	public int _roleIndex;
+	
+	void OnTriggerEnter(Collider other)
+	{
+		// If the collided object was a player unit.
+		if (other.gameObject.layer == Data.self.playerLayer)
+		{
+			Vector3 pos = other.transform.position;
+			// The player is replaced by players[_roleIndex] at the same position, then this pickup
+			// is removed.
+			Destroy(other.gameObject);
+			Transform tran = (Instantiate(Data.self.players[_roleIndex].gameObject,pos,Quaternion.identity) as GameObject).transform;
+			Player.self.SetGameStartState();
+			Destroy(this.gameObject);
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+public class LightRotate : MonoBehaviour
+{
+	void Start ()
+    {
+        // Gives each instance a random starting heading so repeated objects are not aligned.
+        float z = Random.Range(0, 360);
+        transform.eulerAngles=new Vector3(0,z,0);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Only holds the Roles references for other code.
+/// </summary>
+public class RoleAppearPanel : MonoBehaviour {
+
+    public RectTransform[] Roles;
+}

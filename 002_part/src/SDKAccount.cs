@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using LMiniJSON;
+
+/// <summary>
+/// SDK帐号
+/// </summary>
+public class SDKAccount
+{
+    /// <summary>
+    /// 用户ID
+    /// </summary>
+    public string uid;
+    /// <summary>
+    /// 用户名
+    /// </summary>
+    public string username;
+    /// <summary>
+    /// 昵称 可能为空
+    /// </summary>
+    public string nickname;
+
+    /// <summary>
+    /// 解析SDK帐号字符串数据
+    /// </summary>
+    /// <param name="data"></param>
+    /// <returns></returns>
+    public static SDKAccount Parse(string data)
+    {
+        // Absent keys become empty strings rather than null, so callers see "" for a missing
+        // nickname.
+        SDKAccount account = new SDKAccount();
+
+        // The result is used only if it is exactly a string-to-string map.
+        Dictionary<string, string> dataMap = Json.Deserialize(data) as Dictionary<string, string>;
+
+        account.uid = dataMap.ContainsKey("uid") ? dataMap["uid"] : "";
+        account.username = dataMap.ContainsKey("username") ? dataMap["username"] : "";
+        account.nickname = dataMap.ContainsKey("nickname") ? dataMap["nickname"] : "";
+
+        return account;
+    }
+}
