@@ -13,5 +13,7 @@ public enum ConsumeType
     Buy,
     Upgrade,
     OnKeyFullLevel,
-    exchange
+    exchange,
+    Exchange = exchange,
+    Change = exchange,
 }

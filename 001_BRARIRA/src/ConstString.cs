@@ -54,4 +54,7 @@ public class ConstString {
 	/// </summary>
 	public static readonly string revivePage_RoleGift="复活界面较色礼包";
 
+	public static readonly int diamondId = (int)ItemID.Diamond;
+	public static readonly int coinThingId = (int)ItemID.Coin;
+
 }

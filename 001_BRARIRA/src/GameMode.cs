@@ -6,5 +6,7 @@ public enum GameMode
     Run,
     RunAttack,//跑酷打怪
     Attack,//纯打怪
-    AttackEndless //无限打怪
+    AttackEndless, //无限打怪
+    Normal = Run,
+    SPRINT = Run,
 }

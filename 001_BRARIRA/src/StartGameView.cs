@@ -194,10 +194,10 @@ public class StartGameView : BaseView
 
     public void SetActivity()
     {
-        bool isShow = LSDK.LAldenia.Instance.ShowActivityPage(false);
+        bool isShow = LAldenia.Instance.ShowActivityPage(false);
         if (!isShow)
         {
-            if (LSDK.LAldenia.Instance.IsHaveInternet)
+            if (LAldenia.Instance.IsHaveInternet)
             {
                 MessageController.SetShowMessage("活动暂未开启！", Color.red, "middle");
             }

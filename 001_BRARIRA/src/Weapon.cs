@@ -168,7 +168,7 @@ public class Weapon : MonoBehaviour {
 	/// <summary>
 	/// Stopping clears the cooldown so the next attack fires at once.
 	/// </summary>
-	public void Attacking(bool attacking){
+	public void Attacking(bool attacking = true){
 		_attacking = attacking;
 		if (!_attacking){
 			_shootCooldown = 0;

@@ -16,11 +16,14 @@ public class AchievesPopupView : BaseView
 	public RectTransform viewTran;
 	public Vector2[] viewDelta;
 
+	bool hasEsc;
+
 	/// <summary>
 	/// Every slot starts hidden on each opening, so SetParams fills slots from the first one.
 	/// </summary>
 	void OnEnable()
 	{
+		hasEsc = false;
 		for (int i = 0; i < thingsItem.Length; ++i)
 		{
 			thingsItem[i].gameObject.SetActive(false);
