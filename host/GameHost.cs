@@ -1,0 +1,118 @@
+// The start: plays the engine's part for the game. It boots the first scene's objects from the
+// boot prefab, lays a bare level when a level's scene loads (the scenes aren't written), and turns
+// typed commands into the player's input.
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class GameHost
+{
+	/// <summary>Builds the first scene: the boot prefab's persistent objects, with the game's LSDKInf registered.</summary>
+	public static void Boot()
+	{
+		Engine.scenes = new[] { "Start", "Clear" }.Concat(Enumerable.Range(1, 30).Select(i => "Level" + i)).ToArray();
+		SceneManager.sceneLoaded -= OnSceneLoaded;
+		SceneManager.sceneLoaded += OnSceneLoaded;
+		UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Boot"));
+		LAldenia.Instance.RegisterSDKInf(new DefaultSDKInfImpl());
+		Engine.Frame(1f / 60);
+	}
+
+	static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+	{
+		if (scene.name.StartsWith("Level"))
+		{
+			LayLevel();
+		}
+	}
+
+	/// <summary>A bare level: a StartPoint and a long ground on the scene layer.</summary>
+	public static void LayLevel()
+	{
+		new GameObject("StartPoint").transform.position = new Vector3(0, 0.1f, 0);
+		GameObject ground = new GameObject("Ground");
+		ground.layer = LayerMask.NameToLayer("Scene");
+		ground.transform.position = new Vector3(500, -0.5f, 0);
+		BoxCollider box = ground.AddComponent<BoxCollider>();
+		box.size = new Vector3(1100, 1, 20);
+	}
+
+	/// <summary>The view on top: the last active view under the UI canvas.</summary>
+	public static BaseView TopView()
+	{
+		Transform canvas = UIDataMgr.Instance.transform;
+		for (int i = canvas.childCount - 1; i >= 0; i--)
+		{
+			BaseView view = canvas.GetChild(i).GetComponent<BaseView>();
+			if (view != null && view.gameObject.activeInHierarchy)
+			{
+				return view;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>Runs one typed command: key NAME, click METHOD [ARG], wait SECONDS.</summary>
+	public static void Command(string line)
+	{
+		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return;
+		}
+		switch (words[0])
+		{
+			case "key":
+				Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+				Engine.Frame(1f / 60);
+				Input.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+				break;
+			case "click":
+				Click(TopView(), words[1], words.Skip(2).ToArray());
+				break;
+			case "wait":
+				Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+				break;
+			default:
+				Console.WriteLine("unknown command: " + words[0]);
+				return;
+		}
+		Engine.Frame(1f / 60);
+	}
+
+	/// <summary>Calls a public method of the view, as its button would, converting the typed arguments.</summary>
+	public static void Click(BaseView view, string method, params string[] args)
+	{
+		MethodInfo info = view.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
+		if (info == null)
+		{
+			Console.WriteLine(view.GetType().Name + " has no public " + method + " with " + args.Length + " arguments");
+			return;
+		}
+		object[] values = info.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i]) : Convert.ChangeType(args[i], p.ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+		info.Invoke(view, values);
+	}
+
+	/// <summary>The top view's name and the texts it shows.</summary>
+	public static string Describe()
+	{
+		BaseView view = TopView();
+		if (view == null)
+		{
+			return "[no view]";
+		}
+		StringBuilder text = new StringBuilder("[" + view.GetType().Name + "]");
+		foreach (Text t in view.GetComponentsInChildren<Text>())
+		{
+			if (!string.IsNullOrEmpty(t.text))
+			{
+				text.Append(" | " + t.text.Replace("\n", " "));
+			}
+		}
+		return text.ToString();
+	}
+}

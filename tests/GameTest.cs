@@ -1,0 +1,87 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test boots the game as the start program does, with PlayerPrefs in a fresh folder; the game
+/// server stand-in runs once for the whole run, and the game's server URLs are pointed at it.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	static readonly Process server = StartServer();
+	protected readonly string prefsFolder = Path.Combine(Path.GetTempPath(), "brarira-tests", Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", prefsFolder);
+		Boot();
+	}
+
+	/// <summary>Starts the program again over the same saved data.</summary>
+	protected void Boot()
+	{
+		Engine.Reset();
+		LBilling.testPays = false;
+		GMGSDK.GMGSDK.testAdAvailable = false;
+		GameHost.Boot();
+		Engine.Run(0.5f);
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+	}
+
+	static Process StartServer()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		string dll = Path.Combine(AppContext.BaseDirectory, "../../../../stubs/GameServer/bin/Debug/net10.0/GameServer.dll");
+		Process p = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port) { RedirectStandardOutput = true, UseShellExecute = false });
+		p.OutputDataReceived += (s, e) => { };
+		p.BeginOutputReadLine();
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { p.Kill(); } catch (Exception) { } };
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+		for (int i = 0; i < 50; i++)
+		{
+			try
+			{
+				new TcpClient("127.0.0.1", port).Dispose();
+				break;
+			}
+			catch (SocketException)
+			{
+				System.Threading.Thread.Sleep(100);
+			}
+		}
+		return p;
+	}
+
+	protected static T Top<T>() where T : BaseView
+	{
+		return Assert.IsType<T>(GameHost.TopView());
+	}
+
+	protected static LItem Item(ItemID id)
+	{
+		return LSDK.LItemManager.Instance.GetItem((int)id);
+	}
+
+	/// <summary>Runs frames until the condition holds, for at most the given game seconds.</summary>
+	protected static bool RunUntil(Func<bool> condition, float seconds = 10)
+	{
+		for (float t = 0; t < seconds && !condition(); t += 1f / 30)
+		{
+			Engine.Frame(1f / 30);
+		}
+		return condition();
+	}
+}
