@@ -30,15 +30,47 @@ public static class GameHost
 		}
 	}
 
-	/// <summary>A bare level: a StartPoint and a long ground on the scene layer.</summary>
+	/// <summary>
+	/// A bare level: a StartPoint, a road along the run direction (+z) that is solid and carries the
+	/// scene-layer trigger the role lands on, the main camera, and a WinPoint at the road's end.
+	/// </summary>
 	public static void LayLevel()
 	{
 		new GameObject("StartPoint").transform.position = new Vector3(0, 0.1f, 0);
-		GameObject ground = new GameObject("Ground");
-		ground.layer = LayerMask.NameToLayer("Scene");
-		ground.transform.position = new Vector3(500, -0.5f, 0);
-		BoxCollider box = ground.AddComponent<BoxCollider>();
-		box.size = new Vector3(1100, 1, 20);
+		GameObject road = new GameObject("Road");
+		road.layer = LayerMask.NameToLayer("Scene");
+		road.transform.position = new Vector3(0, -0.5f, 400);
+		road.AddComponent<BoxCollider>().size = new Vector3(20, 1, 820);
+		BoxCollider top = road.AddComponent<BoxCollider>();
+		top.isTrigger = true;
+		top.size = new Vector3(20, 1.1f, 820);
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(8, 3, 0);
+		camera.AddComponent<Camera>();
+		CameraMove follow = camera.AddComponent<CameraMove>();
+		follow.deepth = 8;
+		follow.heigh = 3;
+		GameObject win = new GameObject("WinPoint");
+		win.transform.position = new Vector3(0, 1, WinPointZ);
+		win.AddComponent<BoxCollider>().isTrigger = true;
+		win.GetComponent<BoxCollider>().size = new Vector3(20, 4, 1);
+		win.AddComponent<WinPoint>();
+	}
+
+	public const float WinPointZ = 300;
+
+	/// <summary>The level's end: the role that reaches it wins.</summary>
+	class WinPoint : MonoBehaviour
+	{
+		void OnTriggerEnter(Collider other)
+		{
+			Player player = other.GetComponent<Player>();
+			if (player != null && player.curStateType != Player.StateType.Win)
+			{
+				player.SetWinState();
+			}
+		}
 	}
 
 	/// <summary>The view on top: the last active view under the UI canvas.</summary>

@@ -35,7 +35,14 @@ public static class Program
 				{
 					break;
 				}
-				GameHost.Command(command);
+				try
+				{
+					GameHost.Command(command);
+				}
+				catch (Exception e)
+				{
+					Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+				}
 				Console.WriteLine(GameHost.Describe());
 			}
 			else if (inputClosed)

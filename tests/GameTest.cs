@@ -15,6 +15,10 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	static readonly Process server = StartServer();
+
+	static GameTest()
+	{
+	}
 	protected readonly string prefsFolder = Path.Combine(Path.GetTempPath(), "brarira-tests", Guid.NewGuid().ToString("N"));
 
 	protected GameTest()
@@ -44,7 +48,7 @@ public abstract class GameTest : IDisposable
 		probe.Start();
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
-		string dll = Path.Combine(AppContext.BaseDirectory, "../../../../stubs/GameServer/bin/Debug/net10.0/GameServer.dll");
+		string dll = Path.Combine(AppContext.BaseDirectory, "GameServer.dll");
 		Process p = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port) { RedirectStandardOutput = true, UseShellExecute = false });
 		p.OutputDataReceived += (s, e) => { };
 		p.BeginOutputReadLine();

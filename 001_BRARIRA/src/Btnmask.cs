@@ -127,8 +127,7 @@ public class Btnmask : MonoBehaviour
         }
         else
         {
-            // Adds the unscaled time since startup, not the frame delta.
-            tempLightMoveTime += TimeMgr.unscaledTime;
+            tempLightMoveTime += TimeMgr.unscaledDeltaTime;
 
         }
     }

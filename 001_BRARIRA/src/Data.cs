@@ -11,7 +11,7 @@ public class Data : MonoBehaviour
 	public static Data self;
 
 	const int roleCount = 4;
-	const int petCount = 4;
+	const int petCount = 5;
 	const int chapterCount = 30;
 	const int awardWeekDays = 7;
 	/// <summary>

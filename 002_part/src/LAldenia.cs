@@ -2276,7 +2276,7 @@ public class LAldenia : MonoBehaviour
     private void OnUIDChanged(string data)
     {
         if (_onAccountChangedListener == null)return;
-        Dictionary<string,string> dict = Json.Deserialize(data) as Dictionary<string,string>;
+        Dictionary<string,string> dict = (Json.Deserialize(data) as Dictionary<string,object>).ToDictionary(p => p.Key, p => p.Value + "");
         string od = dict.ContainsKey("old") ? dict["old"]:"";
         string nd = dict.ContainsKey("new") ? dict["new"]:"";
         SDKAccount oa = SDKAccount.Parse(od);

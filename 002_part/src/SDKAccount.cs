@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using LMiniJSON;
 
 /// <summary>
@@ -30,8 +31,8 @@ public class SDKAccount
         // nickname.
         SDKAccount account = new SDKAccount();
 
-        // The result is used only if it is exactly a string-to-string map.
-        Dictionary<string, string> dataMap = Json.Deserialize(data) as Dictionary<string, string>;
+        // MiniJSON gives a string-to-object map; its values are taken as text.
+        Dictionary<string, string> dataMap = (Json.Deserialize(data) as Dictionary<string, object>).ToDictionary(p => p.Key, p => p.Value + "");
 
         account.uid = dataMap.ContainsKey("uid") ? dataMap["uid"] : "";
         account.username = dataMap.ContainsKey("username") ? dataMap["username"] : "";

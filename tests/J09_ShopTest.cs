@@ -1,0 +1,106 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class J09_ShopTest : GameTest
+{
+	static bool Toast(string text)
+	{
+		return UIDataMgr.Instance.GetComponentsInChildren<Text>().Any(t => t.text == text);
+	}
+
+	LevelSelectView OpenLevelSelect()
+	{
+		Screens.RoleSelect().GoToPetSelectView();
+		Top<PetSelectView>().GoToLevelSceneView();
+		return Top<LevelSelectView>();
+	}
+
+	[Fact]
+	public void J09_shop_and_role_gift_grant_nothing_unpaid_and_list_the_items_once_paid()
+	{
+		RoleSelectView role = Screens.RoleSelect();
+		role.ShowShop();
+		Top<ShopPopupView>().SetBuyThing(0);
+		Assert.Equal(0, Item(ItemID.Coin).Count);
+		Assert.True(Toast("购买失败！"));
+		Top<ShopPopupView>().Close();
+		role.ShowRoleGift();
+		Top<RoleGiftPoputView>().Buy();
+		Assert.Equal(0, Item(ItemID.Player4).Count);
+		Top<RoleGiftPoputView>();
+
+		LBilling.testPays = true;
+		Top<RoleGiftPoputView>().Buy();
+		Assert.Equal(3, Item(ItemID.Player2).Count + Item(ItemID.Player3).Count + Item(ItemID.Player4).Count);
+		string gains = GameHost.Describe();
+		Assert.StartsWith("[AchievesPopupView]", gains);
+		Assert.Contains("Player2 x1", gains);
+		Assert.Contains("Player4 x1", gains);
+		Top<AchievesPopupView>().OkButtonCallback();
+		Assert.False(role.btnRoleGift.activeSelf);
+
+		role.ShowShop();
+		Top<ShopPopupView>().SetBuyThing(4);
+		Assert.Equal(800, Item(ItemID.Diamond).Count);
+		Assert.Contains("Diamond x800", GameHost.Describe());
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void Gift_packs_show_their_pay_config_price_and_grant_only_when_billing_pays()
+	{
+		LevelSelectView level = OpenLevelSelect();
+		level.OnClickToBuyMonth();
+		Assert.Equal("10元/月", Top<BuyMonthGiftPopupView>().buyPriceText.text);
+		Top<BuyMonthGiftPopupView>().OnDetials();
+		Top<MonthGiftDetialView>().Close();
+		Top<BuyMonthGiftPopupView>().Buy();
+		Assert.False(LMonthGiftManager.GetIsMonthGiftHasBuy());
+		Top<BuyMonthGiftPopupView>().Close();
+
+		level.SetToNewComerPackage();
+		Assert.Contains("10元每月", Top<NewComerpopupView>().tips.text);
+		Top<NewComerpopupView>().Close();
+		level.SetToPennyPackage();
+		Top<PennyPopupView>().SetBuyPennyGift();
+		level.SetToPetPackage();
+		Top<PetGiftPopupView>().Buy();
+		Assert.Equal(0, Item(ItemID.Diamond).Count + Item(ItemID.Coin).Count + Item(ItemID.Pet1).Count);
+
+		LBilling.testPays = true;
+		Top<PetGiftPopupView>().Buy();
+		Assert.Equal(5, new[] { ItemID.Pet1, ItemID.Pet2, ItemID.Pet3, ItemID.Pet4, ItemID.Pet5 }.Sum(id => Item(id).Count));
+		Assert.Contains("Pet5 x1", GameHost.Describe());
+		Top<AchievesPopupView>().OkButtonCallback();
+		Top<PennyPopupView>().SetBuyPennyGift();
+		Assert.Equal(1000, Item(ItemID.Coin).Count);
+		Top<AchievesPopupView>().OkButtonCallback();
+		Top<NewComerpopupView>().SetBuyNewComerGift();
+		Assert.Equal(15, Item(ItemID.Diamond).Count);
+		Top<AchievesPopupView>().OkButtonCallback();
+		level.OnClickToBuyMonth();
+		Top<BuyMonthGiftPopupView>().Buy();
+		Assert.True(LMonthGiftManager.GetIsMonthGiftHasBuy());
+	}
+
+	[Fact]
+	public void Trial_role_buy_is_unpaid_and_recovered_orders_are_granted_and_listed()
+	{
+		Screens.RoleSelect();
+		ContextManager.Instance.Push(new TrialRolePopupContext());
+		Top<TrialRolePopupView>().SetBuyRole();
+		Top<BuyTipsPopupView>().Buy();
+		Assert.Equal(0, Item(ItemID.Player4).Count);
+		Top<TrialRolePopupView>().Close();
+
+		SDKManager.instance.MissionOrders("{\"13\": 1, \"3\": 1}");
+		Engine.Run(1.2f);
+		Assert.Equal(10000, Item(ItemID.Coin).Count);
+		Assert.Equal(1, Item(ItemID.Player4).Count);
+		string text = GameHost.Describe();
+		Assert.StartsWith("[RecoverBuyThingsPanel]", text);
+		Assert.Contains("10000", text);
+	}
+}

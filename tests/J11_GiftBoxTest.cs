@@ -1,0 +1,29 @@
+using UnityEngine;
+using Xunit;
+
+public class J11_GiftBoxTest : GameTest
+{
+	[Fact]
+	public void J11_gift_box_after_a_win_opens_once_and_adds_its_random_rewards()
+	{
+		J08_LevelSelectTest.EnterLevel(1);
+		J08_LevelSelectTest.Win();
+		int coins = Item(ItemID.Coin).Count, diamonds = Item(ItemID.Diamond).Count;
+		Top<WinPopupView>().GoBox();
+		GiftBoxView box = Top<GiftBoxView>();
+		AnimatedButton ok = box.transform.Find("BtnOk").GetComponent<AnimatedButton>();
+
+		box.OkButtonCallback(ok);
+		Assert.False(ok.interactable);
+		Assert.True(RunUntil(() => GameHost.TopView() is AchievesPopupView, 2));
+		Engine.Run(2);
+		int gotCoins = Item(ItemID.Coin).Count - coins, gotDiamonds = Item(ItemID.Diamond).Count - diamonds;
+		Assert.InRange(gotCoins, 200, 399);
+		Assert.InRange(gotDiamonds, 2, 4);
+
+		Top<AchievesPopupView>().OkButtonCallback();
+		J08_LevelSelectTest.Reach<RoleSelectView>();
+		Assert.Equal(coins + gotCoins, Item(ItemID.Coin).Count);
+		Assert.Empty(Engine.errors);
+	}
+}

@@ -1,0 +1,189 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class J20_CamerasTest : GameTest
+{
+	Player p;
+
+	void Enter()
+	{
+		RunUntil(() => GameHost.TopView() is SignPopupView);
+		GameHost.Command("key Escape");
+		ChapterMgr.self.SetLoadMainChapter(0);
+		RunUntil(() => GameHost.TopView() is MainMenuView);
+		Engine.Run(0.5f);
+		p = Player.self;
+	}
+
+	static GameObject Lay(string name, Vector3 pos, Transform parent = null)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.SetParent(parent);
+		g.transform.position = pos;
+		return g;
+	}
+
+	/// <summary>The level's main camera, with the skill camera the scene gives it; offset = its distances to the role.</summary>
+	static CameraMove MainCamera(out Vector3 offset)
+	{
+		CameraMove move = CameraMove.self;
+		move.skillCamera = Lay("SkillCamera", Vector3.zero, move.transform);
+		move.skillCamera.AddComponent<Camera>();
+		move.skillCamera.SetActive(false);
+		offset = new Vector3(move.deepth, move.heigh, move.wide);
+		return move;
+	}
+
+	static void LayTrigger(Vector3 pos, Vector3 offset, bool follow)
+	{
+		GameObject g = Lay("CameraTrigger", pos);
+		g.SetActive(false);
+		g.AddComponent<BoxCollider>().isTrigger = true;
+		CameraTrigger t = g.AddComponent<CameraTrigger>();
+		t._cameraOffect = offset;
+		t._speed = 3;
+		t._isFllow = follow;
+		g.SetActive(true);
+	}
+
+	[Fact]
+	public void J20_main_camera_follows_the_role_and_triggers_change_its_offset()
+	{
+		Enter();
+		CameraMove cam = MainCamera(out Vector3 offset);
+		p.SetGameStartRapidly();
+		LayTrigger(new Vector3(0, 1, 12), new Vector3(4, 1, 0), true);
+		Engine.Run(1f);
+		Assert.InRange(Vector3.Distance(p.transform.position + offset, cam.transform.position), 0, 0.1f);
+		Assert.True(RunUntil(() => p.transform.position.z > 22, 5));
+		Assert.Equal(p.transform.position.x + offset.x + 4, cam.transform.position.x, 1);
+		Assert.Equal(p.transform.position.z + offset.z, cam.transform.position.z, 3);
+
+		// A trigger that stops the follow: the camera eases to where it was plus the offset and stays.
+		Vector3 before = cam.transform.position;
+		LayTrigger(p.transform.position + new Vector3(0, 1, 1), new Vector3(0, 2, 0), false);
+		Engine.Run(3f);
+		Assert.Equal(before.x, cam.transform.position.x, 1);
+		Assert.Equal(before.y + 2, cam.transform.position.y, 1);
+		Assert.InRange(cam.transform.position.z - before.z, 0, 1);
+		Assert.True(p.transform.position.z > before.z + 15);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void J20_npc_intro_lines_up_the_npcs_then_hands_the_camera_to_the_run()
+	{
+		List<NPCPlayer> npcs = new List<NPCPlayer>();
+		GameObject npcCam = null;
+		System.Action<Scene, LoadSceneMode> lay = null;
+		lay = (scene, mode) =>
+		{
+			SceneManager.sceneLoaded -= lay;
+			GameObject intro = Lay("GameStartMgr", Vector3.zero);
+			intro.SetActive(false);
+			GameStartMgr mgr = intro.AddComponent<GameStartMgr>();
+			for (int i = 0; i < 3; i++)
+			{
+				NPCPlayer npc = Lay("NPC" + i, new Vector3(2 * i - 2, 0, 2), intro.transform).AddComponent<NPCPlayer>();
+				npc._curAnimator = npc.gameObject.AddComponent<Animator>();
+				npcs.Add(npc);
+			}
+			mgr._npcPlayers = new List<NPCPlayer>(npcs);
+			mgr._owl = Lay("Owl", new Vector3(0, 3, 4), intro.transform).AddComponent<Owl>();
+			mgr._owl._animator = mgr._owl.gameObject.AddComponent<Animator>();
+			npcCam = Lay("NpcCamera", new Vector3(-5, 2, -5), intro.transform);
+			npcCam.AddComponent<Animator>();
+			mgr._NpcCamera = npcCam;
+			intro.SetActive(true);
+		};
+		SceneManager.sceneLoaded += lay;
+		Enter();
+		Assert.False(npcs[0].gameObject.activeSelf);
+		Assert.Equal(new Vector3(-2, 0, 2), npcs[1].transform.position);
+		Assert.Equal(new Vector3(0, 0, 2), npcs[2].transform.position);
+		Assert.True(p.curIsDisControl);
+		Assert.True(RunUntil(() => npcs[1].transform.position.z > 5, 6));
+		Assert.True(p.curIsDisControl);
+		Assert.True(RunUntil(() => GameStartMgr._instance == null, 4));
+		Assert.Equal(CameraMove.self.transform.position.x, npcCam.transform.position.x, 1);
+		Assert.Equal(CameraMove.self.transform.position.y, npcCam.transform.position.y, 1);
+		Assert.False(p.curIsDisControl);
+		Assert.Equal(Player.StateType.Move, p.curStateType);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void J20_scripted_cameras_run_their_steps()
+	{
+		Enter();
+		CameraMove main = MainCamera(out _);
+
+		GameObject black = Lay("Black", Vector3.zero);
+		black.SetActive(false);
+		ChangeBlackCamera steps = black.AddComponent<ChangeBlackCamera>();
+		steps.steps = new[] { new ChangeBlackCamera.Step { delayTime = 0.5f, isShow = true }, new ChangeBlackCamera.Step { delayTime = 1, isShow = false } };
+		steps.destroyType = ChangeBlackCamera.DestroyType.Hide;
+		black.SetActive(true);
+
+		GameObject box = Lay("Box", new Vector3(5, 0, 5));
+		GameObject script = Lay("Script", Vector3.zero);
+		script.SetActive(false);
+		ChangeTarget target = script.AddComponent<ChangeTarget>();
+		target.TargetTF = box.transform;
+		target._Moves = new[] { new ChangeTarget.Move { AddLocalV3 = new Vector3(0, 2, 0), Duration = 0.5f, NextInterval = 1 }, new ChangeTarget.Move { AddLocalV3 = new Vector3(0, 0, 4), Duration = 0.5f } };
+		target._Rotates = new[] { new ChangeTarget.Rotate { LocalRotateV3 = new Vector3(0, 90, 0), NextInterval = 1 }, new ChangeTarget.Rotate { IsToInitRotate = true } };
+		target._Active = new ChangeTarget.Active[0];
+		script.SetActive(true);
+
+		Engine.Run(0.7f);
+		Assert.True(main.skillCamera.activeSelf);
+		Assert.Equal(new Vector3(5, 2, 5), box.transform.position);
+		Assert.Equal(90f, box.transform.eulerAngles.y, 1);
+		Engine.Run(1.2f);
+		Assert.False(main.skillCamera.activeSelf);
+		Assert.False(black.activeSelf);
+		Assert.Equal(new Vector3(5, 2, 9), box.transform.position);
+		Assert.Equal(0f, box.transform.eulerAngles.y, 1);
+
+		// The endless mode's follow camera eases to a new offset.
+		CameraMgr mgr = Object.Instantiate(Resources.Load<GameObject>("Prefabs/CameraMgr")).GetComponent<CameraMgr>();
+		mgr.SetFollowTarget(p.transform);
+		mgr.SetLookPosition(p.transform.position);
+		Assert.Equal(p.transform.position + new Vector3(8, 3, 0), mgr.transform.position);
+		mgr.SetAttachV3(new Vector3(8, 3, 4), 1);
+
+		// The paused intro camera holds the game still until its animation has played.
+		GameObject intro = Lay("PlayerCamera", Vector3.zero);
+		intro.SetActive(false);
+		Animator anim = intro.AddComponent<Animator>();
+		anim.updateMode = AnimatorUpdateMode.UnscaledTime;
+		anim.states = new[] { new Animator.State { name = "Show", length = 2 } };
+		anim.state = "Show";
+		intro.AddComponent<PlayerCamera>().FollowTargetTF = p.transform;
+		intro.SetActive(true);
+		Engine.Run(1f);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(p.transform.position, intro.transform.position);
+		Engine.Run(1.1f);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(intro.activeSelf);
+
+		// The win camera glides in, then closes on the role at the chosen role's offset.
+		GameObject win = Lay("WinCamera", Vector3.zero);
+		win.SetActive(false);
+		WinCamera wc = win.AddComponent<WinCamera>();
+		wc._movePosition1 = new Vector3(0, 5, 0);
+		wc._time1 = 1;
+		win.SetActive(true);
+		Engine.Run(1.01f);
+		Assert.Equal(new Vector3(0, 5, 0), win.transform.position);
+		Vector3 at = p.transform.position;
+		Engine.Run(0.5f);
+		Assert.Equal((at + new Vector3(9, 1.8f, 12)).x, win.transform.position.x, 1);
+		Assert.Equal(new Vector3(8, 3, 4), mgr.attachV3);
+		Assert.InRange(mgr.transform.position.z - p.transform.position.z, 2.5f, 4.05f);
+		Assert.Empty(Engine.errors);
+	}
+}
