@@ -73,19 +73,10 @@ public static class GameHost
 		}
 	}
 
-	/// <summary>The view on top: the last active view under the UI canvas.</summary>
+	/// <summary>The view on top of the context stack.</summary>
 	public static BaseView TopView()
 	{
-		Transform canvas = UIDataMgr.Instance.transform;
-		for (int i = canvas.childCount - 1; i >= 0; i--)
-		{
-			BaseView view = canvas.GetChild(i).GetComponent<BaseView>();
-			if (view != null && view.gameObject.activeInHierarchy)
-			{
-				return view;
-			}
-		}
-		return null;
+		return ContextManager.Instance.TopView();
 	}
 
 	/// <summary>Runs one typed command: key NAME, click METHOD [ARG], wait SECONDS.</summary>

@@ -68,7 +68,7 @@ public class J03_InfoPopupsTest : GameTest
 	}
 
 	[Fact]
-	public void Game_tip_opens_at_start_for_a_player_past_the_guide_and_shows_its_exit_after_two_seconds()
+	public void Game_tip_opens_at_start_for_a_player_past_the_guide_shows_its_exit_after_two_seconds_and_leads_to_sign_in()
 	{
 		LPlayerUtils.Save("guideStage", 1);
 		Boot();
@@ -81,6 +81,8 @@ public class J03_InfoPopupsTest : GameTest
 		tip.Close();
 		Engine.Frame(1f / 60);
 		Top<StartGameView>();
+		// The sign-in popup follows 0.2 s after the tip closes, while the tip's close animation runs.
+		Assert.True(RunUntil(() => GameHost.TopView() is SignPopupView, 1));
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -27,9 +27,16 @@ public class BaseView : MonoBehaviour
 		transform.SetAsLastSibling();
 	}
 
+	/// <summary>
+	/// A popup hides itself after its close animation; any other view hides at once.
+	/// </summary>
 	public virtual void OnExit(BaseContext context)
 	{
-		gameObject.SetActive(false);
+		_paused = true;
+		if (GetComponent<Popup>() == null)
+		{
+			gameObject.SetActive(false);
+		}
 	}
 
 	public virtual void OnPause(BaseContext context)

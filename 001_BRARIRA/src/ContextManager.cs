@@ -17,6 +17,14 @@ public class ContextManager
 		return Singleton<UIManager>.Instance.GetSingleUI(context.ViewType).GetComponent<BaseView>();
 	}
 
+	/// <summary>
+	/// The view of the context on top, or null when none is open.
+	/// </summary>
+	public BaseView TopView()
+	{
+		return _contextStack.Count == 0 ? null : GetView(_contextStack.Peek());
+	}
+
 	public void Push(BaseContext nextContext)
 	{
 		if (_contextStack.Count != 0)

@@ -286,7 +286,7 @@ public class UiMgr : MonoBehaviour
 	/// </summary>
 	public void SetGainThingItem(int itemId, int count, int itemNum)
 	{
-		if (!Singleton<UIManager>.Instance.HasSingleUI(UIType.Achieves) || !Singleton<UIManager>.Instance.GetSingleUI(UIType.Achieves).activeSelf)
+		if (!(Singleton<ContextManager>.Instance.TopView() is AchievesPopupView))
 		{
 			Singleton<ContextManager>.Instance.Push(new AchievesPopupContext());
 		}

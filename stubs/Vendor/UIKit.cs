@@ -1,18 +1,40 @@
 // Stand-in for the UI kit the views are built with: Popup, AnimatedButton, AnimatedUpButton, SpriteSwapper.
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>A popup window: Open shows it at full size, Close hides it.</summary>
 public class Popup : MonoBehaviour
 {
+	/// <summary>Shows the popup; one still closing is hidden first, so it opens anew.</summary>
 	public void Open()
 	{
+		if (closing)
+		{
+			StopAllCoroutines();
+			closing = false;
+			gameObject.SetActive(false);
+		}
 		gameObject.SetActive(true);
 		transform.localScale = Vector3.one;
 	}
 
+	/// <summary>Plays the close animation (0.3 s of unscaled time), then hides the popup.</summary>
 	public void Close()
 	{
+		closing = true;
+		StartCoroutine(Hide(Time.unscaledTime + 0.3f));
+	}
+
+	bool closing;
+
+	IEnumerator Hide(float end)
+	{
+		while (Time.unscaledTime < end)
+		{
+			yield return null;
+		}
+		closing = false;
 		gameObject.SetActive(false);
 	}
 }
