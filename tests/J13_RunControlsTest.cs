@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +28,36 @@ public abstract class LevelTest : GameTest
 			g.AddComponent(t);
 		}
 		return g;
+	}
+
+	/// <summary>An inactive object (its scripts wake when it is switched on), under the parent if given.</summary>
+	protected static GameObject Off(string name, GameObject parent = null, string layer = "Default")
+	{
+		GameObject g = new GameObject(name);
+		g.layer = LayerMask.NameToLayer(layer);
+		g.SetActive(false);
+		if (parent != null)
+		{
+			g.transform.SetParent(parent.transform, false);
+		}
+		return g;
+	}
+
+	protected static Animator.State[] States(string names)
+	{
+		return names.Split(' ').Select(n => n.Split(':')).Select(n => new Animator.State { name = n[0], when = n[1], length = n.Length > 2 ? float.Parse(n[2], System.Globalization.CultureInfo.InvariantCulture) : 1 }).ToArray();
+	}
+
+	/// <summary>A solid bullet prefab for a weapon (kept inactive out of the way).</summary>
+	protected static Transform SolidBullet(string name)
+	{
+		GameObject b = Off(name, null, "Bullet");
+		b.transform.position = new Vector3(0, -50, 0);
+		b.AddComponent<Rigidbody>().useGravity = false;
+		b.AddComponent<SphereCollider>().radius = 0.3f;
+		b.AddComponent<Shoot>();
+		b.AddComponent<Move>();
+		return b.transform;
 	}
 
 	/// <summary>A solid box on the scene layer (wall or platform).</summary>
@@ -114,6 +145,47 @@ public class J13_RunControlsTest : LevelTest
 		hud.PlayerJump();
 		Assert.False(p.isLookRight);
 		Assert.Equal(Player.StateType.Roll, p.curStateType);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void J13_bumped_role_ignores_controls_a_wall_kick_from_the_ground_spends_the_air_jump_and_slides_follow_the_pointer()
+	{
+		MainMenuView hud = Top<MainMenuView>();
+		p.SetBumpState();
+		hud.PlayerJump();
+		hud.PlayerAttactk();
+		Assert.Equal(Player.StateType.Bump, p.curStateType);
+		Assert.True(RunUntil(() => p.curStateType == Player.StateType.Move && p.curIsCollideGround, 4));
+
+		// Running into a wall and jumping from the ground turns the role round and leaves no air jump.
+		Wall(Ahead(1.5f, 1), new Vector3(4, 2, 1));
+		Assert.True(RunUntil(() => p.curIsCollideWall, 1));
+		hud.PlayerJump();
+		Assert.False(p.isLookRight);
+		Assert.Equal(Player.StateType.Roll, p.curStateType);
+		Engine.Run(0.4f);
+		float vy = p.myRigidbody.velocity.y;
+		hud.PlayerJump();
+		Assert.True(p.myRigidbody.velocity.y <= vy);
+
+		// Slide input: a short drag right is measured frame to frame; releasing the pointer shows the tap effect.
+		new GameObject("SelectCamera").AddComponent<CameraController>();
+		SlideEventTrigger slide = new GameObject("Slide").AddComponent<SlideEventTrigger>();
+		Input.SetMouse(new Vector2(300, 300), true);
+		Engine.Frame(1f / 60);
+		slide.SetBeginDrag();
+		foreach (float x in new[] { 340f, 360f })
+		{
+			Input.SetMouse(new Vector2(x, 300));
+			Engine.Frame(1f / 60);
+			slide.SetDraging();
+		}
+		Assert.Equal(20, SlideEventTrigger.offset);
+		int taps = UnityEngine.Object.FindObjectsOfType<PoolSpawnSign>().Length;
+		Input.SetMouse(new Vector2(360, 300), false);
+		Engine.Run(0.05f);
+		Assert.Equal(taps + 1, UnityEngine.Object.FindObjectsOfType<PoolSpawnSign>().Length);
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -89,6 +90,108 @@ public class J16_BossTest : LevelTest
 
 		p.SetWinState();
 		Assert.True(RunUntil(() => GameHost.TopView() is WinPopupView, 6));
+		Assert.Empty(Engine.errors);
+	}
+
+	/// <summary>Counts the boss's shots (bullets leaving the pool).</summary>
+	public class Shot : MonoBehaviour
+	{
+		public static int n;
+
+		void OnEnable()
+		{
+			n++;
+		}
+	}
+
+	static GameObject RoadTrigger(BossRoad road, BossRoadTrigger.BossRoadTirggerType type, Vector3 position)
+	{
+		GameObject g = Lay("BossRoadTrigger", "Trigger", position, typeof(BoxCollider));
+		g.GetComponent<BoxCollider>().isTrigger = true;
+		g.GetComponent<BoxCollider>().size = new Vector3(20, 4, 0.5f);
+		BossRoadTrigger t = g.AddComponent<BossRoadTrigger>();
+		t._roadType = type;
+		t._bossRoad = road;
+		return g;
+	}
+
+	[Fact]
+	public void J16_boss_road_brings_boss1_whose_intro_runs_and_weapons_fire_on_their_period_until_the_win()
+	{
+		// Boss1 as its prefab holds it: animator, a low and a high gun with a solid bullet, the intro camera.
+		GameObject holder = Off("Bosses");
+		GameObject b = Off("Boss1", holder, "Boss");
+		b.SetActive(true);
+		Boss1 boss = b.AddComponent<Boss1>();
+		boss._animator = b.AddComponent<Animator>();
+		boss._animator.states = States("Idle:State=0 Start:State=1 Walk:State=2");
+		Transform bullet = SolidBullet("BossBullet");
+		bullet.gameObject.AddComponent<Shot>();
+		boss._weapons = new Weapon[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject gun = Off("Gun" + i, b);
+			gun.SetActive(true);
+			gun.transform.localPosition = new Vector3(0, 1 + 4 * i, 0);
+			boss._weapons[i] = gun.AddComponent<Weapon>();
+			boss._weapons[i]._shootPrebab = bullet;
+			boss._weapons[i]._shootType = ShootType.ENEMY_BULLET;
+			boss._weapons[i]._shootRate = 0;
+		}
+		GameObject cam = Off("ShowCam", b);
+		cam.SetActive(true);
+		cam.AddComponent<Camera>();
+		cam.AddComponent<BossShowCam>();
+
+		// The boss road: the first begin trigger arms it, the next moves the first piece past the last; the show trigger brings the boss.
+		BossRoad road = new GameObject("BossRoad").AddComponent<BossRoad>();
+		road._boss = boss;
+		road._roads = new List<Transform>();
+		for (int i = 0; i < 3; i++)
+		{
+			road._roads.Add(Lay("Piece", "Scene", Ahead(20 * i, -1)).transform);
+		}
+		Transform first = road._roads[0];
+		float z0 = first.position.z;
+		RoadTrigger(road, BossRoadTrigger.BossRoadTirggerType.BEGIN_BOSS_ROAD, Ahead(2));
+		RoadTrigger(road, BossRoadTrigger.BossRoadTirggerType.BEGIN_BOSS_ROAD, Ahead(4));
+		GameObject show = RoadTrigger(road, BossRoadTrigger.BossRoadTirggerType.SHOW_BOSS, Ahead(6));
+		Boss1 shown = null;
+		Assert.True(RunUntil(() => (shown = road.GetComponentInChildren<Boss1>()) != null, 2));
+		Assert.True(show == null);
+		Assert.Equal(z0 + 60, first.position.z, 0.01f);
+		Assert.Same(first, road._roads[2]);
+		Engine.Frame(1f / 60);
+		Assert.Equal(p.transform.position.z + 10, shown.transform.position.z, 0.5f);
+		Animator a = shown._animator;
+		Assert.Equal("Walk", a.state);
+		Assert.True(RunUntil(() => a.state == "Start", 1.1f));
+		Assert.True(RunUntil(() => shown._curState == Boss1.StateType.STATE_IDLE, 1.1f));
+
+		// The intro shot's clip events: the role stops, then runs on; the boss keeps 10 ahead and fires every 3 s.
+		GameObject showCam = shown.GetComponentInChildren<BossShowCam>().gameObject;
+		showCam.SendMessage("BossShowBegin");
+		float z = p.transform.position.z;
+		Engine.Run(1);
+		Assert.Equal(z, p.transform.position.z, 0.05f);
+		int hp = PlayerDataMgr.instance.hpShowNum;
+		Shot.n = 0;
+		showCam.SendMessage("BossShowCamEnd");
+		Assert.False(showCam.activeSelf);
+		Assert.Equal(Player.StateType.Move, p.curStateType);
+		Engine.Run(1);
+		Assert.Equal(1, Shot.n);
+		Assert.Equal(p.transform.position.z + 10, shown.transform.position.z, 0.5f);
+		Assert.Equal(hp - 1, PlayerDataMgr.instance.hpShowNum);
+		Engine.Run(1.9f);
+		Assert.Equal(1, Shot.n);
+		Engine.Run(0.9f);
+		Assert.Equal(2, Shot.n);
+		Assert.Equal(hp - 2, PlayerDataMgr.instance.hpShowNum);
+
+		// The boss never falls (Boss1 has no hp); the level is won at its end point (the high gun's shot at 6 s misses).
+		GameObject.Find("WinPoint").transform.position = Ahead(2);
+		Assert.True(RunUntil(() => GameHost.TopView() is WinPopupView, 8));
 		Assert.Empty(Engine.errors);
 	}
 }

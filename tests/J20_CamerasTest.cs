@@ -186,4 +186,73 @@ public class J20_CamerasTest : GameTest
 		Assert.InRange(mgr.transform.position.z - p.transform.position.z, 2.5f, 4.05f);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void J20_select_scene_cameras_move_between_near_and_far_and_slide_the_models()
+	{
+		GameObject scene = Lay("SelectScene", Vector3.zero);
+		scene.SetActive(false);
+		Transform T(string name, Vector3 pos, Vector3 euler = default)
+		{
+			Transform t = Lay(name, pos, scene.transform).transform;
+			t.eulerAngles = euler;
+			return t;
+		}
+		GameObject[] roles = { T("Role0", Vector3.zero).gameObject, T("Role1", Vector3.zero).gameObject };
+		GameObject[] pets = { T("Pet0", new Vector3(0, 0, 2)).gameObject, T("Pet1", new Vector3(0, 0, 2)).gameObject };
+		foreach (GameObject r in roles)
+		{
+			Lay("GraySkin", Vector3.zero, r.transform);
+		}
+		SelectRoleCamera sel = scene.AddComponent<SelectRoleCamera>();
+		CameraController ctrl = scene.AddComponent<CameraController>();
+		sel.playerModels = ctrl.playerModels = roles;
+		ctrl.petModels = pets;
+		sel.cameraTF = ctrl.cameraTF = T("Main Camera", new Vector3(0, 5, -12), new Vector3(20, 0, 0));
+		sel.cameraTF.gameObject.tag = "MainCamera";
+		sel.cameraTF.gameObject.AddComponent<Camera>();
+		sel.nearTF = ctrl.nearTF = T("Near", new Vector3(0, 2, -4), new Vector3(10, 0, 0));
+		sel.farTF = ctrl.farTF = T("Far", new Vector3(0, 5, -12), new Vector3(20, 0, 0));
+		sel.initPos = T("Init", new Vector3(0, 0, 10));
+		sel.farBgPos = T("FarBg", new Vector3(0, 0, 20));
+		sel.bgTF = T("Bg", new Vector3(0, 0, 10));
+		ctrl.leftTran = T("Left", new Vector3(-5, 0, 2));
+		ctrl.rightTran = T("Right", new Vector3(5, 0, 2));
+		ctrl.targetTran = T("Target", new Vector3(0, 0, 2));
+		sel.moveTime = ctrl.moveTime = 1;
+		// The NPC camera, once its follow is switched on (its animation does that), eases after the main camera.
+		NPCCameraMgr npc = T("NpcCamera", new Vector3(10, 5, -12)).gameObject.AddComponent<NPCCameraMgr>();
+		npc._fllowNPC = true;
+		scene.SetActive(true);
+		Engine.Run(1f);
+		Assert.InRange(Vector3.Distance(npc.transform.position, sel.cameraTF.position), 0.5f, 2f);
+
+		sel.setCameraMoveChange(SelectCameraMoveType.NEAR);
+		Engine.Run(1.05f);
+		Assert.Equal(sel.nearTF.position, sel.cameraTF.position);
+		Assert.Equal(10f, sel.cameraTF.eulerAngles.x, 1);
+		Assert.Equal(sel.farBgPos.position, sel.bgTF.position);
+		Assert.Equal(341f, roles[1].transform.eulerAngles.y, 1);
+		ctrl.setCameraMoveChange(CameraMoveType.FAR);
+		Engine.Run(1.05f);
+		Assert.Equal(sel.farTF.position, sel.cameraTF.position);
+		Assert.Equal(20f, sel.cameraTF.eulerAngles.x, 1);
+
+		// Paused, the previous pet (wrapping to the last) slides in from the left as the shown one leaves right.
+		PetDataMgr.instance.curPetId = 0;
+		Time.timeScale = 0;
+		ctrl.SetPetBtnLeft();
+		Engine.Run(1.05f);
+		Assert.Equal(1, PetDataMgr.instance.curPetId);
+		Assert.False(pets[0].activeSelf);
+		Assert.Equal(ctrl.rightTran.position, pets[0].transform.position);
+		Assert.Equal(ctrl.targetTran.position, pets[1].transform.position);
+		Time.timeScale = 1;
+		ctrl.SetPlayerBtnLeft();
+		ctrl.showCurPlayerHighLight();
+		Assert.Equal(1, PlayerDataMgr.instance.curPlayerId);
+		Assert.True(roles[0].transform.Find("GraySkin").gameObject.activeSelf);
+		Assert.False(roles[1].transform.Find("GraySkin").gameObject.activeSelf);
+		Assert.Empty(Engine.errors);
+	}
 }

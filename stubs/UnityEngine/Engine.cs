@@ -92,6 +92,7 @@ namespace UnityEngine
 			Input.BeginFrame();
 			Application.DoPendingLoad();
 			RunStarts();
+			MouseEvents();
 
 			fixedAccum += Time.deltaTimeField;
 			phase = Phase.Fixed;
@@ -122,11 +123,36 @@ namespace UnityEngine
 				if (!(c is MonoBehaviour) && c.live && !c.destroyed)
 					try { c.EngineUpdate(Time.deltaTimeField); } catch (Exception e) { Report(e); }
 			Each("LateUpdate");
+			try { Renderer.CheckVisibility(); } catch (Exception e) { Report(e); }
 
 			phase = Phase.End;
 			Resume(Phase.End);
 			FlushDestroys();
 			phase = Phase.None;
+		}
+
+		static GameObject mouseTarget;
+		static bool mouseWasDown;
+		/// <summary>OnMouseDown to the collider under the pointer (main camera) when button 0 goes down; OnMouseUp to it on release.</summary>
+		static void MouseEvents()
+		{
+			bool down = Input.GetMouseButton(0);
+			Camera cam = Camera.main;
+			if (down && !mouseWasDown && cam != null)
+			{
+				Ray r = cam.ScreenPointToRay(Input.mousePosition);
+				if (Physics.Raycast(r.origin, r.direction, out RaycastHit hit))
+				{
+					mouseTarget = hit.collider.gameObject;
+					mouseTarget.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+				}
+			}
+			else if (!down && mouseWasDown && mouseTarget)
+			{
+				mouseTarget.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
+				mouseTarget = null;
+			}
+			mouseWasDown = down;
 		}
 
 		/// <summary>Runs frames of the given step for the given span of time.</summary>
@@ -193,7 +219,7 @@ namespace UnityEngine
 			Object.all.Clear();
 			destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); timers.Clear();
 			errors.Clear();
-			fixedAccum = 0; fixedSteps = 0; phase = Phase.None;
+			fixedAccum = 0; fixedSteps = 0; phase = Phase.None; mouseTarget = null; mouseWasDown = false;
 			Time.ResetAll();
 			Input.ResetAll();
 			Application.ResetAll();

@@ -1,4 +1,4 @@
-// Stand-in for the game engine (UnityEngine): audio, particles, renderers, materials, cameras, canvas, sprites. They hold what the code sets; nothing is heard or drawn.
+// Stand-in for the game engine (UnityEngine): audio, particles, renderers (visibility messages), materials, cameras, canvas, sprites. They hold what the code sets; nothing is heard or drawn.
 using System;
 
 namespace UnityEngine
@@ -85,6 +85,22 @@ namespace UnityEngine
 			}
 			set => shared = value;
 		}
+
+		bool visible;
+
+		/// <summary>Sends OnBecameVisible / OnBecameInvisible when the renderer's position comes into or leaves every enabled camera's view.</summary>
+		internal static void CheckVisibility()
+		{
+			Camera[] cameras = Array.FindAll(FindObjectsOfType<Camera>(), c => c.enabled);
+			foreach (Renderer r in System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OfType<Renderer>(all)))
+			{
+				bool active = Alive(r) && r.gameObject.activeInHierarchy;
+				bool v = active && Array.Exists(cameras, c => c.Sees(r.transform.position, r.gameObject.layer));
+				if (v == r.visible) continue;
+				r.visible = v;
+				if (active) r.gameObject.SendMessage(v ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
+			}
+		}
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -113,6 +129,11 @@ namespace UnityEngine
 			float h = Half(position.z);
 			var l = new Vector3((position.x / Screen.width - 0.5f) * 2 * h * Aspect, (position.y / Screen.height - 0.5f) * 2 * h, position.z);
 			return transform.position + transform.rotation * l;
+		}
+		internal bool Sees(Vector3 position, int layer)
+		{
+			Vector3 s = WorldToScreenPoint(position);
+			return (cullingMask & (1 << layer)) != 0 && s.z > 0 && s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height;
 		}
 		public Vector3 ScreenToViewportPoint(Vector3 position) => new Vector3(position.x / Screen.width, position.y / Screen.height, position.z);
 		public Ray ScreenPointToRay(Vector3 position)
