@@ -79,6 +79,25 @@ public abstract class GameTest : IDisposable
 		return LSDK.LItemManager.Instance.GetItem((int)id);
 	}
 
+	/// <summary>Closes the sign-in popup and enters level 1 as the chapter manager loads it; gives the role.</summary>
+	protected static Player EnterFirstLevel()
+	{
+		RunUntil(() => GameHost.TopView() is SignPopupView);
+		GameHost.Command("key Escape");
+		ChapterMgr.self.SetLoadMainChapter(0);
+		RunUntil(() => GameHost.TopView() is MainMenuView);
+		Engine.Run(0.5f);
+		return Player.self;
+	}
+
+	protected static GameObject Lay(string name, Vector3 pos, Transform parent = null)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.SetParent(parent);
+		g.transform.position = pos;
+		return g;
+	}
+
 	/// <summary>Runs frames until the condition holds, for at most the given game seconds.</summary>
 	protected static bool RunUntil(Func<bool> condition, float seconds = 10)
 	{

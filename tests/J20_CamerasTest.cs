@@ -7,24 +7,6 @@ public class J20_CamerasTest : GameTest
 {
 	Player p;
 
-	void Enter()
-	{
-		RunUntil(() => GameHost.TopView() is SignPopupView);
-		GameHost.Command("key Escape");
-		ChapterMgr.self.SetLoadMainChapter(0);
-		RunUntil(() => GameHost.TopView() is MainMenuView);
-		Engine.Run(0.5f);
-		p = Player.self;
-	}
-
-	static GameObject Lay(string name, Vector3 pos, Transform parent = null)
-	{
-		GameObject g = new GameObject(name);
-		g.transform.SetParent(parent);
-		g.transform.position = pos;
-		return g;
-	}
-
 	/// <summary>The level's main camera, with the skill camera the scene gives it; offset = its distances to the role.</summary>
 	static CameraMove MainCamera(out Vector3 offset)
 	{
@@ -51,7 +33,7 @@ public class J20_CamerasTest : GameTest
 	[Fact]
 	public void J20_main_camera_follows_the_role_and_triggers_change_its_offset()
 	{
-		Enter();
+		p = EnterFirstLevel();
 		CameraMove cam = MainCamera(out Vector3 offset);
 		p.SetGameStartRapidly();
 		LayTrigger(new Vector3(0, 1, 12), new Vector3(4, 1, 0), true);
@@ -99,7 +81,7 @@ public class J20_CamerasTest : GameTest
 			intro.SetActive(true);
 		};
 		SceneManager.sceneLoaded += lay;
-		Enter();
+		p = EnterFirstLevel();
 		Assert.False(npcs[0].gameObject.activeSelf);
 		Assert.Equal(new Vector3(-2, 0, 2), npcs[1].transform.position);
 		Assert.Equal(new Vector3(0, 0, 2), npcs[2].transform.position);
@@ -117,7 +99,7 @@ public class J20_CamerasTest : GameTest
 	[Fact]
 	public void J20_scripted_cameras_run_their_steps()
 	{
-		Enter();
+		p = EnterFirstLevel();
 		CameraMove main = MainCamera(out _);
 
 		GameObject black = Lay("Black", Vector3.zero);

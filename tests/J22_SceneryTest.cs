@@ -8,24 +8,6 @@ public class J22_SceneryTest : GameTest
 {
 	Player p;
 
-	void Enter()
-	{
-		RunUntil(() => GameHost.TopView() is SignPopupView);
-		GameHost.Command("key Escape");
-		ChapterMgr.self.SetLoadMainChapter(0);
-		RunUntil(() => GameHost.TopView() is MainMenuView);
-		Engine.Run(0.5f);
-		p = Player.self;
-	}
-
-	static GameObject Lay(string name, Vector3 pos, Transform parent = null)
-	{
-		GameObject g = new GameObject(name);
-		g.transform.SetParent(parent);
-		g.transform.position = pos;
-		return g;
-	}
-
 	/// <summary>Lays a UI piece written as a prefab file, as the scene would hold it.</summary>
 	GameObject LayPrefab(string name, string json)
 	{
@@ -41,7 +23,7 @@ public class J22_SceneryTest : GameTest
 	[Fact]
 	public void J22_chunks_recycle_ahead_and_backgrounds_scroll()
 	{
-		Enter();
+		p = EnterFirstLevel();
 		GameObject inf = Lay("Infinite", new Vector3(0, 1, 20));
 		inf.SetActive(false);
 		InfiniteScene scene = inf.AddComponent<InfiniteScene>();
@@ -87,7 +69,7 @@ public class J22_SceneryTest : GameTest
 	[Fact]
 	public void J22_progress_bar_marks_attack_points_and_follows_the_role()
 	{
-		Enter();
+		p = EnterFirstLevel();
 		Transform modes = Lay("AttackModes", Vector3.zero).transform;
 		Lay("ModePoint", new Vector3(0, 0, 30), Lay("Mode0", Vector3.zero, modes).transform);
 		Lay("ModePoint", new Vector3(0, 0, 90), Lay("Mode1", Vector3.zero, modes).transform);

@@ -1,19 +1,7 @@
-using UnityEngine;
-
 /// <summary>
-/// Steps the particles by real time, so they keep playing while game time is stopped.
+/// The name Player looks for on the wing's particles: the project's unscale, which steps them by
+/// real time.
 /// </summary>
-public class ParticleIgnoreTimeScale : MonoBehaviour
+public class ParticleIgnoreTimeScale : unscale
 {
-	private ParticleSystem myParticleSystem;
-
-	void Awake()
-	{
-		myParticleSystem = GetComponent<ParticleSystem>();
-	}
-
-	void Update()
-	{
-		myParticleSystem.Simulate(Time.unscaledDeltaTime, true, false);
-	}
 }
