@@ -54,7 +54,7 @@ public abstract class GameTest : IDisposable
 		p.BeginOutputReadLine();
 		AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { p.Kill(); } catch (Exception) { } };
 		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
-		for (int i = 0; i < 50; i++)
+		for (int i = 0; i < 200; i++)
 		{
 			try
 			{
@@ -96,6 +96,18 @@ public abstract class GameTest : IDisposable
 		g.transform.SetParent(parent);
 		g.transform.position = pos;
 		return g;
+	}
+
+	/// <summary>Runs frames until the condition holds, for at most 20 s of real time: for answers from the server.</summary>
+	protected static bool WaitForServer(Func<bool> condition)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!condition() && clock.Elapsed.TotalSeconds < 20)
+		{
+			Engine.Frame(1f / 60);
+			System.Threading.Thread.Sleep(10);
+		}
+		return condition();
 	}
 
 	/// <summary>Runs frames until the condition holds, for at most the given game seconds.</summary>

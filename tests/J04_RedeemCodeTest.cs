@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -37,11 +36,7 @@ public class J04_RedeemCodeTest : GameTest
 		Engine.Frame(1f / 60);
 		cdk.cdkInputField.text = code;
 		cdk.SetDoneFunc();
-		for (int i = 0; i < 500 && Toasts() == ""; i++)
-		{
-			Engine.Frame(1f / 60);
-			Thread.Sleep(10);
-		}
+		WaitForServer(() => Toasts() != "");
 		Engine.Frame(1f / 60);
 		return Toasts();
 	}

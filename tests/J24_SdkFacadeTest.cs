@@ -3,18 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Security.Cryptography;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 public class J24_SdkFacadeTest : GameTest
 {
 	/// <summary>Runs frames with a little real time each, so answers from the server stand-in can arrive.</summary>
-	static bool Wait(Func<bool> condition)
-	{
-		return RunUntil(() => { Thread.Sleep(10); return condition(); });
-	}
-
 	static string CaptureConsole(Action action)
 	{
 		TextWriter old = Console.Out;
@@ -34,7 +28,7 @@ public class J24_SdkFacadeTest : GameTest
 	[Fact]
 	public void J24_boot_gets_server_params_grants_server_rewards_and_writes_logs()
 	{
-		Assert.True(Wait(() => ShowGiftBox.instance.showGiftsbox == "0"));
+		Assert.True(WaitForServer(() => ShowGiftBox.instance.showGiftsbox == "0"));
 		Assert.Equal("1", LBaseData.GetServerParamS("ShowBtUI", ""));
 		Assert.True(LBaseData.isNeedCurrencyConfirm);
 		Assert.False(ShowBtUI.instance.isLooseUI);
@@ -51,7 +45,7 @@ public class J24_SdkFacadeTest : GameTest
 		string rank = null;
 		typeof(LAldenia).GetMethod("GetGameRank", BindingFlags.NonPublic | BindingFlags.Instance)
 			.Invoke(LAldenia.Instance, new object[] { (Action<string>)(s => rank = s) });
-		Assert.True(Wait(() => rank != null));
+		Assert.True(WaitForServer(() => rank != null));
 		Assert.Contains("\"app_id\":\"1\"", rank);
 		Assert.Empty(Engine.errors);
 	}
@@ -59,7 +53,7 @@ public class J24_SdkFacadeTest : GameTest
 	[Fact]
 	public void Server_params_channel_and_network_decide_ui_and_gift_settings()
 	{
-		Assert.True(Wait(() => ShowGiftBox.instance.showGiftsbox == "0"));
+		Assert.True(WaitForServer(() => ShowGiftBox.instance.showGiftsbox == "0"));
 		Dictionary<string, string> saved = new Dictionary<string, string>(LBaseData.serverDynamicData);
 		Action<string> answer = p => LAldenia.Instance.SendMessage("onGotPackageListData", "{\"status\":1,\"param\":{" + p + "}}");
 		try
