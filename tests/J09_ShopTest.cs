@@ -86,7 +86,7 @@ public class J09_ShopTest : GameTest
 	}
 
 	[Fact]
-	public void Trial_role_buy_is_unpaid_and_recovered_orders_are_granted_and_listed()
+	public void Trial_role_buy_is_unpaid()
 	{
 		Screens.RoleSelect();
 		ContextManager.Instance.Push(new TrialRolePopupContext());
@@ -94,13 +94,6 @@ public class J09_ShopTest : GameTest
 		Top<BuyTipsPopupView>().Buy();
 		Assert.Equal(0, Item(ItemID.Player4).Count);
 		Top<TrialRolePopupView>().Close();
-
-		SDKManager.instance.MissionOrders("{\"13\": 1, \"3\": 1}");
-		Engine.Run(1.2f);
-		Assert.Equal(10000, Item(ItemID.Coin).Count);
-		Assert.Equal(1, Item(ItemID.Player4).Count);
-		string text = GameHost.Describe();
-		Assert.StartsWith("[RecoverBuyThingsPanel]", text);
-		Assert.Contains("10000", text);
+		Top<RoleSelectView>();
 	}
 }

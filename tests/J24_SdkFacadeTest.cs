@@ -8,7 +8,7 @@ using Xunit;
 
 public class J24_SdkFacadeTest : GameTest
 {
-	/// <summary>Runs frames with a little real time each, so answers from the server stand-in can arrive.</summary>
+	/// <summary>What action writes to the console (the SDK's log lines).</summary>
 	static string CaptureConsole(Action action)
 	{
 		TextWriter old = Console.Out;
@@ -154,7 +154,9 @@ public class J24_SdkFacadeTest : GameTest
 		Assert.Equal(diamonds + 200, Item(ItemID.Diamond).Count);
 		Assert.Equal(1, Item(ItemID.Player3).Count);
 		Assert.Equal(new List<int> { 10, 2 }, SDKManager.instance.textID);
-		Top<RecoverBuyThingsPanel>();
+		string text = GameHost.Describe();
+		Assert.StartsWith("[RecoverBuyThingsPanel]", text);
+		Assert.Contains("200", text);
 		Assert.Empty(Engine.errors);
 	}
 }

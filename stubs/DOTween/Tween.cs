@@ -10,7 +10,7 @@ namespace DG.Tweening
 	public enum Ease { Linear, OutQuad, InCubic, OutCubic, InQuart, OutQuart, InBack, OutBack }
 	public enum LoopType { Restart, Yoyo }
 	public enum PathType { Linear, CatmullRom }
-	public enum PathMode { Ignore, Full3D }
+	public enum PathMode { Full3D }
 	public enum RotateMode { Fast, FastBeyond360 }
 
 	public delegate void TweenCallback();

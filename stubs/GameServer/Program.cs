@@ -10,9 +10,9 @@ using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 
 /// <summary>
-/// A minimal HTTP/1.1 server on 127.0.0.1 (port: first argument, else GAME_SERVER_PORT, else 8100).
+/// A minimal HTTP/1.1 server on 127.0.0.1 (port: first argument, else 8100).
 /// The game's URLs stay as written; http_proxy points them here, so request targets come as absolute
-/// URIs (or plain paths). Form fields come from the query and a urlencoded or multipart body.
+/// URIs (or plain paths). Form fields come from the query and the urlencoded body.
 /// Redeemed codes are kept in memory for the server's lifetime.
 /// </summary>
 static class GameServer
@@ -22,10 +22,8 @@ static class GameServer
 
 	static void Main(string[] args)
 	{
-		string portText = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
-		int port = string.IsNullOrEmpty(portText) ? 8100 : int.Parse(portText);
-		string file = Environment.GetEnvironmentVariable("GAME_SERVER_DATA") ?? Path.Combine(AppContext.BaseDirectory, "server-data.json");
-		data = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+		int port = args.Length > 0 ? int.Parse(args[0]) : 8100;
+		data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server-data.json"))).AsObject();
 		TcpListener listener = new TcpListener(IPAddress.Loopback, port);
 		listener.Start();
 		Console.WriteLine("Game server stand-in listening on 127.0.0.1:" + port);
@@ -71,8 +69,7 @@ static class GameServer
 				Dictionary<string, string> form = new Dictionary<string, string>();
 				if (q >= 0)
 					ReadUrlEncoded(target.Substring(q + 1), form);
-				headers.TryGetValue("Content-Type", out string type);
-				ReadBody(Encoding.UTF8.GetString(body), type ?? "", form);
+				ReadUrlEncoded(Encoding.UTF8.GetString(body), form);
 
 				JsonObject answer = Answer(path, form);
 				byte[] text = Encoding.UTF8.GetBytes(answer == null ? "Not Found" : answer.ToJsonString());
@@ -140,26 +137,6 @@ static class GameServer
 			int eq = pair.IndexOf('=');
 			string key = WebUtility.UrlDecode(eq < 0 ? pair : pair.Substring(0, eq));
 			form[key] = eq < 0 ? "" : WebUtility.UrlDecode(pair.Substring(eq + 1));
-		}
-	}
-
-	static void ReadBody(string body, string type, Dictionary<string, string> form)
-	{
-		int b = type.IndexOf("boundary=", StringComparison.OrdinalIgnoreCase);
-		if (b < 0)
-		{
-			ReadUrlEncoded(body, form);
-			return;
-		}
-		string boundary = "--" + type.Substring(b + 9).Trim('"');
-		foreach (string part in body.Split(boundary))
-		{
-			int split = part.IndexOf("\r\n\r\n");
-			int n = part.IndexOf("name=");
-			if (split < 0 || n < 0 || n > split)
-				continue;
-			string name = part.Substring(n + 5).Split(';', '\r')[0].Trim('"');
-			form[name] = part.Substring(split + 4).TrimEnd('\r', '\n');
 		}
 	}
 }

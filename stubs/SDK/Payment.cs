@@ -71,8 +71,6 @@ public class LPayItem
 	public int chargeId;
 	/// <summary>Items granted besides the item itself: "id_count,id_count".</summary>
 	public string items = "";
-	public string name;
-	public string description;
 
 	public float priceInRMB => money;
 
@@ -99,7 +97,6 @@ public static class LPaymentConfigManager
 			p.count = level;
 			p.price *= Math.Max(1, level - 1);
 		}
-		p.name ??= LItemManager.Instance.GetItem(itemId)?.name;
 		return p;
 	}
 

@@ -5,7 +5,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-	public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+	public enum AnimatorUpdateMode { Normal, UnscaledTime }
 
 	public struct AnimatorStateInfo
 	{
@@ -49,7 +49,6 @@ namespace UnityEngine
 		public void SetInteger(string name, int value) => values[name] = value;
 		public void SetFloat(string name, float value) => values[name] = value;
 		public bool GetBool(string name) => GetFloat(name) != 0;
-		public int GetInteger(string name) => (int)GetFloat(name);
 		public float GetFloat(string name) => values.TryGetValue(name, out float v) ? v : 0;
 
 		/// <summary>Enters the state (normalizedTime given, or 0 unless it is already playing).</summary>

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
 	public enum RuntimePlatform { WindowsEditor = 7, Android = 11, LinuxPlayer = 13 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -29,16 +29,15 @@ namespace UnityEngine
 
 		public static void OpenURL(string url) => Debug.Log("[Application.OpenURL] " + url);
 
-		static (int index, string name, AsyncOperation op)? pending;
+		static (string name, AsyncOperation op)? pending;
 		/// <summary>Loads a level at the start of the next frame.</summary>
 		public static AsyncOperation LoadLevelAsync(int index) => Queue(index, null);
 		public static AsyncOperation LoadLevelAsync(string name) => Queue(-1, name);
 		static AsyncOperation Queue(int index, string name)
 		{
 			if (name == null) name = index >= 0 && index < Engine.scenes.Length ? Engine.scenes[index] : "Level" + index;
-			else index = Array.IndexOf(Engine.scenes, name);
 			var op = new AsyncOperation();
-			pending = (index, name, op);
+			pending = (name, op);
 			return op;
 		}
 
@@ -46,13 +45,13 @@ namespace UnityEngine
 		internal static void DoPendingLoad()
 		{
 			if (pending == null) return;
-			var (index, name, op) = pending.Value;
+			var (name, op) = pending.Value;
 			pending = null;
 			op.progress = 0.9f;
 			foreach (var o in Object.all.ToArray())
 				if (o is GameObject g && Object.Alive(g) && g.transform.parent == null && !g.keep) Engine.DestroyNow(g);
 			Object.all.RemoveAll(o => o.destroyed);
-			var scene = new Scene(name, index);
+			var scene = new Scene(name);
 			try { SceneManager.sceneLoaded?.Invoke(scene, LoadSceneMode.Single); } catch (Exception e) { Engine.Report(e); }
 			op.progress = 1; op.isDone = true;
 		}
@@ -81,13 +80,12 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	public struct Scene
 	{
 		public string name { get; }
-		public int buildIndex { get; }
-		internal Scene(string name, int index) { this.name = name; buildIndex = index; }
+		internal Scene(string name) { this.name = name; }
 	}
 
 	public static class SceneManager

@@ -24,7 +24,6 @@ namespace UnityEngine
 		internal virtual void EngineUpdate(float dt) { }
 		internal virtual bool isEnabled => true;
 
-		public Component GetComponent(Type type) => gameObjectField.GetComponent(type);
 		public T GetComponent<T>() => gameObjectField.GetComponent<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObjectField.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObjectField.GetComponentsInChildren<T>(includeInactive);
@@ -103,7 +102,6 @@ namespace UnityEngine
 		/// <summary>Calls the method after time seconds of game time (repeating if rate >= 0).</summary>
 		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, rate = -1 });
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, rate = repeatRate });
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == (object)this);
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
 
 		public static void print(object message) => Debug.Log(message);

@@ -232,7 +232,6 @@ namespace UnityEngine
 	{
 		internal static float deltaTimeField;
 		internal static bool inFixed;
-		static readonly DateTime start = DateTime.UtcNow;
 		/// <summary>Game time at this frame's start (scaled).</summary>
 		public static float time { get; internal set; }
 		public static float deltaTime => inFixed ? fixedDeltaTime : deltaTimeField;
@@ -246,17 +245,16 @@ namespace UnityEngine
 		internal static void ResetAll() { time = unscaledTime = unscaledDeltaTime = deltaTimeField = 0; timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0; inFixed = false; }
 	}
 
-	public class YieldInstruction { }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForEndOfFrame { }
+	public sealed class WaitForFixedUpdate { }
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
 	/// <summary>A running coroutine, owned by its MonoBehaviour.</summary>
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
 		internal string methodName;
@@ -312,7 +310,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A level load; done on a later frame.</summary>
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Space = 32, Escape = 27, F = 102, H = 104, J = 106, K = 107, P = 112 }
+	public enum KeyCode { Space = 32, Escape = 27, F = 102, H = 104, J = 106, K = 107, P = 112 }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 	}
 
@@ -22,7 +21,6 @@ namespace UnityEngine
 		public static int touchCount => touches.Length;
 		public static Touch GetTouch(int index) => touches[index];
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-		public static bool GetKey(KeyCode key) => held.Contains(key);
 		public static bool GetMouseButton(int b) => mouse[b];
 		public static bool GetMouseButtonUp(int b) => mouseUp[b];
 
@@ -40,7 +38,7 @@ namespace UnityEngine
 		public static void SetTouches(params Vector2[] positions)
 		{
 			nextTouches = new Touch[positions.Length];
-			for (int i = 0; i < positions.Length; i++) nextTouches[i] = new Touch { fingerId = i, position = positions[i] };
+			for (int i = 0; i < positions.Length; i++) nextTouches[i] = new Touch { position = positions[i] };
 		}
 		static Touch[] nextTouches;
 

@@ -22,9 +22,8 @@ namespace UnityEngine
 		public void Play() { if (!paused) time = 0; playing = true; paused = false; }
 		public void Pause() => paused = true;
 		public void Stop() => playing = paused = false;
-		/// <summary>Fire and forget: the last one-shot clip is kept in lastOneShot.</summary>
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1) => lastOneShot = clip;
-		public AudioClip lastOneShot;
+		/// <summary>Fire and forget.</summary>
+		public void PlayOneShot(AudioClip clip) { }
 		internal override void EngineUpdate(float dt) { if (isPlaying) time += Time.unscaledDeltaTime; }
 	}
 
@@ -33,13 +32,13 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public float duration = 5;
-		public bool loop = true, playOnAwake = true;
+		public bool loop = true;
 		float time;
 		bool paused;
 		int lastFrame;
 		bool Left => loop || time < duration;
 
-		public bool IsAlive(bool withChildren = true) => (playOnAwake || paused) && Left || withChildren && Array.Exists(Children(), p => p.IsAlive(false));
+		public bool IsAlive(bool withChildren = true) => Left || withChildren && Array.Exists(Children(), p => p.IsAlive(false));
 		/// <summary>Advances (from 0 if restart) and pauses.</summary>
 		public void Simulate(float t, bool withChildren = true, bool restart = true)
 		{
@@ -56,7 +55,7 @@ namespace UnityEngine
 		{
 			if (lastFrame != 0 && Time.frameCount != lastFrame + 1) { paused = false; time = 0; }
 			lastFrame = Time.frameCount;
-			if (playOnAwake && !paused) time += dt;
+			if (!paused) time += dt;
 		}
 	}
 

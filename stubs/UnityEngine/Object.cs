@@ -53,7 +53,6 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object => all.OfType<T>().FirstOrDefault(Findable);
 		public static T[] FindObjectsOfType<T>() where T : Object => all.OfType<T>().Where(Findable).ToArray();
 
-		public static Object Instantiate(Object original) => Clone(original, null);
 		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+	public enum ForceMode { Force, Impulse, VelocityChange }
 
 	/// <summary>Layer bits. Fixed layer table: 0 Default, 1 TransparentFX, 2 Ignore Raycast, 4 Water, 5 UI,
 	/// 8 Player, 9 Enemy, 10 Scene, 12 Bullet, 13 Boss, 14 Trigger, 15 Pet.</summary>
@@ -38,7 +38,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
 	}
 
 	/// <summary>World shape: a box (min..max) or a segment a..b swept by radius r (sphere: a == b). min/max bound both.</summary>
@@ -72,7 +71,6 @@ namespace UnityEngine
 		public bool enabled = true, isTrigger;
 		public Collider() { Physics.Touch(); }
 		internal override bool isEnabled => enabled;
-		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 		internal virtual Shape World() => Shape.Round(transform.position, transform.position, 0);
 		static Vector3 Abs(Vector3 v) => new Vector3(MathF.Abs(v.x), MathF.Abs(v.y), MathF.Abs(v.z));
 		internal Vector3 Extent(Vector3 size)
@@ -133,7 +131,6 @@ namespace UnityEngine
 			switch (mode)
 			{
 				case ForceMode.Force: accel += force / mass; break;
-				case ForceMode.Acceleration: accel += force; break;
 				case ForceMode.Impulse: velocity += force / mass; break;
 				default: velocity += force; break;
 			}

@@ -1,21 +1,4 @@
-// Stand-in for the game engine (UnityEngine): UI components (Text, Image, Button, Slider) and UnityEvent. They hold what the code sets; nothing is drawn.
-using System.Collections.Generic;
-using UnityEngine.Events;
-
-namespace UnityEngine.Events
-{
-	public delegate void UnityAction();
-
-	public class UnityEvent
-	{
-		readonly List<UnityAction> calls = new List<UnityAction>();
-		public void AddListener(UnityAction call) => calls.Add(call);
-		public void RemoveListener(UnityAction call) => calls.Remove(call);
-		public void RemoveAllListeners() => calls.Clear();
-		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
-	}
-}
-
+// Stand-in for the game engine (UnityEngine): UI components (Text, Image, Button, Slider). They hold what the code sets; nothing is drawn.
 namespace UnityEngine.UI
 {
 	public class Graphic : MonoBehaviour
@@ -37,12 +20,7 @@ namespace UnityEngine.UI
 		public void SetNativeSize() { }
 	}
 
-	public class Button : MonoBehaviour
-	{
-		public class ButtonClickedEvent : UnityEvent { }
-		public bool interactable = true;
-		public ButtonClickedEvent onClick = new ButtonClickedEvent();
-	}
+	public class Button : MonoBehaviour { }
 
 	public class Slider : MonoBehaviour
 	{

@@ -57,6 +57,5 @@ namespace MiniJSON
 	public static class Json
 	{
 		public static object Deserialize(string json) { return LMiniJSON.Json.Deserialize(json); }
-		public static string Serialize(object obj) { return LMiniJSON.Json.Serialize(obj); }
 	}
 }
