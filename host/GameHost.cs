@@ -11,14 +11,13 @@ using UnityEngine.UI;
 
 public static class GameHost
 {
-	/// <summary>Builds the first scene: the boot prefab's persistent objects, with the game's LSDKInf registered.</summary>
+	/// <summary>Builds the first scene: the boot prefab's persistent objects.</summary>
 	public static void Boot()
 	{
 		Engine.scenes = new[] { "Start", "Clear" }.Concat(Enumerable.Range(1, 30).Select(i => "Level" + i)).ToArray();
 		SceneManager.sceneLoaded -= OnSceneLoaded;
 		SceneManager.sceneLoaded += OnSceneLoaded;
 		UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Boot"));
-		LAldenia.Instance.RegisterSDKInf(new DefaultSDKInfImpl());
 		Engine.Frame(1f / 60);
 	}
 
@@ -60,26 +59,13 @@ public static class GameHost
 
 	public const float WinPointZ = 300;
 
-	/// <summary>The level's end: the role that reaches it wins.</summary>
-	class WinPoint : MonoBehaviour
-	{
-		void OnTriggerEnter(Collider other)
-		{
-			Player player = other.GetComponent<Player>();
-			if (player != null && player.curStateType != Player.StateType.Win)
-			{
-				player.SetWinState();
-			}
-		}
-	}
-
 	/// <summary>The view on top of the context stack.</summary>
 	public static BaseView TopView()
 	{
 		return ContextManager.Instance.TopView();
 	}
 
-	/// <summary>Runs one typed command: key NAME, click METHOD [ARG], wait SECONDS.</summary>
+	/// <summary>Runs one typed command: key NAME, click METHOD [ARG], type NAME TEXT, wait SECONDS.</summary>
 	public static void Command(string line)
 	{
 		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -97,6 +83,9 @@ public static class GameHost
 			case "click":
 				Click(TopView(), words[1], words.Skip(2).ToArray());
 				break;
+			case "type":
+				TopView().transform.Find(words[1]).GetComponent<Text>().text = string.Join(" ", words.Skip(2));
+				break;
 			case "wait":
 				Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
 				break;
@@ -107,7 +96,10 @@ public static class GameHost
 		Engine.Frame(1f / 60);
 	}
 
-	/// <summary>Calls a public method of the view, as its button would, converting the typed arguments.</summary>
+	/// <summary>
+	/// Calls a public method of the view, as its button would, converting the typed arguments; an
+	/// argument for a component is the name (or path) of the view's child that holds it.
+	/// </summary>
 	public static void Click(BaseView view, string method, params string[] args)
 	{
 		MethodInfo info = view.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
@@ -116,7 +108,7 @@ public static class GameHost
 			Console.WriteLine(view.GetType().Name + " has no public " + method + " with " + args.Length + " arguments");
 			return;
 		}
-		object[] values = info.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i]) : Convert.ChangeType(args[i], p.ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+		object[] values = info.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i]) : typeof(Component).IsAssignableFrom(p.ParameterType) ? view.transform.Find(args[i]).gameObject.GetComponent(p.ParameterType) : Convert.ChangeType(args[i], p.ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
 		info.Invoke(view, values);
 	}
 

@@ -26,7 +26,7 @@ public class J04_RedeemCodeTest : GameTest
 		return string.Join("|", UIDataMgr.Instance.GetComponentsInChildren<Text>().Where(t => t.transform.parent == UIDataMgr.Instance.transform).Select(t => t.text));
 	}
 
-	/// <summary>Types the code, presses the button and waits (in real time) for the answer's toast.</summary>
+	/// <summary>Types the code and presses the button as the player does, and waits (in real time) for the answer's toast.</summary>
 	string Redeem(string code)
 	{
 		foreach (Transform toast in UIDataMgr.Instance.transform.Cast<Transform>().Where(t => t.GetComponent<Text>() != null))
@@ -34,8 +34,8 @@ public class J04_RedeemCodeTest : GameTest
 			Object.Destroy(toast.gameObject);
 		}
 		Engine.Frame(1f / 60);
-		cdk.cdkInputField.text = code;
-		cdk.SetDoneFunc();
+		GameHost.Command("type cdkInputField " + code);
+		GameHost.Command("click SetDoneFunc");
 		WaitForServer(() => Toasts() != "");
 		Engine.Frame(1f / 60);
 		return Toasts();

@@ -66,7 +66,7 @@ public class J08_LevelSelectTest : GameTest
 		return o;
 	}
 
-	/// <summary>Runs the role to the level's end; the end's trigger starts the win (its script is not in the first commit).</summary>
+	/// <summary>Runs the role to the level's end; the WinPoint's trigger starts the win.</summary>
 	public static void Win()
 	{
 		// Just short of the level's end: the role runs into the WinPoint the level holds.

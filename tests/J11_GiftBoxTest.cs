@@ -9,11 +9,10 @@ public class J11_GiftBoxTest : GameTest
 		J08_LevelSelectTest.EnterLevel(1);
 		J08_LevelSelectTest.Win();
 		int coins = Item(ItemID.Coin).Count, diamonds = Item(ItemID.Diamond).Count;
-		Top<WinPopupView>().GoBox();
-		GiftBoxView box = Top<GiftBoxView>();
-		AnimatedButton ok = box.transform.Find("BtnOk").GetComponent<AnimatedButton>();
+		GameHost.Command("click GoBox");
+		AnimatedButton ok = Top<GiftBoxView>().transform.Find("BtnOk").GetComponent<AnimatedButton>();
 
-		box.OkButtonCallback(ok);
+		GameHost.Command("click OkButtonCallback BtnOk");
 		Assert.False(ok.interactable);
 		Assert.True(RunUntil(() => GameHost.TopView() is AchievesPopupView, 2));
 		Engine.Run(2);
@@ -21,7 +20,7 @@ public class J11_GiftBoxTest : GameTest
 		Assert.InRange(gotCoins, 200, 399);
 		Assert.InRange(gotDiamonds, 2, 4);
 
-		Top<AchievesPopupView>().OkButtonCallback();
+		GameHost.Command("click OkButtonCallback");
 		J08_LevelSelectTest.Reach<RoleSelectView>();
 		Assert.Equal(coins + gotCoins, Item(ItemID.Coin).Count);
 		Assert.Empty(Engine.errors);

@@ -88,7 +88,7 @@ public class J16_BossTest : LevelTest
 		Assert.True(RunUntil(() => boss == null, 3));
 		Assert.Null(Boss_SuperPig._instance);
 
-		p.SetWinState();
+		GameObject.Find("WinPoint").transform.position = Ahead(2);
 		Assert.True(RunUntil(() => GameHost.TopView() is WinPopupView, 6));
 		Assert.Empty(Engine.errors);
 	}

@@ -138,6 +138,7 @@ public class UiMgr : MonoBehaviour
 	{
 		self = this;
 		DontDestroyOnLoad(gameObject);
+		LAldenia.Instance.RegisterSDKInf(new DefaultSDKInfImpl());
 	}
 
 	void Start()
