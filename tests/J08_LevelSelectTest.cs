@@ -3,11 +3,14 @@ using Xunit;
 
 public class J08_LevelSelectTest : GameTest
 {
-	/// <summary>From the start screen through role and pet select to the level map, as the player goes.</summary>
+	/// <summary>From the start screen (or the role screen a run returned to) through role and pet select to the level map, as the player goes.</summary>
 	public static LevelSelectView ToLevelSelect()
 	{
 		Engine.Run(1);
-		Reach<StartGameView>().StartGame();
+		if (Object.FindObjectOfType<RoleSelectView>() == null)
+		{
+			Reach<StartGameView>().StartGame();
+		}
 		Reach<RoleSelectView>().GoToPetSelectView();
 		PetSelectView pets = Top<PetSelectView>();
 		pets.GoToLevelSceneView();

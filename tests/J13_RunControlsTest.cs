@@ -118,9 +118,15 @@ public class J13_RunControlsTest : LevelTest
 		Assert.Equal(Player.StateType.Move, p.curStateType);
 		Assert.Equal(0, p.transform.position.y, 0.05f);
 
+		// The run attack on the ground hits the enemy in reach ahead.
+		SceneEnemy ahead = Enemy(Ahead(2, 0), 5);
+		Engine.Frame(1f / 60);
+		int hits = Data.self.curComboNum;
 		hud.PlayerAttactk();
 		Assert.Equal(Player.StateType.RunAttack, p.curStateType);
 		Assert.True(RunUntil(() => p.curStateType == Player.StateType.Move, 1));
+		Assert.Equal(hits + 1, Data.self.curComboNum);
+		UnityEngine.Object.Destroy(ahead.gameObject);
 
 		// On a rope the attack hits the enemies within reach in front, once each.
 		p.SetOnRopeState(true);

@@ -58,6 +58,12 @@ public class J15_CombatTest : LevelTest
 		Bullet(ShootType.ENEMY_BULLET, Ahead(3), new Vector3(0, 0, -10), false);
 		Engine.Run(0.5f);
 		Assert.Equal(hp - 1, PlayerDataMgr.instance.hpShowNum);
+		// Enemy contact hurts as a hit does, once the 2 s after the last hit are over.
+		Engine.Run(2);
+		SceneEnemy touching = Enemy(p.transform.position, 2);
+		Engine.Run(0.2f);
+		Assert.Equal(hp - 2, PlayerDataMgr.instance.hpShowNum);
+		Object.Destroy(touching.gameObject);
 
 		// The pet shoots what is in its range on the enemy layer: an obstacle breaks for 50 points.
 		Object.Instantiate(Resources.Load<GameObject>("Prefabs/Pet0"));

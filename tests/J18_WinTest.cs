@@ -15,13 +15,26 @@ public class J18_WinTest : GameTest
 		Assert.Equal(2, win._imgStars.Count(s => s.activeSelf));
 		Assert.Equal(2, Data.self.saveMissions[0]);
 		Assert.Equal(0, Data.self.savePassChapterI);
+		Assert.Equal("1", win._textLevel.text);
+
+		// A second win in the same run shows that level's own figures.
+		GameHost.Command("click GoBox");
+		GameHost.Command("click OkButtonCallback BtnOk");
+		Assert.True(RunUntil(() => GameHost.TopView() is AchievesPopupView, 2));
+		GameHost.Command("click OkButtonCallback");
+		J08_LevelSelectTest.Reach<RoleSelectView>();
+		J08_LevelSelectTest.EnterLevel(2);
+		J08_LevelSelectTest.Win();
+		Engine.Run(1);
+		Assert.Equal("2", Top<WinPopupView>()._textLevel.text);
+		Assert.Equal(1, Data.self.savePassChapterI);
 
 		Boot();
-		Assert.Equal(0, Data.self.savePassChapterI);
+		Assert.Equal(1, Data.self.savePassChapterI);
 		Assert.Equal(2, Data.self.saveMissions[0]);
 		LevelSelectView map = J08_LevelSelectTest.ToLevelSelect();
-		Assert.True(map._levesParent.Find("Level2/Button").GetComponent<AnimatedButton>().interactable);
-		Assert.False(map._levesParent.Find("Level3/Button").GetComponent<AnimatedButton>().interactable);
+		Assert.True(map._levesParent.Find("Level3/Button").GetComponent<AnimatedButton>().interactable);
+		Assert.False(map._levesParent.Find("Level4/Button").GetComponent<AnimatedButton>().interactable);
 		Assert.Empty(Engine.errors);
 	}
 }

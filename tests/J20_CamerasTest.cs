@@ -81,12 +81,14 @@ public class J20_CamerasTest : GameTest
 			intro.SetActive(true);
 		};
 		SceneManager.sceneLoaded += lay;
+		// The chosen role (kind 1) is not among the NPCs; the one after it moves up.
+		PlayerDataMgr.instance.curPlayerId = 1;
 		p = EnterFirstLevel();
-		Assert.False(npcs[0].gameObject.activeSelf);
-		Assert.Equal(new Vector3(-2, 0, 2), npcs[1].transform.position);
+		Assert.False(npcs[1].gameObject.activeSelf);
+		Assert.Equal(new Vector3(-2, 0, 2), npcs[0].transform.position);
 		Assert.Equal(new Vector3(0, 0, 2), npcs[2].transform.position);
 		Assert.True(p.curIsDisControl);
-		Assert.True(RunUntil(() => npcs[1].transform.position.z > 5, 6));
+		Assert.True(RunUntil(() => npcs[2].transform.position.z > 5, 6));
 		Assert.True(p.curIsDisControl);
 		Assert.True(RunUntil(() => GameStartMgr._instance == null, 4));
 		Assert.Equal(CameraMove.self.transform.position.x, npcCam.transform.position.x, 1);

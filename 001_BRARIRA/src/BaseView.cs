@@ -28,7 +28,8 @@ public class BaseView : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A popup hides itself after its close animation; any other view hides at once.
+	/// A popup is destroyed at the end of its close animation (the next push builds it anew); any
+	/// other view hides at once.
 	/// </summary>
 	public virtual void OnExit(BaseContext context)
 	{

@@ -640,6 +640,7 @@ public class Player : Biont
 				if (curAnimatorStateInfo.normalizedTime >= runAttacks[curAttackI].FireWithAima && curAnimatorStateInfo.IsName(string.Format("RunAttack{0:d}", curAttackI)))
                 {
 					isAttackFire = false;
+					SetAttackToEnemy(runAttacks);
 				}
 			}
 			if (curAnimatorStateInfo.normalizedTime >= 1f && curAnimatorStateInfo.IsName(string.Format("RunAttack{0:d}", curAttackI)))
@@ -1660,7 +1661,7 @@ public class Player : Biont
 
 	public override void SetReceiveAttack(int attack, Vector3 force)
 	{
-			
+		SetHurt();
 	}
 
 	public void SetReceiveForce(Vector3 force)

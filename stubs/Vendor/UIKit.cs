@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>A popup window: Open shows it at full size, Close hides it.</summary>
+/// <summary>A popup window: Open shows it at full size, Close destroys it after its close animation.</summary>
 public class Popup : MonoBehaviour
 {
 	/// <summary>Shows the popup; one still closing is hidden first, so it opens anew.</summary>
@@ -19,7 +19,7 @@ public class Popup : MonoBehaviour
 		transform.localScale = Vector3.one;
 	}
 
-	/// <summary>Plays the close animation (0.3 s of unscaled time), then hides the popup.</summary>
+	/// <summary>Plays the close animation (0.3 s of unscaled time), then destroys the popup.</summary>
 	public void Close()
 	{
 		closing = true;
@@ -35,7 +35,7 @@ public class Popup : MonoBehaviour
 			yield return null;
 		}
 		closing = false;
-		gameObject.SetActive(false);
+		Destroy(gameObject);
 	}
 }
 
