@@ -16,9 +16,11 @@ public abstract class GameTest : IDisposable
 {
 	static readonly Process server = StartServer();
 
+	// A static constructor makes the server start before the first test, not lazily when read.
 	static GameTest()
 	{
 	}
+
 	protected readonly string prefsFolder = Path.Combine(Path.GetTempPath(), "brarira-tests", Guid.NewGuid().ToString("N"));
 
 	protected GameTest()
@@ -79,23 +81,87 @@ public abstract class GameTest : IDisposable
 		return LSDK.LItemManager.Instance.GetItem((int)id);
 	}
 
-	/// <summary>Closes the sign-in popup and enters level 1 as the chapter manager loads it; gives the role.</summary>
-	protected static Player EnterFirstLevel()
+	/// <summary>Closes what opened over the start screen (sign-in, tips) and opens the role screen, as a player does.</summary>
+	protected static RoleSelectView RoleSelect()
 	{
-		RunUntil(() => GameHost.TopView() is SignPopupView);
-		GameHost.Command("key Escape");
-		ChapterMgr.self.SetLoadMainChapter(0);
-		RunUntil(() => GameHost.TopView() is MainMenuView);
+		Engine.Run(1);
+		// the promotion dialog (30% per visit in the editor) has been shown its times already
+		Data.self.curPushSdkControlBtnShowCnt = Data.self.PushSdkControlBtnShowCnt;
+		Reach<StartGameView>().StartGame();
 		Engine.Run(0.5f);
+		return Top<RoleSelectView>();
+	}
+
+	/// <summary>From the start screen (or the role screen a run returned to) through role and pet select to the level map.</summary>
+	protected static LevelSelectView ToLevelSelect()
+	{
+		(UnityEngine.Object.FindObjectOfType<RoleSelectView>() == null ? RoleSelect() : Reach<RoleSelectView>()).GoToPetSelectView();
+		PetSelectView pets = Top<PetSelectView>();
+		pets.GoToLevelSceneView();
+		if (GameHost.TopView() is WhetherContinuePopupView ask)
+		{
+			// Past the first level an unowned pet asks once; going on without it is allowed.
+			ask.SetDoneFunc();
+			pets.GoToLevelSceneView();
+		}
+		return Top<LevelSelectView>();
+	}
+
+	/// <summary>Starts a level from the map (the host lays the bare level); returns once the role runs, or a level's intro holds it.</summary>
+	protected static Player EnterLevel(int level)
+	{
+		ToLevelSelect().GoToLevel(level);
+		Assert.True(RunUntil(() => Player.self != null && Player.self.curIsDisControl));
+		Assert.True(RunUntil(() => GameStartMgr._instance != null || !Player.self.curIsDisControl));
 		return Player.self;
 	}
 
-	protected static GameObject Lay(string name, Vector3 pos, Transform parent = null)
+	/// <summary>Waits for view T, then closes with Escape what popped up over it (sign-in, tips, gift offers).</summary>
+	protected static T Reach<T>(float seconds = 10) where T : BaseView
+	{
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<T>() != null && !(GameHost.TopView() is LoadingView), seconds));
+		for (int i = 0; i < 6 && !(GameHost.TopView() is T); i++)
+		{
+			if (GameHost.TopView() is GameTipPopupView tip)
+			{
+				tip.Close();
+			}
+			else
+			{
+				GameHost.Command("key Escape");
+			}
+			Engine.Run(0.3f);
+		}
+		return Top<T>();
+	}
+
+	/// <summary>Runs the role to the level's end; the WinPoint's trigger starts the win.</summary>
+	protected static void Win()
+	{
+		// Just short of the level's end: the role runs into the WinPoint the level holds.
+		Player.self.transform.position = new Vector3(0, 0, GameHost.WinPointZ - 3);
+		Assert.True(RunUntil(() => Player.self.curStateType == Player.StateType.Win, 3));
+		Assert.True(RunUntil(() => GameHost.TopView() is WinPopupView, 8));
+	}
+
+	/// <summary>An object at the position, under the parent and on the layer if given, as the scene would hold it.</summary>
+	protected static GameObject Lay(string name, Vector3 position, Transform parent = null, string layer = "Default")
 	{
 		GameObject g = new GameObject(name);
+		g.layer = LayerMask.NameToLayer(layer);
 		g.transform.SetParent(parent);
-		g.transform.position = pos;
+		g.transform.position = position;
 		return g;
+	}
+
+	/// <summary>An obstacle on the road dz ahead of the role.</summary>
+	protected static Obstacle Obstacle(float dz)
+	{
+		GameObject g = Lay("Obstacle", Player.self.transform.position + new Vector3(0, 0.5f, dz));
+		g.AddComponent<BoxCollider>().isTrigger = true;
+		Obstacle o = g.AddComponent<Obstacle>();
+		o._curAnimator = g.AddComponent<Animator>();
+		return o;
 	}
 
 	/// <summary>Runs frames until the condition holds, for at most 20 s of real time: for answers from the server.</summary>

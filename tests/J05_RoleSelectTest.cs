@@ -1,32 +1,6 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Opens the game's screens as a player does; shared by the select and shop tests.</summary>
-static class Screens
-{
-	public static RoleSelectView RoleSelect()
-	{
-		GameTestRun.Until(() => GameHost.TopView() is SignPopupView);
-		GameHost.Command("key Escape");
-		// the promotion dialog (30% per visit in the editor) has been shown its times already
-		Data.self.curPushSdkControlBtnShowCnt = Data.self.PushSdkControlBtnShowCnt;
-		Assert.IsType<StartGameView>(GameHost.TopView()).StartGame();
-		Engine.Run(0.5f);
-		return Assert.IsType<RoleSelectView>(GameHost.TopView());
-	}
-}
-
-static class GameTestRun
-{
-	public static void Until(System.Func<bool> condition)
-	{
-		for (int i = 0; i < 300 && !condition(); i++)
-		{
-			Engine.Frame(1f / 30);
-		}
-	}
-}
-
 public class J05_RoleSelectTest : GameTest
 {
 	static int Coins => Item(ItemID.Coin).Count;
@@ -34,7 +8,7 @@ public class J05_RoleSelectTest : GameTest
 	[Fact]
 	public void J05_browse_buy_upgrade_to_max_and_ask_before_an_unowned_role()
 	{
-		RoleSelectView view = Screens.RoleSelect();
+		RoleSelectView view = RoleSelect();
 		view.ShowNextObj();
 		Assert.Equal(1, PlayerDataMgr.instance.curTempPlayerId);
 		Assert.Equal("120", view._playerAttribute._textPower.text);
@@ -80,7 +54,7 @@ public class J05_RoleSelectTest : GameTest
 	[Fact]
 	public void Too_little_currency_offers_a_charge_that_billing_refuses_unless_paid()
 	{
-		RoleSelectView view = Screens.RoleSelect();
+		RoleSelectView view = RoleSelect();
 		view.ShowNextObj();
 		view.ButtonBuyCallBack();
 		Assert.Contains("6</size>元", Top<BuyTipsPopupView>()._textTips.text);

@@ -6,7 +6,7 @@ public class J06_AwakeningTest : GameTest
 	[Fact]
 	public void J06_awakening_is_bought_once_saved_and_puts_the_awakened_model_in_the_run()
 	{
-		Screens.RoleSelect().ShowUpgrade();
+		RoleSelect().ShowUpgrade();
 		RoleUpgradeView view = Top<RoleUpgradeView>();
 		Assert.Equal("200", view.awakenPriceText.text);
 		LSDK.LItemManager.Instance.AddItem((int)ItemID.Diamond, 250);
@@ -16,7 +16,7 @@ public class J06_AwakeningTest : GameTest
 		Assert.False(view._btnAwakening.activeSelf);
 
 		Boot();
-		Screens.RoleSelect().ShowUpgrade();
+		RoleSelect().ShowUpgrade();
 		view = Top<RoleUpgradeView>();
 		Assert.False(view._btnAwakening.activeSelf);
 		Assert.True(view._imgAwaked.activeSelf);
@@ -32,7 +32,7 @@ public class J06_AwakeningTest : GameTest
 	[Fact]
 	public void Awakening_with_too_few_diamonds_is_offered_for_money_and_unpaid_leaves_the_role_as_it_was()
 	{
-		Screens.RoleSelect().ShowUpgrade();
+		RoleSelect().ShowUpgrade();
 		RoleUpgradeView view = Top<RoleUpgradeView>();
 		LSDK.LItemManager.Instance.AddItem((int)ItemID.Diamond, 150);
 		view.Awakening();

@@ -7,7 +7,7 @@ public class J07_PetTest : GameTest
 {
 	PetSelectView OpenPetSelect()
 	{
-		Screens.RoleSelect().GoToPetSelectView();
+		RoleSelect().GoToPetSelectView();
 		return Top<PetSelectView>();
 	}
 

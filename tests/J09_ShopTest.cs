@@ -12,7 +12,7 @@ public class J09_ShopTest : GameTest
 
 	LevelSelectView OpenLevelSelect()
 	{
-		Screens.RoleSelect().GoToPetSelectView();
+		RoleSelect().GoToPetSelectView();
 		Top<PetSelectView>().GoToLevelSceneView();
 		return Top<LevelSelectView>();
 	}
@@ -20,7 +20,7 @@ public class J09_ShopTest : GameTest
 	[Fact]
 	public void J09_shop_and_role_gift_grant_nothing_unpaid_and_list_the_items_once_paid()
 	{
-		RoleSelectView role = Screens.RoleSelect();
+		RoleSelectView role = RoleSelect();
 		role.ShowShop();
 		Top<ShopPopupView>().SetBuyThing(0);
 		Assert.Equal(0, Item(ItemID.Coin).Count);
@@ -88,7 +88,7 @@ public class J09_ShopTest : GameTest
 	[Fact]
 	public void Trial_role_buy_is_unpaid()
 	{
-		Screens.RoleSelect();
+		RoleSelect();
 		ContextManager.Instance.Push(new TrialRolePopupContext());
 		Top<TrialRolePopupView>().SetBuyRole();
 		Top<BuyTipsPopupView>().Buy();

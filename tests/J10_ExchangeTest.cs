@@ -6,7 +6,7 @@ public class J10_ExchangeTest : GameTest
 	[Fact]
 	public void J10_donuts_are_exchanged_for_coins_diamonds_and_a_pet_and_saved()
 	{
-		J08_LevelSelectTest.ToLevelSelect().ButtonExchangeCallBack();
+		ToLevelSelect().ButtonExchangeCallBack();
 		ExchangerPopupView ex = Top<ExchangerPopupView>();
 		Data.self.donutCount = 460;
 		int coins = Item(ItemID.Coin).Count, diamonds = Item(ItemID.Diamond).Count;
@@ -35,7 +35,7 @@ public class J10_ExchangeTest : GameTest
 	[Fact]
 	public void J10_too_few_donuts_take_nothing_and_show_tips()
 	{
-		J08_LevelSelectTest.ToLevelSelect().ButtonExchangeCallBack();
+		ToLevelSelect().ButtonExchangeCallBack();
 		ExchangerPopupView ex = Top<ExchangerPopupView>();
 		Data.self.donutCount = 299;
 		int coins = Item(ItemID.Coin).Count;

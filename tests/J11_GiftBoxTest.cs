@@ -6,8 +6,8 @@ public class J11_GiftBoxTest : GameTest
 	[Fact]
 	public void J11_gift_box_after_a_win_opens_once_and_adds_its_random_rewards()
 	{
-		J08_LevelSelectTest.EnterLevel(1);
-		J08_LevelSelectTest.Win();
+		EnterLevel(1);
+		Win();
 		int coins = Item(ItemID.Coin).Count, diamonds = Item(ItemID.Diamond).Count;
 		GameHost.Command("click GoBox");
 		AnimatedButton ok = Top<GiftBoxView>().transform.Find("BtnOk").GetComponent<AnimatedButton>();
@@ -21,7 +21,7 @@ public class J11_GiftBoxTest : GameTest
 		Assert.InRange(gotDiamonds, 2, 4);
 
 		GameHost.Command("click OkButtonCallback");
-		J08_LevelSelectTest.Reach<RoleSelectView>();
+		Reach<RoleSelectView>();
 		Assert.Equal(coins + gotCoins, Item(ItemID.Coin).Count);
 		Assert.Empty(Engine.errors);
 	}

@@ -8,16 +8,17 @@ public class J12_HudPauseTest : GameTest
 	public void J12_hud_follows_hp_and_score_and_pause_stops_continues_restarts_and_exits()
 	{
 		Data.self.savePassChapterI = 0;
-		Player p = J08_LevelSelectTest.EnterLevel(2);
+		Player p = EnterLevel(2);
 		MainMenuView hud = Top<MainMenuView>();
 		int Pips() => hud._hps.Count(h => h.activeSelf);
 		Assert.Equal(3, Pips());
 
-		Prop balloon = J08_LevelSelectTest.Lay<BoxCollider>("Balloon", p.transform.position + new Vector3(0, 0.5f, 3)).gameObject.AddComponent<Prop>();
-		balloon.GetComponent<BoxCollider>().isTrigger = true;
+		GameObject g = Lay("Balloon", p.transform.position + new Vector3(0, 0.5f, 3));
+		g.AddComponent<BoxCollider>().isTrigger = true;
+		Prop balloon = g.AddComponent<Prop>();
 		balloon.propEnum = Prop.PropEnum.Balloon;
 		balloon.effectObj = new GameObject("BalloonEffect");
-		J08_LevelSelectTest.Obstacle(6);
+		Obstacle(6);
 		Engine.Run(1.5f);
 		Assert.Equal("50", hud._textStar.text);
 		Assert.Equal(2, Pips());
@@ -49,7 +50,7 @@ public class J12_HudPauseTest : GameTest
 		Top<MainMenuView>().PauseGame();
 		Top<PauseGamePopupView>().ExitGame();
 		Top<PauseSecondPopupView>().SetDone();
-		J08_LevelSelectTest.Reach<RoleSelectView>();
+		Reach<RoleSelectView>();
 		Assert.True(Player.self == null);
 		Assert.Empty(Engine.errors);
 	}

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Enters level 1 as the level select does and lays the scene's objects near the role.</summary>
+/// <summary>Enters level 1 from the level map and lays the scene's objects near the role.</summary>
 public abstract class LevelTest : GameTest
 {
 	protected Player p;
@@ -12,22 +12,7 @@ public abstract class LevelTest : GameTest
 	{
 		// A player past the first (story) level, where the role can't be hurt.
 		Data.self.savePassChapterI = 0;
-		ChapterMgr.self.SetLoadMainChapter(0);
-		RunUntil(() => Player.self != null && Player.self.curStateType == Player.StateType.GameStart);
-		p = Player.self;
-		RunUntil(() => p.curStateType == Player.StateType.Move && !p.curIsDisControl);
-	}
-
-	protected static GameObject Lay(string name, string layer, Vector3 position, params Type[] components)
-	{
-		GameObject g = new GameObject(name);
-		g.layer = LayerMask.NameToLayer(layer);
-		g.transform.position = position;
-		foreach (Type t in components)
-		{
-			g.AddComponent(t);
-		}
-		return g;
+		p = EnterLevel(1);
 	}
 
 	/// <summary>An inactive object (its scripts wake when it is switched on), under the parent if given.</summary>
@@ -63,7 +48,7 @@ public abstract class LevelTest : GameTest
 	/// <summary>A solid box on the scene layer (wall or platform).</summary>
 	protected static GameObject Wall(Vector3 position, Vector3 size)
 	{
-		GameObject g = Lay("Wall", "Scene", position);
+		GameObject g = Lay("Wall", position, layer: "Scene");
 		g.AddComponent<BoxCollider>().size = size;
 		return g;
 	}
@@ -71,10 +56,10 @@ public abstract class LevelTest : GameTest
 	/// <summary>A scene enemy as the level holds it: capsule, body, animator with its Dead clip.</summary>
 	protected static SceneEnemy Enemy(Vector3 position, int hp, int coins = 0)
 	{
-		GameObject g = Lay("Enemy", "Enemy", position, typeof(Rigidbody), typeof(CapsuleCollider), typeof(Animator));
-		g.GetComponent<Rigidbody>().useGravity = false;
-		g.GetComponent<CapsuleCollider>().isTrigger = true;
-		g.GetComponent<Animator>().states = new[] { new Animator.State { name = "Dead", when = "StateI=1" } };
+		GameObject g = Lay("Enemy", position, layer: "Enemy");
+		g.AddComponent<Rigidbody>().useGravity = false;
+		g.AddComponent<CapsuleCollider>().isTrigger = true;
+		g.AddComponent<Animator>().states = new[] { new Animator.State { name = "Dead", when = "StateI=1" } };
 		SceneEnemy e = g.AddComponent<SceneEnemy>();
 		e.levels = new SceneEnemy.LevelClass[5];
 		for (int i = 0; i < 5; i++)

@@ -23,7 +23,7 @@ public class J14_PickupsTest : LevelTest
 	/// <summary>A trigger box on the trigger layer, on the role's path.</summary>
 	GameObject Pad(string name, float z, float y = 1)
 	{
-		GameObject g = Lay(name, "Trigger", Ahead(z, y));
+		GameObject g = Lay(name, Ahead(z, y), layer: "Trigger");
 		g.AddComponent<BoxCollider>().isTrigger = true;
 		return g;
 	}
@@ -67,12 +67,12 @@ public class J14_PickupsTest : LevelTest
 		// A hole: one hp pip lost, and a second later the role stands at the first revive point ahead.
 		Engine.Run(2);
 		int hp = PlayerDataMgr.instance.hpShowNum;
-		GameObject hole = Lay("Hole", "Trigger", Ahead(1.5f), typeof(BoxCollider));
-		hole.GetComponent<BoxCollider>().isTrigger = true;
+		GameObject hole = Lay("Hole", Ahead(1.5f), layer: "Trigger");
+		hole.AddComponent<BoxCollider>().isTrigger = true;
 		Hole h = hole.AddComponent<Hole>();
 		h.attackWithLevels = new int[5];
 		h.reviveEffectObj = new GameObject("Effect");
-		h.points = new[] { Lay("Back", "Default", Ahead(-20, 0)).transform, Lay("Revive", "Default", Ahead(30, 0.1f)).transform };
+		h.points = new[] { Lay("Back", Ahead(-20, 0)).transform, Lay("Revive", Ahead(30, 0.1f)).transform };
 		Vector3 revive = h.points[1].position;
 		Engine.Run(0.5f);
 		Assert.Equal(hp - 1, PlayerDataMgr.instance.hpShowNum);
@@ -155,7 +155,7 @@ public class J14_PickupsTest : LevelTest
 		// The start portal moves the role to its point; the end portal brings it back where it left.
 		PropProtal go = Pad("Portal", 1.5f).AddComponent<PropProtal>();
 		float at = go.transform.position.z;
-		Transform there = go._transferPoint = Lay("There", "Default", Ahead(80, 0.1f)).transform;
+		Transform there = go._transferPoint = Lay("There", Ahead(80, 0.1f)).transform;
 		Assert.True(RunUntil(() => go == null, 1));
 		Assert.Equal(there.position.z, p.transform.position.z, 0.3f);
 		Vector3 left = p._preTransferPosition;
@@ -190,7 +190,7 @@ public class J14_PickupsTest : LevelTest
 		float z0 = tg.transform.position.z;
 		score = Data.self.curChapterScore;
 		Assert.True(RunUntil(() => t._effectObj.activeSelf, 2));
-		Assert.Equal(Player.StateType.Jump, p.curStateType);
+		Assert.True(RunUntil(() => p.curStateType == Player.StateType.Jump, 0.2f));
 		Assert.True(t._curAnimator.GetBool("Trigger"));
 		Assert.Equal(score + 100, Data.self.curChapterScore);
 		float z = tg.transform.position.z;

@@ -7,10 +7,10 @@ public class J15_CombatTest : LevelTest
 	/// <summary>A bullet of the given kind at the position, moving with the velocity.</summary>
 	static Shoot Bullet(ShootType kind, Vector3 position, Vector3 velocity, bool trigger = true)
 	{
-		GameObject g = Lay("Bullet", "Bullet", position, typeof(Rigidbody), typeof(SphereCollider));
-		g.GetComponent<Rigidbody>().useGravity = false;
+		GameObject g = Lay("Bullet", position, layer: "Bullet");
+		g.AddComponent<Rigidbody>().useGravity = false;
 		g.GetComponent<Rigidbody>().velocity = velocity;
-		g.GetComponent<SphereCollider>().radius = 0.2f;
+		g.AddComponent<SphereCollider>().radius = 0.2f;
 		g.GetComponent<SphereCollider>().isTrigger = trigger;
 		Shoot s = g.AddComponent<Shoot>();
 		s._shootType = kind;
@@ -19,10 +19,10 @@ public class J15_CombatTest : LevelTest
 
 	static Obstacle Rock(Vector3 position)
 	{
-		GameObject rock = Lay("Obstacle", "Enemy", position, typeof(SphereCollider), typeof(Animator));
-		rock.GetComponent<SphereCollider>().isTrigger = true;
+		GameObject rock = Lay("Obstacle", position, layer: "Enemy");
+		rock.AddComponent<SphereCollider>().isTrigger = true;
 		Obstacle o = rock.AddComponent<Obstacle>();
-		o._curAnimator = rock.GetComponent<Animator>();
+		o._curAnimator = rock.AddComponent<Animator>();
 		o._deadEffectObj = new GameObject("Effect");
 		o._collideAcs = new AudioClip[0];
 		return o;

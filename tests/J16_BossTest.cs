@@ -19,11 +19,11 @@ public class J16_BossTest : LevelTest
 	{
 		GameObject holder = new GameObject("Bosses");
 		holder.SetActive(false);
-		GameObject g = Lay("SuperPig", "Boss", Vector3.zero, typeof(Rigidbody), typeof(SphereCollider), typeof(Animator));
+		GameObject g = Lay("SuperPig", Vector3.zero, layer: "Boss");
 		g.transform.SetParent(holder.transform, false);
-		g.GetComponent<Rigidbody>().isKinematic = true;
-		g.GetComponent<SphereCollider>().isTrigger = true;
-		Animator a = g.GetComponent<Animator>();
+		g.AddComponent<Rigidbody>().isKinematic = true;
+		g.AddComponent<SphereCollider>().isTrigger = true;
+		Animator a = g.AddComponent<Animator>();
 		a.states = new[]
 		{
 			new Animator.State { name = "Idle", when = "State=1" },
@@ -44,8 +44,8 @@ public class J16_BossTest : LevelTest
 	[Fact]
 	public void J16_boss_intro_runs_boss_attacks_every_3s_is_hit_leaves_and_the_level_is_won()
 	{
-		GameObject trigger = Lay("BossTrigger", "Trigger", Ahead(1.5f), typeof(BoxCollider));
-		trigger.GetComponent<BoxCollider>().isTrigger = true;
+		GameObject trigger = Lay("BossTrigger", Ahead(1.5f), layer: "Trigger");
+		trigger.AddComponent<BoxCollider>().isTrigger = true;
 		trigger.AddComponent<BossTrigger>()._bossObj = SuperPig();
 		Assert.True(RunUntil(() => Boss_SuperPig._instance != null, 1));
 		Boss_SuperPig boss = Boss_SuperPig._instance;
@@ -74,15 +74,15 @@ public class J16_BossTest : LevelTest
 		Assert.Equal(2, attacks);
 		Assert.Equal(p.transform.position.z + 10, boss.transform.position.z - boss._offect.z, 0.5f);
 
-		GameObject bullet = Lay("Bullet", "Bullet", boss.transform.position, typeof(Rigidbody), typeof(SphereCollider));
-		bullet.GetComponent<Rigidbody>().useGravity = false;
-		bullet.GetComponent<SphereCollider>().isTrigger = true;
+		GameObject bullet = Lay("Bullet", boss.transform.position, layer: "Bullet");
+		bullet.AddComponent<Rigidbody>().useGravity = false;
+		bullet.AddComponent<SphereCollider>().isTrigger = true;
 		bullet.AddComponent<Shoot>()._shootType = ShootType.PLAYER_BULLET;
 		Engine.Run(0.2f);
 		Assert.True(boss._hurtEffect.activeSelf);
 
-		GameObject end = Lay("BossEnd", "Trigger", boss.transform.position, typeof(BoxCollider));
-		end.GetComponent<BoxCollider>().isTrigger = true;
+		GameObject end = Lay("BossEnd", boss.transform.position, layer: "Trigger");
+		end.AddComponent<BoxCollider>().isTrigger = true;
 		end.GetComponent<BoxCollider>().size = new Vector3(10, 10, 1);
 		end.AddComponent<BossStartDisappearTrigger>();
 		Assert.True(RunUntil(() => boss == null, 3));
@@ -106,8 +106,8 @@ public class J16_BossTest : LevelTest
 
 	static GameObject RoadTrigger(BossRoad road, BossRoadTrigger.BossRoadTirggerType type, Vector3 position)
 	{
-		GameObject g = Lay("BossRoadTrigger", "Trigger", position, typeof(BoxCollider));
-		g.GetComponent<BoxCollider>().isTrigger = true;
+		GameObject g = Lay("BossRoadTrigger", position, layer: "Trigger");
+		g.AddComponent<BoxCollider>().isTrigger = true;
 		g.GetComponent<BoxCollider>().size = new Vector3(20, 4, 0.5f);
 		BossRoadTrigger t = g.AddComponent<BossRoadTrigger>();
 		t._roadType = type;
@@ -149,7 +149,7 @@ public class J16_BossTest : LevelTest
 		road._roads = new List<Transform>();
 		for (int i = 0; i < 3; i++)
 		{
-			road._roads.Add(Lay("Piece", "Scene", Ahead(20 * i, -1)).transform);
+			road._roads.Add(Lay("Piece", Ahead(20 * i, -1), layer: "Scene").transform);
 		}
 		Transform first = road._roads[0];
 		float z0 = first.position.z;

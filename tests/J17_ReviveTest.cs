@@ -9,9 +9,9 @@ public class J17_ReviveTest : GameTest
 	{
 		for (int i = 0; i < 3; i++)
 		{
-			J08_LevelSelectTest.Obstacle(3 + 15 * i);
+			Obstacle(3 + 15 * i);
 		}
-		RelivePopupView relive = J08_LevelSelectTest.Reach<RelivePopupView>(15);
+		RelivePopupView relive = Reach<RelivePopupView>(15);
 		Assert.Equal(Player.StateType.Dead, Player.self.curStateType);
 		return relive;
 	}
@@ -20,7 +20,7 @@ public class J17_ReviveTest : GameTest
 	public void J17_dead_role_revives_for_50_diamonds_and_giving_up_returns_to_role_select()
 	{
 		Data.self.savePassChapterI = 0;
-		J08_LevelSelectTest.EnterLevel(1);
+		EnterLevel(1);
 		LSDK.LItemManager.Instance.AddItem((int)ItemID.Diamond, 60);
 		int diamonds = Item(ItemID.Diamond).Count;
 		Die().Relive();
@@ -33,7 +33,7 @@ public class J17_ReviveTest : GameTest
 		Assert.True(Player.self.transform.position.z > z + 10);
 
 		Die().Close();
-		J08_LevelSelectTest.Reach<RoleSelectView>();
+		Reach<RoleSelectView>();
 		Assert.Empty(Engine.errors);
 	}
 
@@ -41,7 +41,7 @@ public class J17_ReviveTest : GameTest
 	public void J17_too_few_diamonds_go_to_unpaid_billing_and_video_needs_an_ad()
 	{
 		Data.self.savePassChapterI = 0;
-		J08_LevelSelectTest.EnterLevel(1);
+		EnterLevel(1);
 		int diamonds = Item(ItemID.Diamond).Count;
 		Assert.True(diamonds < 50);
 		RelivePopupView relive = Die();

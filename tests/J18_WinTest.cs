@@ -7,8 +7,8 @@ public class J18_WinTest : GameTest
 	[Fact]
 	public void J18_win_counts_stars_saves_progress_and_opens_the_next_level()
 	{
-		J08_LevelSelectTest.EnterLevel(1);
-		J08_LevelSelectTest.Win();
+		EnterLevel(1);
+		Win();
 		WinPopupView win = Top<WinPopupView>();
 		Engine.Run(2);
 		// One star for the clear, one for full hp; 0 points is under the 1000 of the score star.
@@ -22,9 +22,9 @@ public class J18_WinTest : GameTest
 		GameHost.Command("click OkButtonCallback BtnOk");
 		Assert.True(RunUntil(() => GameHost.TopView() is AchievesPopupView, 2));
 		GameHost.Command("click OkButtonCallback");
-		J08_LevelSelectTest.Reach<RoleSelectView>();
-		J08_LevelSelectTest.EnterLevel(2);
-		J08_LevelSelectTest.Win();
+		Reach<RoleSelectView>();
+		EnterLevel(2);
+		Win();
 		Engine.Run(1);
 		Assert.Equal("2", Top<WinPopupView>()._textLevel.text);
 		Assert.Equal(1, Data.self.savePassChapterI);
@@ -32,7 +32,7 @@ public class J18_WinTest : GameTest
 		Boot();
 		Assert.Equal(1, Data.self.savePassChapterI);
 		Assert.Equal(2, Data.self.saveMissions[0]);
-		LevelSelectView map = J08_LevelSelectTest.ToLevelSelect();
+		LevelSelectView map = ToLevelSelect();
 		Assert.True(map._levesParent.Find("Level3/Button").GetComponent<AnimatedButton>().interactable);
 		Assert.False(map._levesParent.Find("Level4/Button").GetComponent<AnimatedButton>().interactable);
 		Assert.Empty(Engine.errors);

@@ -26,7 +26,7 @@ public class J19_GuideLinesTest : GameTest
 	[Fact]
 	public void J19_spring_flings_the_role_along_its_path_once()
 	{
-		p = EnterFirstLevel();
+		p = EnterLevel(1);
 		SpringPath path = LayPath<SpringPath>(10, new Vector3(0, 0, 0.1f), new Vector3(0, 4, 10), new Vector3(0, 1, 20));
 		GameObject point = path.pathPointTFs[0].gameObject;
 		Spring spring = point.AddComponent<Spring>();
@@ -54,7 +54,7 @@ public class J19_GuideLinesTest : GameTest
 	[Fact]
 	public void J19_launch_pad_hides_the_role_then_flings_it()
 	{
-		p = EnterFirstLevel();
+		p = EnterLevel(1);
 		SpringPath path = LayPath<SpringPath>(10, new Vector3(0, 1, 5), new Vector3(0, 6, 15), new Vector3(0, 1, 25));
 		GameObject pad = new GameObject("Pad");
 		pad.SetActive(false);
@@ -88,7 +88,7 @@ public class J19_GuideLinesTest : GameTest
 	[Fact]
 	public void J19_rope_carries_the_role_and_coin_path_spawns_coins()
 	{
-		p = EnterFirstLevel();
+		p = EnterLevel(1);
 		RopePath rope = LayPath<RopePath>(5, new Vector3(0, 1.5f, -2), new Vector3(0, 1.5f, 3), new Vector3(0, 3, 10));
 		rope.gameObject.SetActive(true);
 		Engine.Run(0.5f);

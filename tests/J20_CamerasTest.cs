@@ -33,7 +33,7 @@ public class J20_CamerasTest : GameTest
 	[Fact]
 	public void J20_main_camera_follows_the_role_and_triggers_change_its_offset()
 	{
-		p = EnterFirstLevel();
+		p = EnterLevel(1);
 		CameraMove cam = MainCamera(out Vector3 offset);
 		p.SetGameStartRapidly();
 		LayTrigger(new Vector3(0, 1, 12), new Vector3(4, 1, 0), true);
@@ -82,8 +82,9 @@ public class J20_CamerasTest : GameTest
 		};
 		SceneManager.sceneLoaded += lay;
 		// The chosen role (kind 1) is not among the NPCs; the one after it moves up.
+		LSDK.LItemManager.Instance.AddItem((int)ItemID.Player2, 1);
 		PlayerDataMgr.instance.curPlayerId = 1;
-		p = EnterFirstLevel();
+		p = EnterLevel(1);
 		Assert.False(npcs[1].gameObject.activeSelf);
 		Assert.Equal(new Vector3(-2, 0, 2), npcs[0].transform.position);
 		Assert.Equal(new Vector3(0, 0, 2), npcs[2].transform.position);
@@ -101,7 +102,7 @@ public class J20_CamerasTest : GameTest
 	[Fact]
 	public void J20_scripted_cameras_run_their_steps()
 	{
-		p = EnterFirstLevel();
+		p = EnterLevel(1);
 		CameraMove main = MainCamera(out _);
 
 		GameObject black = Lay("Black", Vector3.zero);

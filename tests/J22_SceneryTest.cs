@@ -23,7 +23,7 @@ public class J22_SceneryTest : GameTest
 	[Fact]
 	public void J22_chunks_recycle_ahead_and_backgrounds_scroll()
 	{
-		p = EnterFirstLevel();
+		p = EnterLevel(1);
 		GameObject inf = Lay("Infinite", new Vector3(0, 1, 20));
 		inf.SetActive(false);
 		InfiniteScene scene = inf.AddComponent<InfiniteScene>();
@@ -69,7 +69,7 @@ public class J22_SceneryTest : GameTest
 	[Fact]
 	public void J22_progress_bar_marks_attack_points_and_follows_the_role()
 	{
-		p = EnterFirstLevel();
+		p = EnterLevel(1);
 		Transform modes = Lay("AttackModes", Vector3.zero).transform;
 		Lay("ModePoint", new Vector3(0, 0, 30), Lay("Mode0", Vector3.zero, modes).transform);
 		Lay("ModePoint", new Vector3(0, 0, 90), Lay("Mode1", Vector3.zero, modes).transform);
