@@ -68,6 +68,11 @@ public class J09_ShopTest : GameTest
 		level.SetToPetPackage();
 		Top<PetGiftPopupView>().Buy();
 		Assert.Equal(0, Item(ItemID.Diamond).Count + Item(ItemID.Coin).Count + Item(ItemID.Pet1).Count);
+		ContextManager.Instance.Push(new TrialRolePopupContext());
+		Top<TrialRolePopupView>().SetBuyRole();
+		Top<BuyTipsPopupView>().Buy();
+		Assert.Equal(0, Item(ItemID.Player4).Count);
+		Top<TrialRolePopupView>().Close();
 
 		LBilling.testPays = true;
 		Top<PetGiftPopupView>().Buy();
@@ -83,17 +88,5 @@ public class J09_ShopTest : GameTest
 		level.OnClickToBuyMonth();
 		Top<BuyMonthGiftPopupView>().Buy();
 		Assert.True(LMonthGiftManager.GetIsMonthGiftHasBuy());
-	}
-
-	[Fact]
-	public void Trial_role_buy_is_unpaid()
-	{
-		RoleSelect();
-		ContextManager.Instance.Push(new TrialRolePopupContext());
-		Top<TrialRolePopupView>().SetBuyRole();
-		Top<BuyTipsPopupView>().Buy();
-		Assert.Equal(0, Item(ItemID.Player4).Count);
-		Top<TrialRolePopupView>().Close();
-		Top<RoleSelectView>();
 	}
 }

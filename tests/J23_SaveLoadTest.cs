@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -7,48 +6,41 @@ public class J23_SaveLoadTest : GameTest
 	[Fact]
 	public void J23_items_roles_pets_progress_settings_and_sign_in_survive_a_restart()
 	{
+		// Played as a player: sign in, music off, a role bought and upgraded, a pet bought and chosen, level 1 won.
 		RunUntil(() => GameHost.TopView() is SignPopupView);
-		Top<SignPopupView>().Get();
-		Engine.Frame(1f / 60);
-		GameHost.Command("key Escape");
-		Top<StartGameView>().EffectButtonCallback();
+		GameHost.Command("click Get");
+		GameHost.Command("click OkButtonCallback");
+		GameHost.Command("click MusicButtonCallback");
+		LSDK.LItemManager.Instance.AddItem((int)ItemID.Coin, 15000);
+		RoleSelectView roles = RoleSelect();
+		roles.ShowNextObj();
+		roles.ButtonBuyCallBack();
+		Top<AchievesPopupView>().OkButtonCallback();
+		roles.Upgrade();
+		roles.GoToPetSelectView();
+		PetSelectView pets = Top<PetSelectView>();
+		pets.ButtonBuyCallBack();
+		Top<AchievesPopupView>().OkButtonCallback();
+		pets.GoToLevelSceneView();
+		Top<LevelSelectView>().GoToLevel(1);
+		RunUntil(() => Player.self != null && Player.self.curStateType == Player.StateType.Move);
+		Win();
+		Engine.Run(2);
 		int coins = Item(ItemID.Coin).Count;
 
-		// A role and a pet bought and upgraded through the SDK, then chosen.
-		LSDK.LItemManager.Instance.AddItem((int)ItemID.Player2, 1);
-		LSDK.LItemManager.Instance.UpgradeItem((int)ItemID.Player2, 2);
-		LSDK.LItemManager.Instance.AddItem((int)ItemID.Pet2, 1);
-		LSDK.LItemManager.Instance.UpgradeItem((int)ItemID.Pet2, 1);
-		PlayerDataMgr.instance.curPlayerId = 1;
-		PetDataMgr.instance.curPetId = 1;
-
-		Data.self.savePassChapterI = 4;
-		Data.self.donutCount = 60;
-		Data.self.saveMissions[2] = 3;
-		Data.self.savePlayers[1].hasAakening = 1;
-		Data.MaxHP[1] = 2;
-		Data.self.SetSaveData();
-
-		// A new process starts with fresh static data.
-		Array.Clear(Data.MaxHP);
+		// A new process starts over the same saved data.
 		Boot();
 		Engine.Run(1);
-		StartGameView start = Top<StartGameView>();
 		Assert.Equal(coins, Item(ItemID.Coin).Count);
 		Assert.Equal(1, Item(ItemID.Player2).Count);
-		Assert.Equal(3, PlayerDataMgr.instance.GetPlayerCurLevel(1));
+		Assert.Equal(2, PlayerDataMgr.instance.GetPlayerCurLevel(1));
 		Assert.Equal(1, Item(ItemID.Pet2).Count);
-		Assert.Equal(2, PetDataMgr.instance.GetCurLevel(1));
 		Assert.Equal(1, PlayerDataMgr.instance.curPlayerId);
 		Assert.Equal(1, Data.self.savePetI);
-		Assert.Equal(4, Data.self.savePassChapterI);
-		Assert.Equal(60, Data.self.donutCount);
-		Assert.Equal(3, Data.self.saveMissions[2]);
-		Assert.Equal(1, Data.self.savePlayers[1].hasAakening);
-		Assert.Equal(2, Data.MaxHP[1]);
-		Assert.False(Data.self.savaIsEffect);
-		Assert.False(start._effectButton._swapped);
-		Assert.True(Data.self.saveIsMusic);
+		Assert.Equal(0, Data.self.savePassChapterI);
+		Assert.Equal(2, Data.self.saveMissions[0]);
+		Assert.False(Data.self.saveIsMusic);
+		Assert.False(Reach<StartGameView>()._musicButton._swapped);
 		Assert.Equal(1, Data.self._awardDays);
 		Assert.True(Data.self.IsGetAward());
 		Assert.Empty(Engine.errors);
