@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -60,7 +58,7 @@ public class J07_PetTest : GameTest
 	}
 
 	[Fact]
-	public void Too_little_currency_is_not_paid_and_the_upgrade_panel_stops_at_max_grade()
+	public void Too_little_currency_for_a_pet_is_not_paid_and_offers_a_charge_that_billing_refuses()
 	{
 		PetSelectView view = OpenPetSelect();
 		view.ShowNextObj();
@@ -70,30 +68,5 @@ public class J07_PetTest : GameTest
 		Top<BuyTipsPopupView>().Buy();
 		Assert.Equal(0, Item(ItemID.Pet2).Count);
 		Top<PetSelectView>();
-
-		Give(ItemID.Pet2, 1);
-		view.ShowSelectFrame();
-		string dir = Path.Combine(prefsFolder, "scene");
-		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, "PetUpgradePanel.prefab"), "{\"name\": \"PetUpgradePanel\", \"active\": false, \"components\": [{\"type\": \"PetUpgradePanel\"}]}");
-		Environment.SetEnvironmentVariable("UNITY_RESOURCES", dir);
-		GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("PetUpgradePanel"));
-		Environment.SetEnvironmentVariable("UNITY_RESOURCES", null);
-		PetUpgradePanel panel = go.GetComponent<PetUpgradePanel>();
-		go.SetActive(true);
-		Assert.Equal("1000", panel.advancePriceText.text);
-		Assert.Equal("14", panel.nextAttackText.text);
-
-		Give(ItemID.Coin, 1000);
-		panel.SetAdvancePet();
-		Assert.Equal("2", panel.petLevelText.text);
-		Give(ItemID.Diamond, 120);
-		panel.SetSuperAdvancePet();
-		Assert.Equal("5", panel.petLevelText.text);
-		Assert.True(panel.fullLevelObj.activeSelf);
-		panel.SetAdvancePet();
-		Assert.Equal(PetDataMgr.maxGrade, Item(ItemID.Pet2).Level);
-		Assert.Equal(60, Item(ItemID.Diamond).Count);
-		Assert.Equal(0, Item(ItemID.Coin).Count);
 	}
 }

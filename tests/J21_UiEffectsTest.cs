@@ -1,54 +1,65 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class J21_UiEffectsTest : GameTest
 {
-	/// <summary>Lays UI written as a prefab file (single quotes for JSON quotes), as the scene would hold it.</summary>
-	GameObject LayPrefab(string name, string json)
+	/// <summary>A UI object under the parent, inactive if asked, with the component T (its own RectTransform for that).</summary>
+	static T Ui<T>(string name, Transform parent, bool active = true) where T : Component
 	{
-		string dir = Path.Combine(prefsFolder, "res");
-		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, name + ".prefab"), json.Replace('\'', '"'));
-		Environment.SetEnvironmentVariable("UNITY_RESOURCES", dir);
-		GameObject prefab = Resources.Load<GameObject>(name);
-		Environment.SetEnvironmentVariable("UNITY_RESOURCES", null);
-		GameObject g = UnityEngine.Object.Instantiate(prefab);
-		g.transform.SetParent(UIDataMgr.Instance.transform, false);
-		return g;
-	}
-
-	static string Node(string name, string components, string more = "")
-	{
-		return "{'name': '" + name + "', " + more + "'components': [{'type': 'RectTransform'}, " + components + "]}";
+		GameObject g = new GameObject(name);
+		g.AddComponent<RectTransform>();
+		g.SetActive(active);
+		g.transform.SetParent(parent, false);
+		return g.GetComponent<T>() ?? g.AddComponent<T>();
 	}
 
 	[Fact]
 	public void J21_effects_move_fade_and_hide_over_time()
 	{
-		GameObject root = LayPrefab("J21Effects", "{'name': 'Effects', 'components': [{'type': 'RectTransform'}], 'children': [" + string.Join(",",
-			Node("Move", "{'type': 'DoMove', 'fields': {'addLocalMoveV3': [0, 100, 0], 'time': 1}}"),
-			Node("Rect", "{'type': 'DoMoveRect', 'fields': {'GoalV3': [50, 0, 0], 'Time': 1, 'isUnscaled': true}}"),
-			Node("Appear", "{'type': 'DoMoveRectAppear', 'fields': {'GoalV3': [0, -50, 0], 'Time': 0.5, 'delay': 0.5}}"),
-			Node("Rotate", "{'type': 'DoRotate', 'fields': {'RotateV3': [0, 0, 180], 'time': 1}}"),
-			Node("Scale", "{'type': 'DoScale', 'fields': {'ScaleV3': [2, 2, 2], 'Time': 1, 'isUnscaled': true}}"),
-			Node("Color", "{'type': 'Image'}, {'type': 'DoImageColor', 'fields': {'toColor': [1, 0, 0, 1], 'time': 1}}"),
-			Node("Fade", "{'type': 'Image'}, {'type': 'DelayFade', 'fields': {'endColor': 0, 'delayTime': 0.5}}"),
-			Node("Hide", "{'type': 'DelayHide', 'fields': {'delayTime': 0.5}}"),
-			Node("Destroy", "{'type': 'DelayDestroy', 'fields': {'delayTime': 0.5}}"),
-			Node("Auto", "{'type': 'AutoDestroy', 'fields': {'duration': 0.5}}"),
-			Node("Spin", "{'type': 'NewAutoRotate', 'fields': {'m_speed': 90, 'm_axis': ['Z']}}"),
-			Node("Fps", "{'type': 'example'}"),
-			Node("Spark", "{'type': 'ParticleSystem', 'fields': {'duration': 0.5, 'loop': false}}, {'type': 'ParticleAutoDestroy', 'fields': {'TargetObj': '#Spark', 'isOnlyHide': true}}"),
-			Node("Steps", "{'type': 'MoveParent', 'fields': {'moveSteps': [{'Obj': '#Steps/A', 'isHideWithDelayTime': true, 'hideDelayTime': 0.5}, {'Obj': '#Steps/B'}]}}",
-				"'children': [{'name': 'A', 'active': false}, {'name': 'B', 'active': false}], "),
-			Node("Panel", "{'type': 'PanelMove', 'fields': {'travelTF': ['#Panel/P'], 'initV3': [[0, -300, 0]], 'endV3': [[0, 0, 0]], 'moveSpeed': 0.5}}",
-				"'children': [{'name': 'P', 'position': [0, -300, 0], 'components': [{'type': 'RectTransform'}]}], "),
-			Node("Jump", "{'type': 'JumpBtnMove', 'fields': {'JumpRTF': '#Jump', 'InitPos': [0, -200, 0], 'EndPos': [0, 0, 0], 'moveSpeed': 0.5}}")) + "]}");
-		Func<string, Transform> at = path => root.transform.Find(path);
-		root.GetComponentInChildren<JumpBtnMove>().ShowThisTF();
+		Transform r = Ui<RectTransform>("Effects", UIDataMgr.Instance.transform, false);
+		Ui<DoMove>("Move", r).addLocalMoveV3 = new Vector3(0, 100, 0);
+		DoMoveRect rect = Ui<DoMoveRect>("Rect", r);
+		rect.GoalV3 = new Vector3(50, 0, 0);
+		rect.isUnscaled = true;
+		DoMoveRectAppear appear = Ui<DoMoveRectAppear>("Appear", r);
+		appear.GoalV3 = new Vector3(0, -50, 0);
+		appear.Time = appear.delay = 0.5f;
+		Ui<DoRotate>("Rotate", r).RotateV3 = new Vector3(0, 0, 180);
+		DoScale scale = Ui<DoScale>("Scale", r);
+		scale.ScaleV3 = new Vector3(2, 2, 2);
+		scale.isUnscaled = true;
+		Ui<Image>("Color", r).gameObject.AddComponent<DoImageColor>().toColor = Color.red;
+		Ui<Image>("Fade", r).gameObject.AddComponent<DelayFade>().delayTime = 0.5f;
+		Ui<DelayHide>("Hide", r).delayTime = 0.5f;
+		Ui<DelayDestroy>("Destroy", r).delayTime = 0.5f;
+		Ui<AutoDestroy>("Auto", r).duration = 0.5f;
+		NewAutoRotate spin = Ui<NewAutoRotate>("Spin", r);
+		spin.m_speed = 90;
+		spin.m_axis = new[] { Axis.Z };
+		Ui<example>("Fps", r);
+		ParticleAutoDestroy spark = Ui<ParticleAutoDestroy>("Spark", r);
+		spark.isOnlyHide = true;
+		spark.GetComponent<ParticleSystem>().duration = 0.5f;
+		spark.GetComponent<ParticleSystem>().loop = false;
+		MoveParent steps = Ui<MoveParent>("Steps", r);
+		steps.moveSteps = new[]
+		{
+			new MoveParent.MoveStep { Obj = Ui<RectTransform>("A", steps.transform, false).gameObject, isHideWithDelayTime = true, hideDelayTime = 0.5f },
+			new MoveParent.MoveStep { Obj = Ui<RectTransform>("B", steps.transform, false).gameObject },
+		};
+		PanelMove panel = Ui<PanelMove>("Panel", r);
+		panel.travelTF = new[] { Ui<RectTransform>("P", panel.transform) };
+		panel.initV3 = new[] { panel.travelTF[0].localPosition = new Vector3(0, -300, 0) };
+		panel.endV3 = new[] { Vector3.zero };
+		panel.moveSpeed = 0.5f;
+		JumpBtnMove jump = Ui<JumpBtnMove>("Jump", r);
+		jump.JumpRTF = (RectTransform)jump.transform;
+		jump.moveSpeed = 0.5f;
+		r.gameObject.SetActive(true);
+		Func<string, Transform> at = path => r.Find(path);
+		jump.ShowThisTF();
 
 		Engine.Run(0.4f);
 		Assert.Equal(Vector3.zero, ((RectTransform)at("Appear")).anchoredPosition3D);
@@ -79,7 +90,7 @@ public class J21_UiEffectsTest : GameTest
 		Time.timeScale = 0;
 		at("Rect").gameObject.SetActive(true);
 		at("Move").gameObject.SetActive(true);
-		root.GetComponentInChildren<PanelMove>().hideThisTF();
+		panel.hideThisTF();
 		Engine.Run(1f);
 		Assert.Equal(50f, ((RectTransform)at("Rect")).anchoredPosition3D.x, 1);
 		Assert.Equal(Vector3.zero, at("Move").localPosition);
@@ -93,19 +104,35 @@ public class J21_UiEffectsTest : GameTest
 	[Fact]
 	public void J21_widgets_show_count_and_close_what_their_scripts_say()
 	{
-		GameObject root = LayPrefab("J21Widgets", "{'name': 'Widgets', 'components': [{'type': 'RectTransform'}], 'children': [" + string.Join(",",
-			Node("Mask", "{'type': 'Btnmask', 'fields': {'lightMask': ['#Mask/L0', '#Mask/L1'], 'intervalTime': 0.1, 'lightFlashTime': 2}}",
-				"'children': [{'name': 'L0', 'active': false, 'components': [{'type': 'Image'}]}, {'name': 'L1', 'active': false, 'components': [{'type': 'Image'}]}], "),
-			Node("Number", "{'type': 'UINumber', 'fields': {'Ymove': 50, 'showTime': 0.5, 'deadTime': 0.5}}"),
-			Node("Success", "{'type': 'UpgradeSuccess', 'fields': {'successEffect': '#Success/E', 'left': '#Success/L', 'right': '#Success/R'}}",
-				"'children': [" + Node("E", "", "'active': false, ").Replace(", ]", "]") + "," + Node("L", "", "'active': false, ").Replace(", ]", "]") + "," + Node("R", "", "'active': false, ").Replace(", ]", "]") + "], "),
-			Node("Coins", "{'type': 'Text'}, {'type': 'ItemListener', 'fields': {'m_labelNumber': '#Coins', 'm_itmeID': 'Coin'}}"),
-			Node("Gain", "{'type': 'GainThingItem'}"),
-			Node("Like", "{'type': 'UIShowLike', 'fields': {'likesGroup': 6}}"),
-			Node("Plot", "{'type': 'PlotDialogueMgr', 'fields': {'dialoguesSprite': ['Plot/A', 'Plot/B']}}"),
-			Node("Tip", "{'type': 'TipMessage'}", "'active': false, ")) + "]}");
-		Func<string, Transform> at = path => root.transform.Find(path);
-		UpgradeSuccess success = root.GetComponentInChildren<UpgradeSuccess>();
+		Transform r = Ui<RectTransform>("Widgets", UIDataMgr.Instance.transform, false);
+		Btnmask mask = Ui<Btnmask>("Mask", r);
+		mask.lightMask = new[] { Ui<Image>("L0", mask.transform, false), Ui<Image>("L1", mask.transform, false) };
+		UINumber number = Ui<UINumber>("Number", r);
+		number.Ymove = 50;
+		number.showTime = number.deadTime = 0.5f;
+		UpgradeSuccess success = Ui<UpgradeSuccess>("Success", r);
+		success.successEffect = Ui<RectTransform>("E", success.transform, false);
+		success.left = Ui<RectTransform>("L", success.transform, false);
+		success.right = Ui<RectTransform>("R", success.transform, false);
+		Text coins = Ui<Text>("Coins", r);
+		ItemListener listener = coins.gameObject.AddComponent<ItemListener>();
+		listener.m_labelNumber = coins;
+		listener.m_itmeID = ItemID.Coin;
+		GainThingItem gain = Ui<GainThingItem>("Gain", r);
+		gain.thingImg = gain.gameObject.AddComponent<Image>();
+		gain.thingInfo = gain.gameObject.AddComponent<Text>();
+		UIShowLike like = Ui<UIShowLike>("Like", r);
+		like.likesGroup = Array.ConvertAll(new int[6], i => Ui<Image>("L" + i, like.transform));
+		like.likeBg = Ui<Image>("Bg", like.transform, false);
+		PlotDialogueMgr plot = Ui<PlotDialogueMgr>("Plot", r);
+		plot.dialoguesSprite = new[] { new Sprite(), new Sprite() };
+		plot.curDialogueImg = plot.gameObject.AddComponent<Image>();
+		TipMessage tip = Ui<TipMessage>("Tip", r, false);
+		tip.messageText = tip.gameObject.AddComponent<Text>();
+		tip.SureBtnText = tip.gameObject.AddComponent<Text>();
+		tip.buyByDiamondBtn = Ui<Button>("Diamond", tip.transform);
+		r.gameObject.SetActive(true);
+		Func<string, Transform> at = path => r.Find(path);
 
 		MessageController.SetShowMessage("hello", Color.red);
 		Text message = Array.Find(UIDataMgr.Instance.GetComponentsInChildren<Text>(), t => t.text == "hello");
@@ -129,22 +156,17 @@ public class J21_UiEffectsTest : GameTest
 		Assert.False(success.gameObject.activeSelf);
 		Assert.True(RunUntil(() => !message, 1));
 
-		Text coins = at("Coins").GetComponent<Text>();
 		Assert.Equal(Item(ItemID.Coin).Count.ToString(), coins.text);
 		LSDK.LItemManager.Instance.AddItem((int)ItemID.Coin, 25);
 		Assert.Equal(Item(ItemID.Coin).Count.ToString(), coins.text);
-		GainThingItem gain = root.GetComponentInChildren<GainThingItem>();
 		gain.SetInfo((int)ItemID.Coin, 25);
 		Assert.Equal(Item(ItemID.Coin).name + "\nx25", gain.thingInfo.text);
-		UIShowLike like = root.GetComponentInChildren<UIShowLike>();
 		like.ShowLikeByLevel(9);
 		Assert.True(like.likeBg.gameObject.activeSelf);
 		Assert.Equal(new[] { false, false, false, false, false, true }, Array.ConvertAll(like.likesGroup, i => i.gameObject.activeSelf));
-		PlotDialogueMgr plot = root.GetComponentInChildren<PlotDialogueMgr>();
 		plot.showDilogue(1);
 		Assert.Same(plot.dialoguesSprite[1], plot.curDialogueImg.sprite);
 
-		TipMessage tip = root.GetComponentInChildren<TipMessage>(true);
 		bool bought = false, refused = false;
 		tip.showTips("buy?", () => bought = true, () => refused = true);
 		Assert.True(tip.gameObject.activeSelf);
@@ -165,18 +187,40 @@ public class J21_UiEffectsTest : GameTest
 		LSDK.LItemManager.Instance.AddItem((int)ItemID.Pet1, 1);
 		LSDK.LItemManager.Instance.AddItem((int)ItemID.Coin, 100000);
 		PetDataMgr.instance.curPetId = 0;
-		Func<int, string, string> slot = (i, pet) => "{'name': 'S" + i + "', 'components': [{'type': 'RoleMsg', 'fields': {'_index': " + i + ", '_isPet': " + pet + "}}]}";
+		Transform r = Ui<RectTransform>("Select", UIDataMgr.Instance.transform, false);
+		GameObject picker = Lay("Picker", Vector3.zero, r);
+		picker.AddComponent<BoxCollider>().size = new Vector3(15, 3, 1);
+		clickmove pick = picker.AddComponent<clickmove>();
+		pick._center = Lay("Center", Vector3.zero, picker.transform);
+		Camera cam = pick._camera = Lay("Cam", new Vector3(0, 0, -10), picker.transform).AddComponent<Camera>();
+		cam.gameObject.tag = "MainCamera";
+		Transform roles = Lay("Roles", Vector3.zero, picker.transform).transform, pets = Lay("Pets", Vector3.zero, picker.transform).transform;
+		for (int i = 0; i < 5; i++)
+		{
+			RoleMsg slot = Lay("S" + i % 3, Vector3.zero, i < 3 ? roles : pets).AddComponent<RoleMsg>();
+			slot._index = i % 3;
+			slot._isPet = i > 2;
+			(i < 3 ? pick._roles : pick._pets).Add(slot.transform);
+		}
+		DragAndDrop drag = Ui<DragAndDrop>("Drag", r);
+		StartBtnMove start = Ui<StartBtnMove>("Start", r);
+		start.transform.localPosition = new Vector3(-300, 0, 0);
 		string[] lights = { "T0", "T1", "M0", "M1" };
-		GameObject root = LayPrefab("J21Select", "{'name': 'Select', 'components': [{'type': 'RectTransform'}], 'children': [" + string.Join(",",
-			"{'name': 'Picker', 'components': [{'type': 'BoxCollider', 'fields': {'size': [15, 3, 1]}}, {'type': 'clickmove', 'fields': {'_center': '#Picker/Center', '_camera': '#Picker/Cam', "
-				+ "'_roles': ['#Picker/Roles/S0', '#Picker/Roles/S1', '#Picker/Roles/S2'], '_pets': ['#Picker/Pets/S0', '#Picker/Pets/S1']}}], 'children': [{'name': 'Center'}, "
-				+ "{'name': 'Cam', 'tag': 'MainCamera', 'position': [0, 0, -10], 'components': [{'type': 'Camera'}]}, {'name': 'Roles', 'children': [" + slot(0, "false") + "," + slot(1, "false") + "," + slot(2, "false") + "]}, {'name': 'Pets', 'children': [" + slot(0, "true") + "," + slot(1, "true") + "]}]}",
-			Node("Drag", "{'type': 'DragAndDrop'}"),
-			Node("Start", "{'type': 'StartBtnMove', 'fields': {'lightTrans': ['#Start/T0', '#Start/T1'], 'lightMask': ['#Start/M0', '#Start/M1'], 'ColorTime': 1}}",
-				"'position': [-300, 0, 0], 'children': [" + string.Join(",", Array.ConvertAll(lights, n => "{'name': '" + n + "', 'active': false, 'components': [{'type': 'Image'}]}")) + "], "),
-			Node("Tip", "{'type': 'Text'}, {'type': 'TipPanel', 'fields': {'tipText': '#Tip'}}", "'active': false, "),
-			Node("Up", "{'type': 'PetUpgradePanel'}")) + "]}");
-		Func<string, Transform> at = path => root.transform.Find(path);
+		Image[] lit = Array.ConvertAll(lights, n => Ui<Image>(n, start.transform, false));
+		start.lightTrans = lit[..2];
+		start.lightMask = lit[2..];
+		start.LightImage = start.gameObject.AddComponent<Image>();
+		start.ColorTime = 1;
+		TipPanel tip = Ui<TipPanel>("Tip", r, false);
+		tip.tipText = tip.gameObject.AddComponent<Text>();
+		PetUpgradePanel upgrade = Ui<PetUpgradePanel>("Up", r);
+		upgrade.petNameText = upgrade.petLevelText = upgrade.petPowerText = upgrade.curHpText = upgrade.nextHpText = upgrade.curAttackText = upgrade.nextAttackText
+			= upgrade.advancePriceText = upgrade.superAdvancePriceText = upgrade.gameObject.AddComponent<Text>();
+		upgrade.advancePriceImg = upgrade.superAdvancePriceImg = upgrade.gameObject.AddComponent<Image>();
+		upgrade.btnAdvance = upgrade.btnSuperAdvance = upgrade.fullLevelObj = Ui<RectTransform>("Buttons", upgrade.transform).gameObject;
+		upgrade.petModels = new GameObject[0];
+		r.gameObject.SetActive(true);
+		Func<string, Transform> at = path => r.Find(path);
 
 		// The start button slides in, then lights its images one at a time, then its masks.
 		Engine.Run(0.5f);
@@ -188,7 +232,6 @@ public class J21_UiEffectsTest : GameTest
 		Assert.Equal(new[] { false, true, false, true }, Array.ConvertAll(lights, n => at("Start/" + n).gameObject.activeSelf));
 
 		// Dragged right past its left end, the role row brings the last role round to the front; let go, it snaps that role to the centre and chooses it.
-		Camera cam = at("Picker/Cam").GetComponent<Camera>();
 		Input.SetMouse(cam.WorldToScreenPoint(Vector3.zero), true);
 		Engine.Frame(1f / 60);
 		Input.SetMouse(cam.WorldToScreenPoint(new Vector3(3, 0, 0)));
@@ -202,7 +245,6 @@ public class J21_UiEffectsTest : GameTest
 		Assert.Equal(4.7f, at("Picker/Roles/S0").position.x - at("Picker/Roles/S2").position.x, 2);
 
 		// A dragged item follows the pointer through the UI camera, shrunk, and goes back when let go.
-		DragAndDrop drag = at("Drag").GetComponent<DragAndDrop>();
 		Vector3 home = drag.transform.position;
 		drag.OnPointerDown(null);
 		Input.SetMouse(new Vector2(960, 540));
@@ -234,7 +276,6 @@ public class J21_UiEffectsTest : GameTest
 		Time.timeScale = 1;
 
 		// A tip shows its text and Escape closes it, leaving the panel below open.
-		TipPanel tip = root.GetComponentInChildren<TipPanel>(true);
 		tip.SetTip("no coins");
 		Assert.Equal("no coins", tip.tipText.text);
 		GameHost.Command("key Escape");
@@ -246,12 +287,7 @@ public class J21_UiEffectsTest : GameTest
 	[Fact]
 	public void J21_level_lights_bob_turn_and_show_near_the_role()
 	{
-		RunUntil(() => GameHost.TopView() is SignPopupView);
-		GameHost.Command("key Escape");
-		ChapterMgr.self.SetLoadMainChapter(0);
-		RunUntil(() => GameHost.TopView() is MainMenuView);
-		Engine.Run(0.5f);
-		Player p = Player.self;
+		Player p = EnterLevel(1);
 		GameObject light = new GameObject("BallLight");
 		light.SetActive(false);
 		light.transform.position = p.transform.position + new Vector3(0, 1, 15);

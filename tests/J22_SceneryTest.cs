@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,16 +6,13 @@ public class J22_SceneryTest : GameTest
 {
 	Player p;
 
-	/// <summary>Lays a UI piece written as a prefab file, as the scene would hold it.</summary>
-	GameObject LayPrefab(string name, string json)
+	/// <summary>A UI point at x under the parent.</summary>
+	static RectTransform Point(string name, float x, Transform parent)
 	{
-		string dir = Path.Combine(prefsFolder, "res");
-		Directory.CreateDirectory(dir);
-		File.WriteAllText(Path.Combine(dir, name + ".prefab"), json);
-		Environment.SetEnvironmentVariable("UNITY_RESOURCES", dir);
-		GameObject prefab = Resources.Load<GameObject>(name);
-		Environment.SetEnvironmentVariable("UNITY_RESOURCES", null);
-		return UnityEngine.Object.Instantiate(prefab);
+		Transform t = new GameObject(name).AddComponent<RectTransform>();
+		t.SetParent(parent, false);
+		t.localPosition = new Vector3(x, 0, 0);
+		return (RectTransform)t;
 	}
 
 	[Fact]
@@ -74,14 +69,17 @@ public class J22_SceneryTest : GameTest
 		Lay("ModePoint", new Vector3(0, 0, 30), Lay("Mode0", Vector3.zero, modes).transform);
 		Lay("ModePoint", new Vector3(0, 0, 90), Lay("Mode1", Vector3.zero, modes).transform);
 		float end = GameObject.Find("WinPoint").transform.position.z;
-		GameObject bar = LayPrefab("J22Progress", @"{""name"": ""Progress"", ""components"": [{""type"": ""RectTransform""},
-			{""type"": ""PlayerRunProgress"", ""fields"": {""UIStartPoint"": ""#Start"", ""UIEndPoint"": ""#End"", ""PlayerSelf"": ""#Markers/Icon"",
-			""AttackRoom"": ""#Marker"", ""AttackRoomParent"": ""#Markers""}}],
-			""children"": [{""name"": ""Start"", ""position"": [-200, 0, 0], ""components"": [{""type"": ""RectTransform""}]},
-			{""name"": ""End"", ""position"": [200, 0, 0], ""components"": [{""type"": ""RectTransform""}]},
-			{""name"": ""Marker"", ""active"": false, ""components"": [{""type"": ""RectTransform""}]},
-			{""name"": ""Markers"", ""components"": [{""type"": ""RectTransform""}], ""children"": [{""name"": ""Icon"", ""components"": [{""type"": ""RectTransform""}]}]}]}");
-		Transform markers = bar.transform.Find("Markers");
+		GameObject bar = new GameObject("Progress");
+		bar.AddComponent<RectTransform>();
+		bar.SetActive(false);
+		PlayerRunProgress run = bar.AddComponent<PlayerRunProgress>();
+		run.UIStartPoint = Point("Start", -200, bar.transform);
+		run.UIEndPoint = Point("End", 200, bar.transform);
+		run.AttackRoom = Point("Marker", 0, bar.transform).gameObject;
+		run.AttackRoom.SetActive(false);
+		Transform markers = run.AttackRoomParent = Point("Markers", 0, bar.transform);
+		run.PlayerSelf = Point("Icon", 0, markers);
+		bar.SetActive(true);
 		Assert.Equal(3, markers.childCount);
 		Assert.Equal(-200f + 30 / end * 400, markers.GetChild(0).localPosition.x, 3);
 		Assert.Equal(-200f + 90 / end * 400, markers.GetChild(1).localPosition.x, 3);

@@ -49,6 +49,17 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
+			if (type == typeof(RectTransform) && !(transform is RectTransform))
+			{
+				// As the engine does, a RectTransform takes the place of the plain Transform.
+				var rect = new RectTransform { gameObjectField = this, parentField = transform.parentField };
+				rect.CopyFrom(transform);
+				rect.children.AddRange(transform.children);
+				rect.children.ForEach(c => c.parentField = rect);
+				if (rect.parentField != null) rect.parentField.children[rect.parentField.children.IndexOf(transform)] = rect;
+				components[components.IndexOf(transform)] = rect;
+				return transform = rect;
+			}
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			var c = AddComponentSilently(type);
