@@ -95,7 +95,7 @@ public class J24_SdkFacadeTest : GameTest
 	}
 
 	[Fact]
-	public void Rewards_status_zero_and_offline_calls_grant_and_send_nothing()
+	public void Rewards_status_zero_and_offline_calls_grant_and_send_nothing_but_answer()
 	{
 		int diamonds = Item(ItemID.Diamond).Count;
 		LAldenia.Instance.giveUserReward("{\"status\":0,\"data\":[\"1_1_5\"]}");
@@ -106,6 +106,11 @@ public class J24_SdkFacadeTest : GameTest
 		string log = CaptureConsole(() => LSDK.LItemManager.Instance.UseItem(1, 3, LogData.Get(LPayReason.购买物品, 102, 1, 7)));
 		Assert.DoesNotContain("sendLog", log);
 		Assert.Equal(diamonds + 7, Item(ItemID.Diamond).Count);
+
+		// Offline, the VIP check has no server reply and keeps the local status.
+		bool? vip = null;
+		LAldenia.Instance.ValidateVIPStatus((isVip, data) => vip = isVip);
+		Assert.True(vip);
 	}
 
 	[Fact]

@@ -95,7 +95,9 @@ public class StartGameView : BaseView
     {
         base.OnExit(context);
         // This view is destroyed when its context exits, so each visit builds a new instance and
-        // runs Start again.
+        // runs Start again; its login handlers leave the static event with it.
+        LAldenia.OnChannelLoginListener -= Set360LoginSuccess;
+        LAldenia.OnChannelLoginListener -= SetAnZhiLoginSuccess;
         DestroySelf();
     }
 
@@ -223,7 +225,8 @@ public class StartGameView : BaseView
 
     public void Set360LoginFunc()
     {
-        // The handler is added on every tap and never removed here, so repeated taps add it again.
+        // Removed first, so repeated taps keep one handler.
+        LAldenia.OnChannelLoginListener -= Set360LoginSuccess;
         LAldenia.OnChannelLoginListener += Set360LoginSuccess;
         LSDK.LSDKManager.Instance.sdkInstance.Login();
     }
@@ -247,6 +250,7 @@ public class StartGameView : BaseView
     
     public void SetAnZhiLoginFunc()
     {
+        LAldenia.OnChannelLoginListener -= SetAnZhiLoginSuccess;
         LAldenia.OnChannelLoginListener += SetAnZhiLoginSuccess;
         LSDK.LSDKManager.Instance.sdkInstance.Login();
     }

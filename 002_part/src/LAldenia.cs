@@ -309,8 +309,11 @@ public class LAldenia : MonoBehaviour
         catch (Exception ex)
         {
         }
-        if (mValidateVIPStatusCallback != null)
-            mValidateVIPStatusCallback(isVip, data);
+        finally
+        {
+            if (mValidateVIPStatusCallback != null)
+                mValidateVIPStatusCallback(isVip, data);
+        }
     }
 
     public void addMemWatcher()
@@ -923,6 +926,7 @@ public class LAldenia : MonoBehaviour
         Dictionary<string, object> localResult = null;
         if (string.IsNullOrEmpty(data))
         {
+            code = -105;
         }
         else
         {

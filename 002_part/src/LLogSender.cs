@@ -123,6 +123,10 @@ public class LLogSender
     /// <param name="type"></param>
     void SendLog(LLogType type)
     {
+        if (!IsLogOn(type))
+        {
+            return;
+        }
         if (mLogJavaCls != null)
         {
             // The Java call comes first; the local dump below is only debug output.
