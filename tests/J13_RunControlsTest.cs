@@ -179,4 +179,32 @@ public class J13_RunControlsTest : LevelTest
 		Assert.Equal(taps + 1, UnityEngine.Object.FindObjectsOfType<PoolSpawnSign>().Length);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void J13_fly_mode_without_a_normal_wing_wears_the_first_wing_in_game_time_and_drops_it_after()
+	{
+		// What the role and the boot data hold for fly mode: shadow, impact wave, wing holder, the first normal wing per role.
+		p.shadowTF = Lay("Shadow", p.transform.position, p.transform).transform;
+		p._flyMode = new Player.FlyMode { impactWaveTF = Off("ImpactWave", p.gameObject).transform };
+		p.wingsParentTF = Lay("Wings", Ahead(0), p.transform).transform;
+		GameObject wing = Lay("Wing", new Vector3(0, -50, 0));
+		GameObject sparks = Lay("Sparks", new Vector3(0, -50, 0), wing.transform);
+		sparks.AddComponent<ParticleSystem>();
+		sparks.AddComponent<ParticleIgnoreTimeScale>();
+		Data.self.normalWings = new[] { new Data.NormalWing { _stages = new[] { new Data.NormalWing.Stage { wingWithPlayers = Enumerable.Repeat(wing.transform, 8).ToArray() } } } };
+
+		p.SetFlyModeState(true);
+		Engine.Frame(1f / 60);
+		Assert.Equal(Player.StateType.FlyMode, p.curStateType);
+		Assert.Equal(1, p.wingsParentTF.childCount);
+		Assert.Null(p.wingsParentTF.GetChild(0).GetComponentInChildren<ParticleIgnoreTimeScale>());
+		Assert.True(p._flyMode.impactWaveTF.gameObject.activeSelf && !p.shadowTF.gameObject.activeSelf);
+
+		p.SetFlyModeState(false);
+		Engine.Frame(1f / 60);
+		Assert.Equal(Player.StateType.Move, p.curStateType);
+		Assert.Equal(0, p.wingsParentTF.childCount);
+		Assert.NotNull(wing.GetComponentInChildren<ParticleIgnoreTimeScale>());
+		Assert.Empty(Engine.errors);
+	}
 }

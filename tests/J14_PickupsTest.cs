@@ -160,12 +160,19 @@ public class J14_PickupsTest : LevelTest
 		Assert.Equal(there.position.z, p.transform.position.z, 0.3f);
 		Vector3 left = p._preTransferPosition;
 		Assert.InRange(left.z, at - 1.5f, at);
-		Assert.False(p.curIsDisControl);
+		// The camera glides there on its own while the role waits; then it follows again and control returns.
+		CameraMove cam = CameraMove.self;
+		Engine.Run(1.2f);
+		Assert.True(p.curIsDisControl && !cam.enabled);
+		Assert.Equal(there.position.z + cam.wide, cam.transform.position.z, 0.1f);
+		Assert.True(RunUntil(() => !p.curIsDisControl, 1));
+		Assert.True(cam.enabled && cam.lookTarget == p.transform);
 		Land();
 		PropProtal back = Pad("Portal", 1.5f).AddComponent<PropProtal>();
 		back._protalType = PropProtal.ProtalType.PROTAL_END;
 		Assert.True(RunUntil(() => back == null, 1));
 		Assert.Equal(left.z, p.transform.position.z, 0.3f);
+		Assert.True(RunUntil(() => !p.curIsDisControl, 2.5f));
 
 		// A caught star scores 50 and counts, then flies off; a missed one cries and clears the star count.
 		Land();

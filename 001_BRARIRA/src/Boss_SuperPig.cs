@@ -74,7 +74,7 @@ public class Boss_SuperPig : MonoBehaviour {
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.H))
+        if (Application.isEditor && Input.GetKeyDown(KeyCode.H))
         {
             _coinWeapon.Attacking();
         }

@@ -1847,6 +1847,8 @@ public class Player : Biont
 
 	private void SetInstantiateWing(GameObject wingObj)
 	{
+		curWingTF = (Instantiate(wingObj, wingsParentTF.position, wingsParentTF.rotation) as GameObject).transform;
+		curWingTF.SetParent(wingsParentTF);
 		ChangeMaterialOffest changeMaterialOffest = curWingTF.GetComponentInChildren<ChangeMaterialOffest>();
 		if (changeMaterialOffest != null)
 		{

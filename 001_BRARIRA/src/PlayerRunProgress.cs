@@ -33,7 +33,8 @@ public class PlayerRunProgress : MonoBehaviour {
         MapStartPointTF = GameObject.Find("StartPoint").transform;
         MapAttackPointTFs.Clear();
         attackRoomTF.Clear();
-        Transform atts = GameObject.Find("AttackModes").transform;
+        GameObject attsObj = GameObject.Find("AttackModes");
+        Transform atts = attsObj != null ? attsObj.transform : null;
         if (atts != null)
         {
             for (int i = 0; i < atts.childCount; i++)

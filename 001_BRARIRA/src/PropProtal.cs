@@ -47,20 +47,19 @@ public class PropProtal : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs without waiting up to the yield, so the teleport and the camera reset happen in the
-	/// same frame as Transfer.
+	/// Teleports the player at once, then gives back camera follow, control and gravity after the
+	/// wait, once the camera's glide is over.
 	/// </summary>
 	IEnumerator StartCameraMove (Vector3 position)
 	{
 		Player.self.myTF.position = position;
+		yield return new WaitForSeconds (2.0f);
 		CameraMove cm = Camera.main.GetComponent<CameraMove> ();
 		cm.lookTarget = Player.self.myTF;
 		cm.enabled = true;
 		Player.self.curIsDisControl = false;
 		Player.self.myRigidbody.useGravity = true;
 		Player.self.myTF.eulerAngles = Vector3.zero;
-
-		yield return new WaitForSeconds (2.0f);
 	}
 
 	void Transfer (Vector3 position)
@@ -83,7 +82,8 @@ public class PropProtal : MonoBehaviour
 		// offsets.
 		Camera.main.transform.DOMove (position + new Vector3 (cm.deepth, cm.heigh, cm.wide), 1.0f).SetEase (Ease.Linear);
 
-		StartCoroutine (StartCameraMove (position));
+		// Run by the player, since the portal is destroyed in this frame.
+		Player.self.StartCoroutine (StartCameraMove (position));
 	}
 
 	public enum ProtalType

@@ -27,9 +27,11 @@ namespace BRARIRA.GuideLine
                 // needs no wiring.
                 springPath = thisTF.parent.GetComponent<SpringPath>();
             }
-            // Registers the effect in the pool. This runs before any null check on
-            // colliderEffectObj, so a spring needs the object assigned.
-            GameObjectPoolController.AddEntry(colliderEffectObj.name, colliderEffectObj, 10, 15);
+            // Registers the effect in the pool, when the spring has one.
+            if (colliderEffectObj != null)
+            {
+                GameObjectPoolController.AddEntry(colliderEffectObj.name, colliderEffectObj, 10, 15);
+            }
         }
 
         void OnTriggerEnter(Collider other)
