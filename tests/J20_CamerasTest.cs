@@ -240,4 +240,72 @@ public class J20_CamerasTest : GameTest
 		Assert.False(roles[1].transform.Find("GraySkin").gameObject.activeSelf);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void J20_near_zoom_closes_in_on_the_trigger_offset_and_returns_to_it()
+	{
+		p = EnterLevel(1);
+		CameraMove cam = MainCamera(out Vector3 offset);
+		cam.nearScale = 0.5f;
+		p.SetGameStartRapidly();
+		LayTrigger(p.transform.position + new Vector3(0, 1, 1), new Vector3(4, 0, 0), true);
+		Engine.Run(3f);
+		Assert.Equal(p.transform.position.x + offset.x + 4, cam.transform.position.x, 1);
+		cam.cameraNear();
+		Engine.Run(0.5f);
+		Assert.Equal(p.transform.position.x + offset.x * 0.5f + 4, cam.transform.position.x, 1);
+		Engine.Run(3f);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(p.transform.position.x + offset.x + 4, cam.transform.position.x, 1);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void J20_scripted_target_replays_its_moves_and_turns_when_enabled_again()
+	{
+		GameObject box = Lay("Box", Vector3.zero);
+		GameObject script = Lay("Script", Vector3.zero);
+		script.SetActive(false);
+		ChangeTarget target = script.AddComponent<ChangeTarget>();
+		target.TargetTF = box.transform;
+		target._Moves = new[] { new ChangeTarget.Move { AddLocalV3 = new Vector3(0, 2, 0), Duration = 0.5f } };
+		target._Rotates = new[] { new ChangeTarget.Rotate { LocalRotateV3 = new Vector3(0, 90, 0), NextInterval = 1 }, new ChangeTarget.Rotate { IsToInitRotate = true } };
+		target._Active = new ChangeTarget.Active[0];
+		script.SetActive(true);
+		Engine.Run(1.5f);
+		Assert.Equal(new Vector3(0, 2, 0), box.transform.position);
+		Assert.Equal(0f, box.transform.eulerAngles.y, 1);
+
+		script.SetActive(false);
+		script.SetActive(true);
+		Engine.Run(0.7f);
+		Assert.Equal(new Vector3(0, 4, 0), box.transform.position);
+		Assert.Equal(90f, box.transform.eulerAngles.y, 1);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void J20_pet_left_then_right_at_once_brings_back_the_first_pet()
+	{
+		GameObject scene = Lay("SelectScene", Vector3.zero);
+		CameraController ctrl = scene.AddComponent<CameraController>();
+		GameObject[] pets = { Lay("Pet0", new Vector3(0, 0, 2), scene.transform), Lay("Pet1", new Vector3(0, 0, 2), scene.transform) };
+		ctrl.petModels = pets;
+		ctrl.leftTran = Lay("Left", new Vector3(-5, 0, 2), scene.transform).transform;
+		ctrl.rightTran = Lay("Right", new Vector3(5, 0, 2), scene.transform).transform;
+		ctrl.targetTran = Lay("Target", new Vector3(0, 0, 2), scene.transform).transform;
+		PetDataMgr.instance.curPetId = 0;
+		ctrl.checkCurrentPet();
+
+		ctrl.SetPetBtnLeft();
+		Engine.Run(0.4f);
+		ctrl.SetPetBtnRight();
+		Engine.Run(1.5f);
+		Assert.Equal(0, PetDataMgr.instance.curPetId);
+		Assert.True(pets[0].activeSelf);
+		Assert.Equal(ctrl.targetTran.position, pets[0].transform.position);
+		Assert.False(pets[1].activeSelf);
+		Assert.Equal(ctrl.leftTran.position, pets[1].transform.position);
+		Assert.Empty(Engine.errors);
+	}
 }

@@ -218,11 +218,10 @@ public class CameraController : MonoBehaviour {
 	public void backToMiddle()
 	{
 			UiMgr.self.isCanDrag=false;
-			// The tween runs for 1 second, but isCanDrag is set back to true straight away. The
-			// call returns before the move ends, so the flag is false only between these two
-			// lines.
-			playerModels [PlayerDataMgr.instance.curPlayerId].transform.DOLocalMoveX (targetTran.localPosition.x, 1.0f);
-			UiMgr.self.isCanDrag=true;
+			// Dragging stays locked for the 1 second move and is allowed again once it ends.
+			playerModels [PlayerDataMgr.instance.curPlayerId].transform.DOLocalMoveX (targetTran.localPosition.x, 1.0f).OnComplete (() => {
+				UiMgr.self.isCanDrag=true;
+			});
 	}
 
 	public void setToPreparePos()	//回准备位置
@@ -275,6 +274,7 @@ public class CameraController : MonoBehaviour {
 		// The outgoing index is captured before curPetId changes, so the callback hides the model
 		// that slid out. SetUpdate(true) runs the tween on unscaled time, so it still moves while
 		// the game is paused.
+		petModels [curpetindex].transform.DOKill();
 		petModels [curpetindex].transform.DOMove (rightTran.position, modelMoveTime).SetUpdate(true).OnComplete (() => {
 			petModels [curpetindex].SetActive(false);
 		});
@@ -288,6 +288,7 @@ public class CameraController : MonoBehaviour {
 		curid = PetDataMgr.instance.curPetId;
 		// The incoming pet is placed off to the left before it is activated, so it slides in from
 		// the side opposite to where the old pet left.
+		petModels [curid].transform.DOKill();
 		petModels [curid].transform.position = leftTran.position;
 		petModels [curid].transform.rotation =  Quaternion.Euler (new Vector3 (transform.localEulerAngles.x, transform.localEulerAngles.y + 180, transform.localEulerAngles.z));
 		petModels [curid].SetActive (true);
@@ -299,6 +300,7 @@ public class CameraController : MonoBehaviour {
 	{
 		int curpetindex = PetDataMgr.instance.curPetId;
 		int curid = 0;
+		petModels [curpetindex].transform.DOKill();
 		petModels [curpetindex].transform.DOMove (leftTran.position, modelMoveTime).SetUpdate(true).OnComplete (() => {
 			petModels [curpetindex].SetActive(false);
 		});
@@ -310,6 +312,7 @@ public class CameraController : MonoBehaviour {
 			PetDataMgr.instance.curPetId = PetDataMgr.instance.curPetId;
 		}
 		curid = PetDataMgr.instance.curPetId;
+		petModels [curid].transform.DOKill();
 		petModels [curid].transform.position = rightTran.position;
 		petModels [curid].transform.rotation =  Quaternion.Euler (new Vector3 (transform.localEulerAngles.x, transform.localEulerAngles.y + 180, transform.localEulerAngles.z));
 		petModels [curid].SetActive (true);

@@ -231,17 +231,17 @@ public class CameraMove : MonoBehaviour
         // Faster damping while zoomed in; multiplied by 0.25 at the end to undo the 4x.
         cameraDampSpeed = cameraDampSpeed * 4;
 		boolnear = true; 
-		savedeepth = deepth; 
-		savewide = wide;
-		deepth = nearScale * savedeepth; 
-		wide = wideScale * savewide; 
+		float baseDeepth = savedeepth; 
+		float baseWide = savewide;
+		savedeepth = nearScale * baseDeepth; 
+		savewide = wideScale * baseWide; 
 		// Slow motion at 0.4; WaitForSeconds runs on scaled time, so the first wait is longer in
 		// real time.
 		Time.timeScale = timescale;
 		yield return new WaitForSeconds (duration);
     	Time.timeScale = 1;
-		deepth = savedeepth; 
-		wide = savewide;
+		savedeepth = baseDeepth; 
+		savewide = baseWide;
 		yield return new WaitForSeconds (duration);
 		boolnear = false;
         cameraDampSpeed = cameraDampSpeed * 0.25f;

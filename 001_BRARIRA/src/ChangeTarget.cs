@@ -32,9 +32,11 @@ public class ChangeTarget : MonoBehaviour
 	{
 		CurMoveInterval = 0;
 		CurMoveI = 0;
+		isMoved = false;
 		
 		CurRotateInterval = 0;
 		CurRotateI = 0;
+		isRotated = false;
 		
 		for(int i = 0; i < _Active.Length; i++)
 		{

@@ -103,7 +103,7 @@ public class NPCPlayer : MonoBehaviour
                     {
                         roleselect.player4ShowEffect.SetActive(false);
                     }
-                    StartCoroutine(SetDelayShowPlayer4Effect());
+                    StartCoroutine("SetDelayShowPlayer4Effect");
                 }
                 else if (PlayerDataMgr.instance.curTempPlayerId == 1 && Data.self.savePlayers[PlayerDataMgr.instance.curTempPlayerId].hasAakening != 1)
                 {
@@ -112,7 +112,7 @@ public class NPCPlayer : MonoBehaviour
                     roleselect.player2ShowEffect1.SetActive(false);
                     roleselect.player2ShowEffect2.SetActive(false);
 
-                    StartCoroutine(SetDelayShowPlayer2Effect());
+                    StartCoroutine("SetDelayShowPlayer2Effect");
                 }
                 else if (PlayerDataMgr.instance.curTempPlayerId == 2 && Data.self.savePlayers[PlayerDataMgr.instance.curTempPlayerId].hasAakening != 1)
                 {
@@ -125,7 +125,7 @@ public class NPCPlayer : MonoBehaviour
                             roleselect.player3ShowEffects[i].SetActive(false);
                         }
                     }
-                    StartCoroutine(SetDelayShowPlayer3Effect());
+                    StartCoroutine("SetDelayShowPlayer3Effect");
                 }
             }
         }
