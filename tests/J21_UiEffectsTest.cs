@@ -49,6 +49,8 @@ public class J21_UiEffectsTest : GameTest
 			new MoveParent.MoveStep { Obj = Ui<RectTransform>("A", steps.transform, false).gameObject, isHideWithDelayTime = true, hideDelayTime = 0.5f },
 			new MoveParent.MoveStep { Obj = Ui<RectTransform>("B", steps.transform, false).gameObject },
 		};
+		MoveParent late = Ui<MoveParent>("Late", r);
+		late.moveSteps = new[] { new MoveParent.MoveStep { Obj = Ui<RectTransform>("C", late.transform, false).gameObject, isShowWithDelayTime = true, showDelayTime = 0.5f } };
 		PanelMove panel = Ui<PanelMove>("Panel", r);
 		panel.travelTF = new[] { Ui<RectTransform>("P", panel.transform) };
 		panel.initV3 = new[] { panel.travelTF[0].localPosition = new Vector3(0, -300, 0) };
@@ -65,6 +67,7 @@ public class J21_UiEffectsTest : GameTest
 		Assert.Equal(Vector3.zero, ((RectTransform)at("Appear")).anchoredPosition3D);
 		Assert.True(at("Steps/A").gameObject.activeSelf);
 		Assert.False(at("Steps/B").gameObject.activeSelf);
+		Assert.False(at("Late/C").gameObject.activeSelf);
 		Engine.Run(0.7f);
 		Assert.Equal(new Vector3(0, 100, 0), at("Move").localPosition);
 		Assert.Equal(new Vector3(50, 0, 0), ((RectTransform)at("Rect")).anchoredPosition3D);
@@ -80,6 +83,7 @@ public class J21_UiEffectsTest : GameTest
 		Assert.InRange(at("Spin").localEulerAngles.z, 95f, 105f);
 		Assert.False(at("Steps/A").gameObject.activeSelf);
 		Assert.True(at("Steps/B").gameObject.activeSelf);
+		Assert.True(at("Late/C").gameObject.activeSelf);
 		Assert.Equal(Vector3.zero, ((RectTransform)at("Panel/P")).anchoredPosition3D);
 		Assert.Equal(Vector3.zero, ((RectTransform)at("Jump")).anchoredPosition3D);
 		Assert.Equal(60f, (float)typeof(example).GetField("fps", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(at("Fps").GetComponent<example>()), 0);
@@ -281,6 +285,24 @@ public class J21_UiEffectsTest : GameTest
 		GameHost.Command("key Escape");
 		Assert.False(tip.gameObject.activeSelf);
 		Assert.True(at("Up").gameObject.activeSelf);
+
+		// The confirm dialog, answered once, opens again for the next question and holds the picker's touch until answered.
+		SecondConfirmPanel confirm = Ui<SecondConfirmPanel>("Confirm", r);
+		confirm.tipText = confirm.gameObject.AddComponent<Text>();
+		bool? answer = null;
+		Action<bool> answerWith = ok => answer = ok;
+		BundleInfo ask = new BundleInfo { tipInfo = "sure?" };
+		ask.SetAddParam(answerWith);
+		confirm.SetCancel();
+		Assert.False(confirm.gameObject.activeSelf);
+		SecondConfirmPanel.SetOpenSelf(ask);
+		Assert.True(confirm.gameObject.activeSelf);
+		Assert.Equal("sure?", confirm.tipText.text);
+		Assert.False(picker.GetComponent<BoxCollider>().enabled);
+		confirm.SetConfirm();
+		Assert.True(answer);
+		Assert.False(confirm.gameObject.activeSelf);
+		Assert.True(picker.GetComponent<BoxCollider>().enabled);
 		Assert.Empty(Engine.errors);
 	}
 

@@ -31,7 +31,7 @@ public class MoveParent : MonoBehaviour
         curMoveStepI = 0;
         if (curMoveStepI < moveSteps.Length)
         {
-            if (!moveSteps[curMoveStepI].isShowWithDelayTime)
+            if (moveSteps[curMoveStepI].isShowWithDelayTime)
             {
                 curShowDelayTime = moveSteps[curMoveStepI].showDelayTime + TimeMgr.time;
             }

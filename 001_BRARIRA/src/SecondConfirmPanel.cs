@@ -53,6 +53,7 @@ public class SecondConfirmPanel : MonoBehaviour {
 	public static void SetOpenSelf(BundleInfo bundle)
 	{
 		SetInfo (bundle);
+		instance.gameObject.SetActive (true);
 	}
 
 	public static void SetInfo(BundleInfo bundle)

@@ -29,6 +29,9 @@ public class StartBtnMove : MonoBehaviour {
     void OnEnable()
     {        
         intervalCreatTime = Time.time;       
+        i = 0;
+        isTrans = false;
+        isShow = false;
         this.transform.DOLocalMoveX(0, 1).OnComplete(()=> { isTrans=true; });
     }
 

@@ -16,6 +16,9 @@ public class UpgradeSuccess : MonoBehaviour
 
 	void OnEnable()
 	{
+		successEffect.gameObject.SetActive(false);
+		left.gameObject.SetActive(false);
+		right.gameObject.SetActive(false);
 		StartCoroutine(ShowUp());
 	}
 
