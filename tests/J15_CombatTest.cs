@@ -38,6 +38,32 @@ public class J15_CombatTest : LevelTest
 		return Object.FindObjectsOfType<Coin>().Count(c => c.gameObject.activeInHierarchy);
 	}
 
+	/// <summary>A flying bullet as its prefab holds it: a small trigger box and a body without gravity.</summary>
+	static Bullet0 Flying(Vector3 position, float speed)
+	{
+		GameObject g = Lay("Bullet0", position, layer: "Bullet");
+		g.AddComponent<Rigidbody>().useGravity = false;
+		BoxCollider box = g.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = new Vector3(0.1f, 0.1f, 0.1f);
+		Bullet0 b = g.AddComponent<Bullet0>();
+		b.speed = speed;
+		return b;
+	}
+
+	/// <summary>How far the height of the object swings over the given seconds.</summary>
+	static float Sway(Transform t, float seconds)
+	{
+		float low = t.position.y, high = low;
+		for (float s = 0; s < seconds; s += 1f / 60)
+		{
+			Engine.Frame(1f / 60);
+			low = System.Math.Min(low, t.position.y);
+			high = System.Math.Max(high, t.position.y);
+		}
+		return high - low;
+	}
+
 	[Fact]
 	public void J15_bullets_kill_an_enemy_that_drops_coins_enemy_bullets_hurt_and_the_pet_shoots_obstacles()
 	{
@@ -291,6 +317,96 @@ public class J15_CombatTest : LevelTest
 		Engine.Run(0.1f);
 		Assert.True(split._normalBullet.activeSelf);
 		Assert.False(split._splitBullets.Any(g => g.activeSelf));
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void J15_a_fast_bullet_stops_at_a_wall_a_sweeping_one_hits_only_the_first_enemy_and_a_turned_spawner_aims_in_its_own_axes()
+	{
+		p.SetIdleState();
+		// At 60 a second the bullet goes 1 a frame: the wall 2.5 ahead is seen and stops it.
+		Wall(Ahead(5.5f), new Vector3(2, 2, 0.2f));
+		Bullet0 b = Flying(Ahead(3), 60);
+		b.sceneAffectMode = Bullet0.SceneAffectMode.Destroy;
+		Engine.Run(0.2f);
+		Assert.False(b.gameObject.activeSelf);
+
+		// A sweeping bullet that does not pierce: two enemies in this frame's travel, one is hit.
+		Enemy(Ahead(4, 0), 1);
+		Enemy(Ahead(4.5f, 0), 1);
+		Engine.Run(0.1f);
+		int combo = Data.self.curComboNum;
+		Bullet0 sweep = Flying(Ahead(3, 0.5f), 60);
+		sweep.attackMode = Bullet0.AttackMode.Collider;
+		sweep.attackRadius = 0.3f;
+		sweep.attackBase = 1;
+		Engine.Run(0.2f);
+		Assert.Equal(combo + 1, Data.self.curComboNum);
+
+		// A step turned in Self space on a spawner turned 90 degrees: 30 degrees down about its own x.
+		GameObject aim = Off("Aim");
+		GameObject s = Off("SpawnBullet");
+		s.transform.position = Ahead(5);
+		s.transform.eulerAngles = new Vector3(0, 90, 0);
+		s.AddComponent<SpawnBullet>().steps = new[] { new SpawnBullet.Step { randomSpawnObjs = new[] { aim }, spawnNum = 1, rotationSpace = Space.Self, rotationV3 = new Vector3(30, 0, 0) } };
+		s.SetActive(true);
+		Engine.Run(0.1f);
+		Transform shot = Object.FindObjectsOfType<Transform>().Single(t => t.name.StartsWith("Aim("));
+		Assert.Equal(-0.5f, shot.forward.y, 2);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void J15_a_split_bullet_without_an_effect_is_whole_again_off_screen_and_does_not_split_there()
+	{
+		p.SetIdleState();
+		GameObject sp = Off("SplitBullet");
+		sp.transform.position = Ahead(6);
+		sp.AddComponent<MeshRenderer>();
+		SplitBullet split = sp.AddComponent<SplitBullet>();
+		split._normalBullet = Off("Whole", sp);
+		split._normalBullet.SetActive(true);
+		split._splitBullets = new[] { Off("Part0", sp), Off("Part1", sp) };
+		split._startSplitTime = 0.5f;
+		sp.SetActive(true);
+		Engine.Run(0.6f);
+		Assert.False(split._normalBullet.activeSelf);
+		sp.transform.position = Ahead(-50, -50);
+		Engine.Run(0.1f);
+		Assert.True(split._normalBullet.activeSelf);
+		Assert.False(split._splitBullets.Any(g => g.activeSelf));
+
+		// In view again, but out before its time: it stays whole off screen.
+		sp.transform.position = Ahead(6);
+		Engine.Run(0.3f);
+		sp.transform.position = Ahead(-50, -50);
+		Engine.Run(0.5f);
+		Assert.True(split._normalBullet.activeSelf);
+		Assert.False(split._splitBullets.Any(g => g.activeSelf));
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void J15_a_skill_with_one_yoyo_move_lets_the_role_fall_again_and_stops_moving_it_when_it_ends()
+	{
+		p.SetIdleState();
+		Assert.True(RunUntil(() => p.curIsCollideGround, 3));
+		float y = p.transform.position.y;
+		GameObject k = Off("SpawnSkill", p.gameObject);
+		SpawnSkill sk = k.AddComponent<SpawnSkill>();
+		sk.spawns = new SpawnSkill.Spawn[0];
+		sk.moves = new[] { new SpawnSkill.Move { addLocalV3 = new Vector3(0, 1, 0), duration = 0.2f, isLoopYoyo = true, nextInterval = 0.5f } };
+		sk.rotates = new SpawnSkill.Rotate[0];
+		sk.blackCameras = new SpawnSkill.BlackCamera[0];
+		sk.FireTime = 0.5f;
+		k.SetActive(true);
+		Engine.Run(0.3f);
+		Assert.False(p.myRigidbody.useGravity);
+		Assert.True(RunUntil(() => !k.activeSelf, 2));
+		Assert.True(p.myRigidbody.useGravity);
+		Engine.Run(1);
+		Assert.Equal(y, p.transform.position.y, 1);
+		Assert.True(Sway(p.transform, 0.5f) < 0.05f);
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -132,11 +132,11 @@ public class Bullet0 : Bullet
         if (attackMode == AttackMode.Once)
         {
             SetAttack();
-            if (CameraMove.self != null)
+            if (isCameraShake && CameraMove.self != null)
             {
                 CameraMove.self.shakeScreen();
             }
-            else if (CameraMgr.self != null)
+            else if (isCameraShake && CameraMgr.self != null)
             {
                 CameraMgr.self.SetShake();
             }
@@ -160,7 +160,7 @@ public class Bullet0 : Bullet
     private void SetAttack()
     {
         // Every collider found must carry a Biont component. A non-penetrating bullet turns off at
-        // the first hit but still goes on through the rest of the array.
+        // the first hit and hits no more.
         Collider[] colliders = Physics.OverlapSphere(thisTF.position, attackRadius, attackTargetLayer);
         if (colliders.Length > 0)
         {
@@ -179,6 +179,7 @@ public class Bullet0 : Bullet
                         Data.self.objectPool.SetSpawn(destroyEffectObj, thisTF.position, Quaternion.identity,null,true);
                     }
                     gameObject.SetActive(false);
+                    break;
                 }
 
             }
@@ -186,12 +187,6 @@ public class Bullet0 : Bullet
     }
     void Update()
     {
-        if (curSpeed != 0)
-        {
-            // The bullet moves a second time in Update below while no scene hit has happened, so a
-            // flying bullet goes twice curSpeed per second.
-            thisTF.Translate(Vector3.forward * curSpeed * TimeMgr.deltaTime);
-        }
         if (attackMode == AttackMode.Loop)
         {
             if(selfType == SelfType.Player || selfType == SelfType.Pet)
@@ -217,11 +212,11 @@ public class Bullet0 : Bullet
                {
                    curAttackCdTime = attackCd;
                    SetAttack();
-                   if (CameraMove.self != null)
+                   if (isCameraShake && CameraMove.self != null)
                    {
                        CameraMove.self.shakeScreen();
                    }
-                   else if (CameraMgr.self != null)
+                   else if (isCameraShake && CameraMgr.self != null)
                    {
                        CameraMgr.self.SetShake();
                    }
@@ -250,11 +245,11 @@ public class Bullet0 : Bullet
                         }
                         gameObject.SetActive(false);
                     }
-                    if (CameraMove.self != null)
+                    if (isCameraShake && CameraMove.self != null)
                     {
                         CameraMove.self.shakeScreen();
                     }
-                    else if (CameraMgr.self != null)
+                    else if (isCameraShake && CameraMgr.self != null)
                     {
                         CameraMgr.self.SetShake();
                     }
@@ -333,11 +328,11 @@ public class Bullet0 : Bullet
                 // Stay stops the bullet where it is, but the bullet stays active.
                 curSpeed = 0;
             }
-            if (CameraMove.self != null)
+            if (isCameraShake && CameraMove.self != null)
             {
                 CameraMove.self.shakeScreen();
             }
-            else if (CameraMgr.self != null)
+            else if (isCameraShake && CameraMgr.self != null)
             {
                 CameraMgr.self.SetShake();
             }
@@ -391,6 +386,7 @@ public class Bullet0 : Bullet
                     Data.self.objectPool.SetSpawn(destroyEffectObj, thisTF.position, Quaternion.identity,null,true);
                 }
                 gameObject.SetActive(false);
+                break;
             }
 
         }

@@ -38,6 +38,7 @@ public class Enemy_new : MonoBehaviour {
     private Vector3 curTempPos;
     private Transform littleAnimalParent;
     private int _animalIndex = 0;
+    private bool _hasChangeEffect;
     private enum Enemy_new_State
     {
         None,
@@ -124,12 +125,12 @@ public class Enemy_new : MonoBehaviour {
                     _hurtNeedHideObj.SetActive(false);
                 }
                 AnimatorStateInfo animatorStateInfo = _animator.GetCurrentAnimatorStateInfo(0);
-                // This runs every frame from 0.5 on while "Dead" plays, so the change effect is
-                // fetched again each frame in that window.
-                if (animatorStateInfo.normalizedTime >= 0.5f)
+                // From 0.5 on while "Dead" plays, the change effect is shown once.
+                if (animatorStateInfo.normalizedTime >= 0.5f && !_hasChangeEffect)
                 {
                     if (animatorStateInfo.IsName("Dead"))
                     {
+                        _hasChangeEffect = true;
                         GameObject _effectChangeObj = Resources.Load(changeEffectPath) as GameObject;
                         UIObjectPool.instance.GetObjectByName(_effectChangeObj, null, true, false, transform.position, true);
                     }

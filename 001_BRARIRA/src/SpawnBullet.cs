@@ -67,7 +67,7 @@ public class SpawnBullet : MonoBehaviour {
 			{
 				Quaternion qua = Quaternion.Euler(steps[curStepI].rotationV3);
 				if(steps[curStepI].rotationSpace == Space.Self)
-					qua = qua * myTF.rotation;
+					qua = myTF.rotation * qua;
 
 				Vector3 point = myTF.position;
 				// The ground snap only applies when the scene lies within 5 units below; otherwise

@@ -100,6 +100,12 @@ public class SpawnSkill : PlayerSkill {
 		}
 	}
 	
+	void OnDisable()
+	{
+		// A yoyo move loops until killed, so it ends with the skill.
+		moveTweener.Kill();
+	}
+	
 	void Update()
 	{
 		SetCheckMove();
@@ -123,8 +129,8 @@ public class SpawnSkill : PlayerSkill {
 			{
 				if(playerRigidbody != null)
 				{
-					// Gravity is off from the first move and back on at the last, so with a single
-					// move it stays off.
+					// Gravity is off from the first move and back on at the last; with a single move
+					// it is back on once that move is over.
 					if(curMoveI == 0)
 						playerRigidbody.useGravity = false;
 					else if(curMoveI == moves.Length - 1)
@@ -146,6 +152,8 @@ public class SpawnSkill : PlayerSkill {
 			else
 			{
 				isMoved = true;
+				if(playerRigidbody != null && moves.Length == 1)
+					playerRigidbody.useGravity = true;
 			}
 		}
 	}

@@ -34,7 +34,9 @@ public class SplitBullet : MonoBehaviour {
 	
 	void SplitInit(){
 		Debug.Log("SplitInit");
-		_splitEffect.SetActive(false);
+		if(_splitEffect){
+			_splitEffect.SetActive(false);
+		}
 		_normalBullet.SetActive(true);
 		for(int i = 0; i < _splitBullets.Length;i++){
 			_splitBullets[i].SetActive(false);
@@ -49,6 +51,7 @@ public class SplitBullet : MonoBehaviour {
 	
 	void OnBecameInvisible() {
 		// Resets to the unsplit state so a reused bullet starts whole.
+		CancelInvoke("StartSplitBullet");
 		SplitInit();
 	}
 }
