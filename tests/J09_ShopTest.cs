@@ -89,4 +89,31 @@ public class J09_ShopTest : GameTest
 		Top<BuyMonthGiftPopupView>().Buy();
 		Assert.True(LMonthGiftManager.GetIsMonthGiftHasBuy());
 	}
+
+	[Fact]
+	public void Role_gift_bought_from_the_hud_while_the_role_dies_revives_it_and_keeps_the_hud()
+	{
+		Assert.True(WaitForServer(() => ShowGiftBox.instance.showGiftsbox == "0"));
+		// as the server's "showRoleGiftFighting": "0" sets it
+		UiMgr.self.showRoleGiftFighting = true;
+		Data.self.savePassChapterI = 0;
+		EnterLevel(1);
+		MainMenuView hud = Top<MainMenuView>();
+		Assert.True(hud.btnRoleGift.activeSelf);
+		for (int i = 0; i < 3; i++)
+		{
+			Obstacle(3 + 15 * i);
+		}
+		Assert.True(RunUntil(() => Player.self.curStateType == Player.StateType.Dead, 15));
+
+		hud.SetBtnRoleGift();
+		LBilling.testPays = true;
+		Top<RoleGiftPoputView>().Buy();
+		Top<AchievesPopupView>().OkButtonCallback();
+		Assert.Same(hud, Top<MainMenuView>());
+		Assert.False(hud.btnRoleGift.activeSelf);
+		Engine.Run(1);
+		Assert.NotEqual(Player.StateType.Dead, Player.self.curStateType);
+		Assert.Empty(Engine.errors);
+	}
 }

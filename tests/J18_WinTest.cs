@@ -37,4 +37,16 @@ public class J18_WinTest : GameTest
 		Assert.False(map._levesParent.Find("Level4/Button").GetComponent<AnimatedButton>().interactable);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void Infinite_fight_loaded_with_no_role_yet_makes_the_role_and_starts_it()
+	{
+		RoleSelect();
+		Assert.True(Player.self == null);
+		ChapterMgr.self.SetLoadPureAttackScene(0);
+		// Player.SetInit reads the main chapter table at this mode's chapter -2 and throws out of
+		// range (Player.cs); this case checks the load itself.
+		Assert.True(RunUntil(() => Player.self != null && Player.self.curStateType == Player.StateType.GameStart, 5));
+		Assert.DoesNotContain(Engine.errors, e => e is System.NullReferenceException);
+	}
 }

@@ -264,6 +264,7 @@ public class ChapterMgr : MonoBehaviour
 
         if (Player.self == null)
         {
+            Instantiate(Data.self.players[Data.self.curPlayerI].gameObject, Vector3.zero, Quaternion.identity);
             Player.self.curMoveSpeed = Player.self.moveSpeed * 0.3f;
         }
         else

@@ -198,7 +198,7 @@ public class LevelSelectView : BaseView
         if (GuideMgr.Instance._curentGuideStage == GuideStage.NONE)
         {
             // With no active guide stage the scroll view starts at x = -1020 and slides to +1020
-            // over 3 s. A later DOLocalMoveX below can start a second tween on the same transform.
+            // over 3 s. From saved chapter 7 up the move below replaces this tween.
             _scrollView.localPosition = new Vector3(-1020, 30, 0);
             _scrollView.DOLocalMoveX(1020, 3);
         }
@@ -230,6 +230,7 @@ public class LevelSelectView : BaseView
         if (tempCurLevel >= 7)
         {
             tempScrollerPos = -107 * tempSingleDuanJH + 1500;
+            DOTween.Kill(_scrollView);
             _scrollView.DOLocalMoveX(tempScrollerPos, 1f);
         }
 
@@ -266,7 +267,7 @@ public class LevelSelectView : BaseView
                 // rebuilt next time instead of being reinitialised.
                 if (_bossLevels.Count > 0)
                 {
-                    if (ii == _bossLevels[0])
+                    if (ii == _bossLevels[0] && ii != tempCurLevel + 2)
                     {
                         imgLock.sprite = _spriteBossUnLock;
                         _bossLevels.RemoveAt(0);
@@ -314,6 +315,8 @@ public class LevelSelectView : BaseView
                         imgLock.sprite = _spriteSelected;
                     }
                 }
+                else
+                    imgLock.sprite = _spriteSelected;
 
             }
 

@@ -37,13 +37,13 @@ public class LoadPanel : MonoBehaviour {
         SceneAsyncOperation = Application.LoadLevelAsync(sceneI);
 
         //循环加载当前已完成的工作
-        while (SceneAsyncOperation.isDone)
+        while (!SceneAsyncOperation.isDone)
         {
             ToProgress = SceneAsyncOperation.progress;
             while (DisplayProgress <ToProgress)
             {
-                // Displayed progress rises by 0.008 per frame, so going from 0 to 1 takes about
-                // 125 frames whatever the actual load speed.
+                // Displayed progress rises by 0.008 per frame up to the load's progress, so going
+                // from 0 to 1 takes at least about 125 frames, however fast the load is.
                 DisplayProgress += 0.008f;
                 progaressIma1.value = DisplayProgress;
                 // With the defaults, -220 + 510 * 1 = 290, which equals starEndPosX, so the star
@@ -51,6 +51,7 @@ public class LoadPanel : MonoBehaviour {
                 Tool.SetLocalPositionX(starImg.transform, starBeginPosX + 510f*DisplayProgress);
                 yield return null; 
             }
+            yield return null;
         }
 
         // Forces the bar to finish filling before the panel hides itself.
@@ -78,7 +79,7 @@ public class LoadPanel : MonoBehaviour {
         SceneAsyncOperation = Application.LoadLevelAsync(sceneStr);
 
         //循环加载当前已完成的工作
-        while (SceneAsyncOperation.isDone)
+        while (!SceneAsyncOperation.isDone)
         {
             ToProgress = SceneAsyncOperation.progress;
             while (DisplayProgress < ToProgress)
@@ -88,6 +89,7 @@ public class LoadPanel : MonoBehaviour {
                 Tool.SetLocalPositionX(starImg.transform, starBeginPosX + 510f * DisplayProgress);
                 yield return null;
             }
+            yield return null;
         }
 
         ToProgress = 1f;

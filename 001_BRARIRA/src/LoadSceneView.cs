@@ -30,20 +30,21 @@ public class LoadingView : BaseView
         yield return new WaitForEndOfFrame();
         AsyncOperation SceneAsyncOperation = new AsyncOperation();
         SceneAsyncOperation = Application.LoadLevelAsync(sceneStr);
-        while (SceneAsyncOperation.isDone)
+        while (!SceneAsyncOperation.isDone)
         {
             ToPlayProgress = SceneAsyncOperation.progress;
 
             while (DisplayProgress < ToPlayProgress)
             {
-                // The bar advances 0.008 per frame, so a full fill takes about 125 frames
-                // regardless of actual load speed.
+                // The bar advances 0.008 per frame up to the load's progress, so a full fill takes
+                // at least about 125 frames, however fast the load is.
                 DisplayProgress += 0.008f;
 
                 _loadingImage.fillAmount = DisplayProgress;
 
                 yield return null;
             }
+            yield return null;
         }
         ToPlayProgress = 1f;
         while (DisplayProgress < ToPlayProgress)

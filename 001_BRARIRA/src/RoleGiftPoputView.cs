@@ -83,6 +83,11 @@ public class RoleGiftPoputView : BaseView
             looseObj.SetActive(false);
             strictObj.SetActive(false);
         }
+        else
+        {
+            btnMonthBuy.SetActive(false);
+            btnMonthBuy_Special.SetActive(false);
+        }
     }
 
     public void SetBuyMonthGift(bool beBuy)

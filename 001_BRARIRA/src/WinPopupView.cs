@@ -63,7 +63,7 @@ public class WinPopupView : BaseView
                 SDKManager.instance.OpenScreenAdvertisement(10);
                 break;
             case 3:
-                SDKManager.instance.OpenScreenAdvertisement(1);
+                SDKManager.instance.OpenScreenAdvertisement(11);
                 break;
             case 4:
                 SDKManager.instance.OpenScreenAdvertisement(12);

@@ -91,8 +91,12 @@ public class AchievesPopupView : BaseView
 
             Data.self.SetPlayBgAC(UiMgr.self.gameBgAudioClip);
 
-            // A second Pop also removes the context beneath this one.
-            ContextManager.Instance.Pop();
+            // A second Pop also removes the relive popup beneath this one, when the pack was bought
+            // there.
+            if (ContextManager.Instance.TopView() is RelivePopupView)
+            {
+                ContextManager.Instance.Pop();
+            }
 
             if (UiMgr.self.tempChangeRoleId != -1)
             {
@@ -103,11 +107,14 @@ public class AchievesPopupView : BaseView
         }
 
         // Role gift state 2 changes role only when a role id is pending; both flags return to 0.
-        if (UiMgr.self.enterRoleGiftFighting == 2 && UiMgr.self.tempChangeRoleId != -1)
+        if (UiMgr.self.enterRoleGiftFighting == 2)
         {
             UiMgr.self.enterRoleGiftFighting = 0;
-            Data.self.ChangeRole(UiMgr.self.tempChangeRoleId);
-            UiMgr.self.tempChangeRoleId = -1;
+            if (UiMgr.self.tempChangeRoleId != -1)
+            {
+                Data.self.ChangeRole(UiMgr.self.tempChangeRoleId);
+                UiMgr.self.tempChangeRoleId = -1;
+            }
             UIManager.Instance.GetSingleUI(UIType.MainMenu).GetComponent<MainMenuView>().SetShowGift();
         }
         if (UiMgr.self.enterPetGiftFighting == 2)
