@@ -105,8 +105,7 @@ public class J14_PickupsTest : LevelTest
 		// Jump props: a platform throws the role up at its speed, a flower opens and a cloud colours for 50 points each.
 		Land();
 		Prop pad = Touch(Prop.PropEnum.JumpOncePlatform, 0);
-		Assert.True(RunUntil(() => pad == null, 1));
-		Assert.Equal(Player.StateType.Jump, p.curStateType);
+		Assert.True(RunUntil(() => pad == null && p.curStateType == Player.StateType.Jump, 1));
 		Assert.Equal(17, p.myRigidbody.velocity.y, 1f);
 		Land();
 		int score = Data.self.curChapterScore;
