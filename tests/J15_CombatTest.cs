@@ -304,8 +304,8 @@ public class J15_CombatTest : LevelTest
 		SplitBullet split = sp.AddComponent<SplitBullet>();
 		split._normalBullet = Off("Whole", sp);
 		split._normalBullet.SetActive(true);
+		// No split effect: the script's checks let it be left out.
 		split._splitBullets = new[] { Off("Part0", sp), Off("Part1", sp) };
-		split._splitEffect = Off("SplitEffect");
 		split._startSplitTime = 0.5f;
 		sp.SetActive(true);
 		Engine.Run(0.4f);
@@ -315,6 +315,14 @@ public class J15_CombatTest : LevelTest
 		Assert.True(split._splitBullets.All(g => g.activeSelf));
 		sp.transform.position = Ahead(-50, -50);
 		Engine.Run(0.1f);
+		Assert.True(split._normalBullet.activeSelf);
+		Assert.False(split._splitBullets.Any(g => g.activeSelf));
+
+		// In view again, but out before its time: it stays whole off screen.
+		sp.transform.position = Ahead(6);
+		Engine.Run(0.3f);
+		sp.transform.position = Ahead(-50, -50);
+		Engine.Run(0.5f);
 		Assert.True(split._normalBullet.activeSelf);
 		Assert.False(split._splitBullets.Any(g => g.activeSelf));
 		Assert.Empty(Engine.errors);
@@ -353,36 +361,6 @@ public class J15_CombatTest : LevelTest
 		Engine.Run(0.1f);
 		Transform shot = Object.FindObjectsOfType<Transform>().Single(t => t.name.StartsWith("Aim("));
 		Assert.Equal(-0.5f, shot.forward.y, 2);
-		Assert.Empty(Engine.errors);
-	}
-
-	[Fact]
-	public void J15_a_split_bullet_without_an_effect_is_whole_again_off_screen_and_does_not_split_there()
-	{
-		p.SetIdleState();
-		GameObject sp = Off("SplitBullet");
-		sp.transform.position = Ahead(6);
-		sp.AddComponent<MeshRenderer>();
-		SplitBullet split = sp.AddComponent<SplitBullet>();
-		split._normalBullet = Off("Whole", sp);
-		split._normalBullet.SetActive(true);
-		split._splitBullets = new[] { Off("Part0", sp), Off("Part1", sp) };
-		split._startSplitTime = 0.5f;
-		sp.SetActive(true);
-		Engine.Run(0.6f);
-		Assert.False(split._normalBullet.activeSelf);
-		sp.transform.position = Ahead(-50, -50);
-		Engine.Run(0.1f);
-		Assert.True(split._normalBullet.activeSelf);
-		Assert.False(split._splitBullets.Any(g => g.activeSelf));
-
-		// In view again, but out before its time: it stays whole off screen.
-		sp.transform.position = Ahead(6);
-		Engine.Run(0.3f);
-		sp.transform.position = Ahead(-50, -50);
-		Engine.Run(0.5f);
-		Assert.True(split._normalBullet.activeSelf);
-		Assert.False(split._splitBullets.Any(g => g.activeSelf));
 		Assert.Empty(Engine.errors);
 	}
 
