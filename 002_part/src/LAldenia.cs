@@ -111,19 +111,19 @@ public class LAldenia : MonoBehaviour
                 yield break;
             }
         }
-        WWWForm each_form = GetBasicForm();
+        WWWForm form = GetBasicForm();
 
         if (extParam != null)
         {
             IEnumerator<string> iterator = extParam.Keys.GetEnumerator();
             while (iterator.MoveNext())
             {
-                each_form.AddField(iterator.Current, extParam[iterator.Current]);
+                form.AddField(iterator.Current, extParam[iterator.Current]);
             }
         }
-        WWW each_url = new WWW(url, each_form);
-        yield return each_url;
-        SendMessage(callback, each_url.text);
+        WWW www = new WWW(url, form);
+        yield return www;
+        SendMessage(callback, www.text);
     }
 
     /// <summary>
@@ -155,7 +155,6 @@ public class LAldenia : MonoBehaviour
 
     private string getParamJson(string linkType = "normal")
     {
-        string result = "";
         Dictionary<string, object> param = new Dictionary<string, object>();
         param["distance"] = LRank.highestDistance;
         param["score"] = LRank.highestScore;
@@ -164,7 +163,7 @@ public class LAldenia : MonoBehaviour
         param["totalPrice"] = LPayment.Instance.TotalPay;
         param["level"] = mInf.GetGameLevel(true);
         param["linkType"] = linkType;
-        result = Json.Serialize(param);
+        string result = Json.Serialize(param);
         LLog.d("getParamJson:" + result);
         return result;
     }
@@ -862,8 +861,7 @@ public class LAldenia : MonoBehaviour
     }
 
     private string getUploadArchivePath(string binFilePath){
-        string playerPrefsFile = "";
-        playerPrefsFile = getGameArchivePath();
+        string playerPrefsFile = getGameArchivePath();
         string backFile = Path.Combine(Path.GetDirectoryName(playerPrefsFile), "playerprefs_back");
         if (File.Exists(backFile)) File.Delete(backFile);
 
@@ -921,7 +919,7 @@ public class LAldenia : MonoBehaviour
     {
         string playerPrefsFile = getGameArchivePath();
         string backUp = Path.Combine(Path.GetDirectoryName(playerPrefsFile), "playerprefs_archiveBac");
-        string decompressFole = Path.Combine(Path.GetDirectoryName(playerPrefsFile), "playerprefs_decompress");
+        string decompressFile = Path.Combine(Path.GetDirectoryName(playerPrefsFile), "playerprefs_decompress");
         int code = 1;
         Dictionary<string, object> localResult = null;
         if (string.IsNullOrEmpty(data))
@@ -952,11 +950,11 @@ public class LAldenia : MonoBehaviour
                     else
                     {
                         if (File.Exists(backUp)) File.Delete(backUp);
-                        if (File.Exists(decompressFole)) File.Delete(decompressFole);
+                        if (File.Exists(decompressFile)) File.Delete(decompressFile);
                         try
                         {
-                            CompressFileUtil.DecompressFileLZMA(filePath, decompressFole);
-                            if (!File.Exists(decompressFole))
+                            CompressFileUtil.DecompressFileLZMA(filePath, decompressFile);
+                            if (!File.Exists(decompressFile))
                             {
                                 code = -102;
                             }
@@ -964,9 +962,9 @@ public class LAldenia : MonoBehaviour
                             {
                                 File.Copy(playerPrefsFile, backUp, true);
 
-                                string toDealPath = decompressFole;
+                                string toDealPath = decompressFile;
                                 bool isUnzipSuccess = false;
-                                List<FileItem> items = LUtil.unZipFile(decompressFole, ref isUnzipSuccess);
+                                List<FileItem> items = LUtil.unZipFile(decompressFile, ref isUnzipSuccess);
                                 if (items != null) {
                                     toDealPath = "";
                                     for (int i=0;i < items.Count; i++) {
@@ -1105,16 +1103,16 @@ public class LAldenia : MonoBehaviour
         {
             Dictionary<string, object> dict = Json.Deserialize(data) as Dictionary<string, object>;
             if (dict == null)
-                goto BTAG;
+                goto FIN;
             if (!dict.ContainsKey("status"))
-                goto BTAG;
+                goto FIN;
             int status = -1;
             int.TryParse(dict["status"].ToString(), out status);
             if (status != 1)
-                goto BTAG;
+                goto FIN;
             ret = true;
         }
-        BTAG:
+        FIN:
         if (OnNotifyArchiveToServerResultCallback != null) OnNotifyArchiveToServerResultCallback(ret);
     }
 
@@ -1181,10 +1179,8 @@ public class LAldenia : MonoBehaviour
         try
         {
             string[] values = value.Split('_');
-            int type = 0;
-            int count = 0;
-            type = int.Parse(values[0]);
-            count = int.Parse(values[1]);
+            int type = int.Parse(values[0]);
+            int count = int.Parse(values[1]);
             if (type > 0)
             {
                 if (LItemManager.Instance.UseItem(type, count, null))
@@ -1606,7 +1602,6 @@ public class LAldenia : MonoBehaviour
         if (!IsHaveInternet)
             return;
         string serverTime = "0";
-        string json = "";
 
         Dictionary<string, object> data = new Dictionary<string, object>();
         data["score"] = score;
@@ -1614,7 +1609,7 @@ public class LAldenia : MonoBehaviour
         data["nickname"] = this.NickName;
         data["distance"] = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
-        json = Json.Serialize(data);
+        string json = Json.Serialize(data);
         LLog.d("uploadScore:" + json);
         if (mJavaClass != null)
             mJavaClass.CallStatic("addRankDataT", json, "");
@@ -1743,27 +1738,27 @@ public class LAldenia : MonoBehaviour
         string result = "";
         if (string.IsNullOrEmpty(data))
         {
-            goto BTAG;
+            goto FIN;
         }
         try
         {
             Dictionary<string, object> dict = Json.Deserialize(data) as Dictionary<string, object>;
             if (dict == null)
-                goto BTAG;
+                goto FIN;
             if (!dict.ContainsKey("data"))
-                goto BTAG;
+                goto FIN;
             Dictionary<string, object> data_d = dict["data"] as Dictionary<string, object>;
             if (data_d == null)
-                goto BTAG;
+                goto FIN;
             if (!data_d.ContainsKey("date_sum_pay"))
-                goto BTAG;
+                goto FIN;
             result = data_d["date_sum_pay"].ToString();
         }
         catch
         {
             result = "0";
         }
-        BTAG:
+        FIN:
         Debug.LogError("OnGotTotelPriceFromServer result:" + result);
         if (mOnGotTotelPriceFromServerCB != null)
         {

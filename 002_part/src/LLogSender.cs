@@ -371,10 +371,7 @@ public class LLogSender
         if (data == null)
             return "-1_-1";
 
-        {
-            LSDKInf mInf = LAldenia.Instance.mInf;
-            return data.type + "_" + data.forItemId;
-        }
+        return data.type + "_" + data.forItemId;
     }
 
     #region 307 专属的日志
