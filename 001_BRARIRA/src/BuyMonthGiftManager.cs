@@ -77,7 +77,7 @@ public class BuyMonthGiftManager : MonoBehaviour
 	/// </summary>
 	static float GetPrice(int itemId)
 	{
-		LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(itemId, 1, DealPayReason.TYPE_BUY_ITEM);
+		LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(itemId, 1, DealPayReason.unlock);
 		return payItem == null ? 0 : payItem.priceInRMB;
 	}
 

@@ -76,7 +76,7 @@ public class LevelSelectView : BaseView
 
         // Only the already-watched result gets its own message. Every other result code falls
         // through to the generic load-failure text.
-        if (hg == AdPlayResultCode.ReadedAd)
+        if (hg == AdPlayResultCode.PERMISSION_DENIED)
         {
             lhstr = "今天视频已经看完了，明天再看吧！";
         }

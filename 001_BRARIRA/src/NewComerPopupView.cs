@@ -54,7 +54,7 @@ public class NewComerpopupView : BaseView
             {
                 thingID = 12;
             }
-            LPayItem item = LPaymentConfigManager.GetPayConfigItem(thingID, 1, DealPayReason.ITEM_EXCHANGE_IN_GAME, false);
+            LPayItem item = LPaymentConfigManager.GetPayConfigItem(thingID, 1, DealPayReason.unlock, false);
             tips.text = string.Format("购买{0}即可获赠{1}，费用{2}元每月，每天可领取大量道具奖励，点击确认立即购买", LItemManager.Instance.GetItem(thingID).name, LItemManager.Instance.GetItem(7).name, item.priceInRMB);
             tips.gameObject.SetActive(true);
             btnBuyMonth.SetActive(!UiMgr.self.isSpecialUser);
@@ -152,7 +152,7 @@ public class NewComerpopupView : BaseView
                     OnBuyResult(result, code, num);
                 },
                 LogData.Get(
-                    LPayReason.NEW_COMER_GIFT_GET, 7, 1, -1),
+                    LPayReason.PayReason_Gift, 7, 1, -1),
                 true,
                 false
                 );
@@ -175,7 +175,7 @@ public class NewComerpopupView : BaseView
     /// </summary>
     private void OnBuyResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.Succeeded)
+        if (result.code == PayResultCode.计费成功)
         {
             this.beBuyMonthGift = false;
             Close();

@@ -71,7 +71,7 @@ public class PennyPopupView : BaseView
     {
         // On success the pop-up closes and the level-select penny button is hidden. The gain
         // display shows thing 2 x1000.
-        if (result.code == PayResultCode.Succeeded)
+        if (result.code == PayResultCode.计费成功)
         {
             Close();
             if (UIManager.Instance.HasSingleUI(UIType.LevelSelect))

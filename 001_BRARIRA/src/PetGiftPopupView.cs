@@ -72,7 +72,7 @@ public class PetGiftPopupView : BaseView
             else if (2 == LMonthGiftManager.MonthGiftPriceUse)
                 itemID = 12;
 
-            LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(itemID, 1,  DealPayReason.PayReason_Unlock, false);
+            LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(itemID, 1,  DealPayReason.unlock, false);
             tips.text = string.Format("购买{0}即可获赠{1}，费用{2}元每月，每天可领取大量道具奖励，点击确认立即购买", LItemManager.Instance.GetItem(itemID).name, LItemManager.Instance.GetItem(6).name, payItem.priceInRMB); 
             tips.gameObject.SetActive(true);
             btnBuyMonth.SetActive(!UiMgr.self.isSpecialUser);
@@ -171,7 +171,7 @@ public class PetGiftPopupView : BaseView
 	
 	private void OnBuyResult(PayResult result, int param1, int payType)
 	{
-        if (result.code == PayResultCode.PayResultCode_Success)
+        if (result.code == PayResultCode.计费成功)
 		{
             // Buying while the player is in game with no HP left marks the purchase as made on
             // revive, which changes how Close ends.

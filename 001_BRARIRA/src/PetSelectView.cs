@@ -89,7 +89,7 @@ public class PetSelectView : BaseView
         string content;  
         // A Complete result here means today's video limit is used up, so the message differs from
         // a load failure.
-        if (res == AdPlayResultCode.AdPlayResultCode_Complete) content = "今天视频已经看完了，明天再看吧！";
+        if (res == AdPlayResultCode.PERMISSION_DENIED) content = "今天视频已经看完了，明天再看吧！";
         else content = "视频加载失败，请稍后再试！";
         Singleton<ContextManager>.Instance.Push(new WhetherContinuePopupContext());
         // The popup is pushed first so that its view exists when it is fetched.
@@ -359,7 +359,7 @@ public class PetSelectView : BaseView
 
     private void SetBuyTipAction()
     {
-        LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(PetDataMgr.instance.allPetProperties[PetDataMgr.instance.curTempPetId].itemId, 1, DealPayReason.PayReason_Unlock, false);
+        LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(PetDataMgr.instance.allPetProperties[PetDataMgr.instance.curTempPetId].itemId, 1, DealPayReason.unlock, false);
         string showText = "还没有拥有" + LItemManager.Instance.GetItem(PetDataMgr.instance.allPetProperties[PetDataMgr.instance.curTempPetId].itemId).name + "哦！";
                              Singleton<ContextManager>.Instance.Push(new WhetherContinuePopupContext());
                              var buyThingView = Singleton<UIManager>.Instance.GetSingleUI(UIType.WhetherContinueView)
@@ -377,7 +377,7 @@ public class PetSelectView : BaseView
 
     public void SetBuyPetWhenClickNextStep()
     {
-        LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(PetDataMgr.instance.allPetProperties[PetDataMgr.instance.curTempPetId].itemId, 1, DealPayReason.PayReason_Unlock, true);
+        LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(PetDataMgr.instance.allPetProperties[PetDataMgr.instance.curTempPetId].itemId, 1, DealPayReason.unlock, true);
 
         // Special users are never sent to a paid purchase here; free pets still go through.
         if (!(UiMgr.self.isSpecialUser && payItem.priceInRMB > 0))
@@ -393,7 +393,7 @@ public class PetSelectView : BaseView
 
     private void OnBuyPetResultWhenClickNextStep(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.PayResultCode_Success)
+        if (result.code == PayResultCode.计费成功)
         {
             RefreshButton();
             // Level select opens only after the gain panel is confirmed.
@@ -426,7 +426,7 @@ public class PetSelectView : BaseView
         // Upgrade acts on curPetId, which RefreshButton sets only when the shown pet is owned.
         int grade = PetDataMgr.instance.GetCurLevel(PetDataMgr.instance.curPetId);
         UiMgr.self.consumeType = ConsumeType.Upgrade;
-        UiMgr.self.SetPublicBuyDiamondOrCoin(PetDataMgr.instance.allPetProperties[PetDataMgr.instance.curPetId].itemId, grade + 1, DealPayReason.PayReason_Upgrade, SetUpgradeAction, null, null);
+        UiMgr.self.SetPublicBuyDiamondOrCoin(PetDataMgr.instance.allPetProperties[PetDataMgr.instance.curPetId].itemId, grade + 1, DealPayReason.oneLevel, SetUpgradeAction, null, null);
     }
 
     private void SetUpgradeAction()
@@ -437,7 +437,7 @@ public class PetSelectView : BaseView
 
     public void OnUpgradeResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.PayResultCode_Success)
+        if (result.code == PayResultCode.计费成功)
         {
             _upGradeSuccess.SetActive(true);
             _petAttribute.RefreshAttribute(_currentObjIndex);
@@ -464,7 +464,7 @@ public class PetSelectView : BaseView
 
     public void OnOneKeyUpgradeResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.PayResultCode_Success)
+        if (result.code == PayResultCode.计费成功)
         {
 			// A full-level upgrade also raises that pet's max HP by 2 and saves it.
 			Data.MaxPetHP[PetDataMgr.instance.curPetId] += 2;
@@ -479,7 +479,7 @@ public class PetSelectView : BaseView
     public void ButtonBuyCallBack()
     {
         UiMgr.self.consumeType = ConsumeType.Buy;
-        UiMgr.self.SetPublicBuyDiamondOrCoin(PetDataMgr.instance.allPetProperties[PetDataMgr.instance.curTempPetId].itemId, 1, DealPayReason.PayReason_Unlock, SetBuyAction, null, null);
+        UiMgr.self.SetPublicBuyDiamondOrCoin(PetDataMgr.instance.allPetProperties[PetDataMgr.instance.curTempPetId].itemId, 1, DealPayReason.unlock, SetBuyAction, null, null);
     }
 
     public void ButtonExchangeCallBack()
@@ -495,7 +495,7 @@ public class PetSelectView : BaseView
 
     private void OnBuyPlayerResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.PayResultCode_Success)
+        if (result.code == PayResultCode.计费成功)
         {
             ShowSelectFrame();
             UiMgr.self.SetGainThingItem(PetDataMgr.instance.allPetProperties[PetDataMgr.instance.curTempPetId].itemId, 1, 1);
@@ -517,7 +517,7 @@ public class PetSelectView : BaseView
             _btnUpgrade.SetActive(false);
             _btnOneKeyUpgrade.SetActive(false);
             _imgFullLevel.SetActive(false);
-            LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(itemId, 1, DealPayReason.PayReason_Unlock, true);
+            LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(itemId, 1, DealPayReason.unlock, true);
             UiMgr.self.SetShowThingPrice(unlockPriceImg, unlocakPriceText, payItem, null);
             ShowBtUI.instance.SetJudgeIsLooseUI(ShowBtUI.instance.isLooseUI, unlockStrictObj, unlockLooseObj);
         }
@@ -531,9 +531,9 @@ public class PetSelectView : BaseView
             _btnOneKeyUpgrade.SetActive(true);
             _imgFullLevel.SetActive(false);
             int curLevel = PetDataMgr.instance.GetCurLevel(PetDataMgr.instance.curPetId);
-            LPayItem payitem = LPaymentConfigManager.GetPayConfigItem(itemId, curLevel + 1, DealPayReason.PayReason_Upgrade, false);
+            LPayItem payitem = LPaymentConfigManager.GetPayConfigItem(itemId, curLevel + 1, DealPayReason.oneLevel, false);
             UiMgr.self.SetShowThingPrice(upgradePriceImg, upgradePriceText, payitem, null);
-            LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(itemId, 1, DealPayReason.PayReason_UpgradeAll, false);
+            LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(itemId, 1, DealPayReason.fullLevel, false);
             UiMgr.self.SetShowThingPrice(oneKeyFullLevelPriceImg, oneKeyFullLevelPriceText, payItem, null);
             ShowBtUI.instance.SetJudgeIsLooseUI(ShowBtUI.instance.isLooseUI, oneKeyFullLevelStrictObj, oneKeyFullLevelLooseObj);
         }

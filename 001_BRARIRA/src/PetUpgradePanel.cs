@@ -98,9 +98,9 @@ public class PetUpgradePanel : MonoBehaviour {
 			btnAdvance.SetActive (true);
 			fullLevelObj.SetActive (false);
 			UiMgr.self.SetShowThingPrice (superAdvancePriceImg, superAdvancePriceText, 
-				LPaymentConfigManager.GetPayConfigItem (petdata.itemId, 5, DealPayReason.FULL_LEVEL, false), null);
+				LPaymentConfigManager.GetPayConfigItem (petdata.itemId, 5, DealPayReason.fullLevel, false), null);
 			UiMgr.self.SetShowThingPrice (advancePriceImg, advancePriceText, 
-				LPaymentConfigManager.GetPayConfigItem (petdata.itemId, curlevel + 1, DealPayReason.ADD_LEVEL, false), null);
+				LPaymentConfigManager.GetPayConfigItem (petdata.itemId, curlevel + 1, DealPayReason.oneLevel, false), null);
 		}
 	}
 
@@ -116,7 +116,7 @@ public class PetUpgradePanel : MonoBehaviour {
 
 	public void OnAdvanceResult(PayResult result, int param1,int payType)
 	{
-		if (result.code == PayResultCode.Success) {
+		if (result.code == PayResultCode.计费成功) {
 			UiMgr.self.upSuccessPanel.showUp (false);
 		}
 	}
@@ -128,7 +128,7 @@ public class PetUpgradePanel : MonoBehaviour {
 
 	public void OnSuperAdvanceResult(PayResult result, int param1,int payType)
 	{
-		if (result.code == PayResultCode.Success) {
+		if (result.code == PayResultCode.计费成功) {
 			UiMgr.self.upSuccessPanel.showUp (false);
 		}
 	}

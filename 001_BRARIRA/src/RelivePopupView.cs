@@ -150,7 +150,7 @@ public class RelivePopupView : BaseView
             UiMgr.self.consumeType = ConsumeType.Buy;
             // Item 9, quantity 1, is the revive purchase; SetReviveAction runs once the currency
             // step passes.
-            UiMgr.self.SetPublicBuyDiamondOrCoin(9, 1, DealPayReason.ShopBuy, SetReviveAction);
+            UiMgr.self.SetPublicBuyDiamondOrCoin(9, 1, DealPayReason.unlock, SetReviveAction);
         }
     }
     void SetReviveAction()
@@ -168,7 +168,7 @@ public class RelivePopupView : BaseView
     void OnBuyReviveResult(PayResult result, int param1, int payType)
     {
 
-        if (result.code == PayResultCode.Success)
+        if (result.code == PayResultCode.计费成功)
         {
             SetReviveLogic();
         }

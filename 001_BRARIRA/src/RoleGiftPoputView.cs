@@ -70,7 +70,7 @@ public class RoleGiftPoputView : BaseView
             {
                 monthKey = 12;
             }
-            LPayItem payCorrespondItemMont = LPaymentConfigManager.GetPayConfigItem(monthKey, 1, DealPayReason.ShopBuy, false);
+            LPayItem payCorrespondItemMont = LPaymentConfigManager.GetPayConfigItem(monthKey, 1, DealPayReason.unlock, false);
 
             tips.text = string.Format("购买{0}即可获赠{1}，费用{2}元每月，每天可领取大量道具奖励，点击确认立即购买", LItemManager.Instance.GetItem(monthKey).name, LItemManager.Instance.GetItem(5).name, payCorrespondItemMont.priceInRMB.ToString());
 
@@ -157,7 +157,7 @@ public class RoleGiftPoputView : BaseView
             // Without the month offer, pack 5 is bought directly through payment with a
             // shop-upgrade log entry.
             LPayment.Instance.StartBuyItem(5, 1, (s, i, o) => { OnBuyResult(s, i, o); }, 
-                LogData.Get(LPayReason.ShopUpgrade, 6, 1, -1), true, false);
+                LogData.Get(LPayReason.PayReason_Gift, 6, 1, -1), true, false);
         }
         else
         {
@@ -167,7 +167,7 @@ public class RoleGiftPoputView : BaseView
 
     void OnBuyResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.Success)
+        if (result.code == PayResultCode.计费成功)
         {
             // A successful purchase selects character 3, which the pack unlocks.
             PlayerDataMgr.instance.curPlayerId = 3;//这里比较特殊    选中的id

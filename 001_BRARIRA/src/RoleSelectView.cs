@@ -177,9 +177,9 @@ public class RoleSelectView : BaseView
     {
         string content = "";
 
-        // An AdFinished result here means the day's views are spent, not a load failure, so the
+        // A PERMISSION_DENIED result here means the day's views are spent, not a load failure, so the
         // text differs.
-        if (SDKManager.instance.adResType == AdPlayResultCode.AdFinished)
+        if (SDKManager.instance.adResType == AdPlayResultCode.PERMISSION_DENIED)
         {
             content = "今天视频已经看完了，明天再看吧！";
         }
@@ -517,7 +517,7 @@ public class RoleSelectView : BaseView
 
     private void OnBuyPlayerResultWhenClickNextStep(LSDK.PayResult result, int param1, int payType)
     {
-        if (result.code == LSDK.PayResultCode.Success)
+        if (result.code == LSDK.PayResultCode.计费成功)
         {
             RefreshButton();
             // SetNextStep is set as the gain panel's confirm before that panel opens, so closing
@@ -697,7 +697,7 @@ public class RoleSelectView : BaseView
 
     public void OneKeyUpgradeResult(LSDK.PayResult result, int param1, int payType)
     {
-        if (result.code == LSDK.PayResultCode.Success)
+        if (result.code == LSDK.PayResultCode.计费成功)
         {
             // A full-level buy also adds 2 to that player's MaxHP, saved at once.
             Data.MaxHP[PlayerDataMgr.instance.curPlayerId] += 2;
@@ -715,7 +715,7 @@ public class RoleSelectView : BaseView
 
     private void OnUpgradeResult(LSDK.PayResult result, int param1, int payType)
     {
-        if (result.code == LSDK.PayResultCode.Success)
+        if (result.code == LSDK.PayResultCode.计费成功)
         {
             _playerAttribute.RefreshAttribute(_currentObjIndex);
             RefreshButton();
@@ -753,7 +753,7 @@ public class RoleSelectView : BaseView
 
     private void OnBuyPlayerResult(LSDK.PayResult result, int param1, int payType)
     {
-        if (result.code == LSDK.PayResultCode.Success)
+        if (result.code == LSDK.PayResultCode.计费成功)
         {
             RefreshButton();
             UiMgr.self.SetGainThingItem(PlayerDataMgr.instance.allPlayerProperties[PlayerDataMgr.instance.curTempPlayerId].itemId,

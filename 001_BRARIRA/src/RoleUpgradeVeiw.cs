@@ -64,7 +64,7 @@ public class RoleUpgradeView : BaseView
 
     public void OnBuyResult(LSDK.PayResult result, int param1, int payType)
     {
-        if (result.code == LSDK.PayResultCode.Success)
+        if (result.code == LSDK.PayResultCode.计费成功)
         {
             // Awakened is saved for the player who is current when the buy succeeds;
             // RoleSelectView then shows that player's _wakeningRoles model.

@@ -115,7 +115,7 @@ public class ShopPopupView : BaseView
 
     private void OnBuyResult(LSDK.PayResult result, int param1, int payType)
     {
-        if (result.code == LSDK.PayResultCode.Success)
+        if (result.code == LSDK.PayResultCode.计费成功)
         {
             // Repeats the amounts in SetBuyThing; a change to a pack must be made in both.
             switch (tempIndex)

@@ -32,7 +32,7 @@ public class TrialRolePopupView : BaseView
 
     private void OnBuyPlayerResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.Completed)
+        if (result.code == PayResultCode.计费成功)
         {
             Singleton<ContextManager>.Instance.Pop();
             UiMgr.self.SetGainThingItem(104, 1, 1);

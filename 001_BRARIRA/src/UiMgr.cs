@@ -207,7 +207,7 @@ public class UiMgr : MonoBehaviour
 	{
 		return (result, itemId, payType) =>
 		{
-			if (result.code != PayResultCode.Success && MessageController.instance != null)
+			if (result.code != PayResultCode.计费成功 && MessageController.instance != null)
 			{
 				MessageController.SetShowMessage("购买失败！", Color.red);
 			}

@@ -100,7 +100,7 @@ public class WinPopupView : BaseView
     public void VideoFailueCallBack()
     {
         string messStr;
-        if (SDKManager.instance.adResType == AdPlayResultCode.AD_PLAY_COMPLETE)
+        if (SDKManager.instance.adResType == AdPlayResultCode.PERMISSION_DENIED)
         {
             messStr = "今天视频已经看完了，明天再看吧！";
         }
@@ -357,7 +357,7 @@ public class WinPopupView : BaseView
 
     private void OnBuyPlayerResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.Completed)
+        if (result.code == PayResultCode.计费成功)
         {
             UiMgr.self.SetGainThingItem(playerShowItemid, 1, 1);
 

@@ -33,7 +33,7 @@ public class BuyMonthGiftPopupView : BaseView
     {
         BuyMonthGiftAttr buyAttr = BuyMonthGiftManager.instance.GetBuyMonthGiftAttr(BuyMonthGiftManager.instance.buyMonthGiftType);
 
-        LPayItem payItem = LPaymentConfigManager.GetPayConfigItem((int)buyAttr.itemId, 1, DealPayReason.TYPE_BUY_ITEM);
+        LPayItem payItem = LPaymentConfigManager.GetPayConfigItem((int)buyAttr.itemId, 1, DealPayReason.unlock);
         // Both labels show the same price per month.
         buyPriceText.text = string.Format("{0}元/月", payItem.priceInRMB);
         needPriceText.text = string.Format("{0}元/月", payItem.priceInRMB);
@@ -94,7 +94,7 @@ public class BuyMonthGiftPopupView : BaseView
     /// </summary>
     void OnBuyResult(PayResult result, int param1, int payType)
     {
-        if(result.code == PayResultCode.SUCCESS)
+        if(result.code == PayResultCode.计费成功)
         {
             Refresh();
         }

@@ -93,7 +93,7 @@ public class ExchangerPopupView : BaseView
     /// </summary>
     void OnBuyResult(PayResult result, int param1, int payType)
     {
-        if (result.code == PayResultCode.SUCCESS)
+        if (result.code == PayResultCode.计费成功)
         {
             switch (tempIndex)
             {

@@ -22,11 +22,10 @@ namespace GMGSDK
 	}
 }
 
-/// <summary>Ad results; the "today's videos are used up" spellings are one value.</summary>
+/// <summary>Ad results; PERMISSION_DENIED: today's videos are used up.</summary>
 public enum AdPlayResultCode
 {
 	SUCCESS, ERROR, PLAY_FILED, ERR_RUMTIME, NO_VIDEO, TIMEOUT, CANCEL, NET_ERROR, PERMISSION_DENIED,
-	ReadedAd = PERMISSION_DENIED, AD_PLAY_COMPLETE = PERMISSION_DENIED, AdPlayResultCode_Complete = PERMISSION_DENIED, AdFinished = PERMISSION_DENIED,
 }
 
 /// <summary>Ad kinds: GIFT (a screen ad) or VIDEO (every video spelling). Also passed as an ad position (int).</summary>

@@ -16,27 +16,22 @@ namespace LSDK
 		}
 	}
 
-	/// <summary>The callers spell success several ways: all one value.</summary>
 	public enum PayResultCode
 	{
-		Success, Failed, Cancel,
-		PayResultCode_Success = Success, Succeeded = Success, SUCCESS = Success, Completed = Success, 计费成功 = Success,
+		计费成功, Failed, Cancel,
 	}
 }
 
-/// <summary>What a price is for: buying (unlock), one level up, or up to full level; the callers' spellings joined.</summary>
+/// <summary>What a price is for: buying (unlock), one level up, or up to full level.</summary>
 public enum DealPayReason
 {
 	unlock, oneLevel, fullLevel,
-	PayReason_Unlock = unlock, TYPE_BUY_ITEM = unlock, ShopBuy = unlock, ITEM_EXCHANGE_IN_GAME = unlock,
-	PayReason_Upgrade = oneLevel, ADD_LEVEL = oneLevel,
-	PayReason_UpgradeAll = fullLevel, FULL_LEVEL = fullLevel,
 }
 
-/// <summary>Why something was paid, for the logs; the gift packs' spellings joined.</summary>
+/// <summary>Why something was paid, for the logs: an item bought, or a gift pack.</summary>
 public enum LPayReason
 {
-	购买物品 = 1, PayReason_Gift = 2, NEW_COMER_GIFT_GET = PayReason_Gift, ShopUpgrade = PayReason_Gift,
+	购买物品 = 1, PayReason_Gift = 2,
 }
 
 public class LogData
@@ -206,7 +201,7 @@ public class LPayment
 	{
 		if (callback != null)
 		{
-			callback(new PayResult(paid ? PayResultCode.Success : confirmed ? PayResultCode.Failed : PayResultCode.Cancel), p != null ? p.itemId : 0, p != null ? p.priceItemId : 0);
+			callback(new PayResult(paid ? PayResultCode.计费成功 : confirmed ? PayResultCode.Failed : PayResultCode.Cancel), p != null ? p.itemId : 0, p != null ? p.priceItemId : 0);
 		}
 	}
 
@@ -284,7 +279,7 @@ public static class LMonthGiftManager
 	{
 		LPayment.Instance.StartBuyItem(10 + MonthGiftPriceUse, 1, (result, itemId, payType) =>
 		{
-			if (result.code == PayResultCode.Success)
+			if (result.code == PayResultCode.计费成功)
 			{
 				LPlayerUtils.Save(BuyDayKey, DateTime.Today.ToString("yyyy-MM-dd"));
 			}
