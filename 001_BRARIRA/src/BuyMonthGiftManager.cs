@@ -86,7 +86,7 @@ public class BuyMonthGiftManager : MonoBehaviour
 	/// </summary>
 	public bool BeShowBuyMonthGiftBtn()
 	{
-		return !UiMgr.self.sb_brinotix && GetPrice((int)BuyMonthGiftAttr.GetItemId(buyMonthGiftType)) > 0;
+		return !UiMgr.self.isBlockGift && GetPrice((int)BuyMonthGiftAttr.GetItemId(buyMonthGiftType)) > 0;
 	}
 
 	/// <summary>

@@ -140,7 +140,7 @@ public class PetGiftPopupView : BaseView
 			{
 				// A purchase made during revive clears the record of gift panels already shown
 				// instead of chaining another one.
-				ShowGiftBox.instance.hadShowGiftIndexs.Clear();
+				ShowGiftBox.instance.hadShowGiftTypes.Clear();
 			}
 
 			// A value of 1 means the game was paused to show this popup, so closing it resumes

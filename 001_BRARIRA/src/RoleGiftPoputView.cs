@@ -145,7 +145,7 @@ public class RoleGiftPoputView : BaseView
             }
             else
             {
-                ShowGiftBox.instance.hadShowGiftIndexs.Clear();
+                ShowGiftBox.instance.hadShowGiftTypes.Clear();
             }
         }
     }

@@ -62,7 +62,7 @@ public class ShowBtUI : MonoBehaviour
         }
         // Checked last, so it forces the strict UI over everything above.
         // ShowGiftBox.GetPackageParams can still overwrite isLooseUI afterwards.
-        if (UiMgr.self.sb_brinotix)
+        if (UiMgr.self.isBlockGift)
         {
             isLooseUI = false;
         }

@@ -12,7 +12,7 @@ public class ShowGiftBox : MonoBehaviour
     private string generalControl = string.Empty;
     public int[][] giftParams;   //礼包类型(1角色音乐2神兽3新人礼包4月礼)_礼包界面(1角色2神兽3关卡选择)_显示概率_显示次数
     private int[] giftsShowTimes = null;
-    public List<int> hadShowGiftIndexs;
+    public List<int> hadShowGiftTypes;
 
     void Awake()
     {
@@ -27,7 +27,7 @@ public class ShowGiftBox : MonoBehaviour
     public void GetPackageParams()
     {
         showGiftsbox = LBaseData.GetServerParamS("ShowGiftsbox", string.Empty);
-        if(UiMgr.self.sb_brinotix)
+        if(UiMgr.self.isBlockGift)
         {
             //先屏蔽礼包功能
             showGiftsbox = string.Empty;
@@ -168,8 +168,8 @@ public class ShowGiftBox : MonoBehaviour
 
     /// <summary>
     /// Scans the entries in order. The first entry that matches the panel, is under its show limit,
-    /// has a type not yet shown and passes the roll is returned. hadShowGiftIndexs holds gift
-    /// types, not indices, and must be non-null.
+    /// has a type not yet shown and passes the roll is returned. hadShowGiftTypes holds gift
+    /// types and must be non-null.
     /// </summary>
     public GiftType GetGiftAutoShow(GiftPath panelpath)
     {
@@ -184,18 +184,18 @@ public class ShowGiftBox : MonoBehaviour
                 if (giftParams[i][1] == (int)panelpath && giftParams[i][3] > giftsShowTimes[i])
                 {
                     //相同礼包不重复显示
-                    if (hadShowGiftIndexs.Count != 0)
+                    if (hadShowGiftTypes.Count != 0)
                     {
-                        bool hadShowSameGiftIndex = false;
-                        for (int j = 0; j < hadShowGiftIndexs.Count; j++)
+                        bool hadShowSameGiftType = false;
+                        for (int j = 0; j < hadShowGiftTypes.Count; j++)
                         {
-                            if (hadShowGiftIndexs[j] == giftParams[i][0])
+                            if (hadShowGiftTypes[j] == giftParams[i][0])
                             {
-                                hadShowSameGiftIndex = true;
+                                hadShowSameGiftType = true;
                                 break;
                             }
                         }
-                        if (hadShowSameGiftIndex)
+                        if (hadShowSameGiftType)
                         {
                             continue;
                         }
@@ -209,19 +209,19 @@ public class ShowGiftBox : MonoBehaviour
                         {
                             case 1:
                                 giftsShowTimes[i] ++;
-                                hadShowGiftIndexs.Add(1);
+                                hadShowGiftTypes.Add(1);
                                 return GiftType.RolePackage;
                             case 2:
                                 giftsShowTimes[i] ++;
-                                hadShowGiftIndexs.Add(2);
+                                hadShowGiftTypes.Add(2);
                                 return GiftType.petPackage;
                             case 3:
                                 giftsShowTimes[i] ++;
-                                hadShowGiftIndexs.Add(3);
+                                hadShowGiftTypes.Add(3);
                                 return GiftType.NewComerPackage;
                             case 4:
                                 giftsShowTimes[i] ++;
-                                hadShowGiftIndexs.Add(4);
+                                hadShowGiftTypes.Add(4);
                                 return GiftType.MonthPackage;
                             // An unknown type is not counted, and the scan moves on.
                             default:

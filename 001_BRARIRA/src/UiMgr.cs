@@ -39,7 +39,7 @@ public class UiMgr : MonoBehaviour
 	#region settings (boot prefab)
 	public UserType userType;
 	public bool isSpecialUser;
-	public bool sb_brinotix;
+	public bool isBlockGift;
 	public bool isDemo;
 	public bool isShowCostConfirm = true;
 

@@ -206,7 +206,7 @@ public class WinPopupView : BaseView
         }
 
         // 赢关获得体验角色
-        if (!UiMgr.self.sb_brinotix && !UiMgr.self.hasTrialRole && Data.self.curChapterI == 2)
+        if (!UiMgr.self.isBlockGift && !UiMgr.self.hasTrialRole && Data.self.curChapterI == 2)
         {
             // The flag is set before the ownership and channel checks, so the trial offer is
             // considered at most once, even when it is not shown.
@@ -291,7 +291,7 @@ public class WinPopupView : BaseView
 
         Debug.Log(AldeniaManager.instance);
 
-        if (!UiMgr.self.sb_brinotix && !AldeniaManager.instance.CheckMainChannel() && LAldenia.Instance.IsHaveInternet)
+        if (!UiMgr.self.isBlockGift && !AldeniaManager.instance.CheckMainChannel() && LAldenia.Instance.IsHaveInternet)
         {
             Debug.Log(222);
             playBuyInfoPop.SetActive(true);
