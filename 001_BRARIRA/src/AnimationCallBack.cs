@@ -10,13 +10,13 @@ public class AnimationCallBack : MonoBehaviour {
 	public void PetShootBullet()
 	{
 		// The Pet_new component is expected on the parent of the animated object.
-		Pet_new script2 = transform.parent.GetComponent<Pet_new>();
-		if(script2)
+		Pet_new pet = transform.parent.GetComponent<Pet_new>();
+		if(pet)
 		{
-			script2.ShootBullet();
+			pet.ShootBullet();
 			// Toggling off and on restarts the effect even when it is still active.
-			script2.attackEffect.SetActive(false);
-			script2.attackEffect.SetActive(true);
+			pet.attackEffect.SetActive(false);
+			pet.attackEffect.SetActive(true);
 		}
 	}
 	

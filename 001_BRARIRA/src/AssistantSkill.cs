@@ -35,7 +35,7 @@ public class AssistantSkill : PlayerSkill
             // Heal amount equals baseNum plus addNumWithLevel times the pet level. For example,
             // with a base of 10, an add of 5 and level 3, the heal is 25. For non-pet types
             // totalNum stays 0.
-            totalNum = baseNum + addNumWithLevel * (int)Data.self.savePetLevels[(int)Data.self.savePetI];
+            totalNum = baseNum + addNumWithLevel * Data.self.savePetLevels[Data.self.savePetI];
         }
         SetSkill(skillType, totalNum);      
         gameObject.SetActive(false);

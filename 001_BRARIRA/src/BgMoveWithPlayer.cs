@@ -13,7 +13,7 @@ public class BgMoveWithPlayer : MonoBehaviour
 
 	private void Update()
 	{
-		if (!(Player.self == null))
+		if (Player.self != null)
 		{
 			if (Player.self.curMoveV3 == Vector3.zero)
 			{

@@ -19,10 +19,10 @@ public class BossAI : MonoBehaviour
         switch (state)
         {
             case StateEnum.IDLE:
-                PlayAnimation((int)0);
+                PlayAnimation((int)StateEnum.IDLE);
                 break;
             case StateEnum.LEFT_ATTACK:
-                PlayAnimation((int)2);
+                PlayAnimation((int)StateEnum.LEFT_ATTACK);
                 break;
         }
         // States without a case still update _state but play no animation.

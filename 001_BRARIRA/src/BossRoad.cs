@@ -25,7 +25,7 @@ public class BossRoad : MonoBehaviour {
 
     public void ShowBoss()
     {
-        GameObject boss = Instantiate( _boss.gameObject) as GameObject;
+        GameObject boss = Instantiate( _boss.gameObject);
         boss.transform.parent = transform;
     }
 }

@@ -63,7 +63,7 @@ public class Boss_SuperPig : MonoBehaviour {
         // offset, before any follow logic runs.
         transform.position = new Vector3(Player.self.transform.position.x, Player.self._playerGroundPositionY, Player.self.transform.position.z + 10f) + _offect;
         transform.LookAt(Player.self.transform);
-        Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[14]);
+        Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.boss出场]);
         Data.self.isInBossSpecialCamera = true;
         // The camera coroutine calls SetStartLogic when it returns, so following and attacks only
         // begin after the intro shot.
@@ -193,12 +193,12 @@ public class Boss_SuperPig : MonoBehaviour {
         }
 
         // Integer Range excludes the top, so the height step is 0 to 3 times the scale.
-        float x = Random.Range(0, 4) * _offectScaleY;
+        float y = Random.Range(0, 4) * _offectScaleY;
         // Forward drift runs from -1.5 up to 0.5 times the Z scale; a Z scale below -3 would give
         // an empty range.
         float z = Random.Range(-1.5f, 0.5f * _offectScaleZ);
         // The offset only moves up and along the road; x stays 0.
-        _randomOffect = new Vector3(0, x, z);
+        _randomOffect = new Vector3(0, y, z);
     }
 
     public void Dead()

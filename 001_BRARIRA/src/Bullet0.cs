@@ -117,7 +117,7 @@ public class Bullet0 : Bullet
             // Player damage equals the base, plus the per-level add times the character level,
             // plus the weapon attack times the multiplier, cut to an int. For example, with 10 +
             // 2*5 + (int)(7*1.5), it is 30.
-            attack = attackBase + attackAddWithLevel * (int)Data.self.savePlayers[Data.self.curPlayerI].level + (int)(Player.self.curWeaponAttack * weaponAttackMultiple);
+            attack = attackBase + attackAddWithLevel * Data.self.savePlayers[Data.self.curPlayerI].level + (int)(Player.self.curWeaponAttack * weaponAttackMultiple);
         }
         else if (selfType == SelfType.Enemy)
         {
@@ -125,7 +125,7 @@ public class Bullet0 : Bullet
         }
         else if (selfType == SelfType.Pet)
         {
-            attack = attackBase + attackAddWithLevel * (int)Data.self.savePetLevels[Data.self.curPetI];
+            attack = attackBase + attackAddWithLevel * Data.self.savePetLevels[Data.self.curPetI];
         }
         // Once mode does its whole area hit at spawn time, and it shakes the camera even if
         // nothing was in range.
@@ -369,7 +369,7 @@ public class Bullet0 : Bullet
     private void SetColliderAttack()
     {
         RaycastHit[] rayHits;
-        rayHits = Physics.SphereCastAll(thisTF.position, attackRadius, thisTF.forward, speed * TimeMgr.deltaTime, attackTargetLayer); ;
+        rayHits = Physics.SphereCastAll(thisTF.position, attackRadius, thisTF.forward, speed * TimeMgr.deltaTime, attackTargetLayer);
         for (int i = 0; i < rayHits.Length; i++)
         {
             Biont tempBiont = rayHits[i].transform.GetComponent<Biont>();

@@ -85,22 +85,22 @@ public class CDKPopupView : BaseView
             int result = (int)jdata["status"];
             if (result == 1)
             {
-                JsonData gjson = jdata["data"];
+                JsonData rewards = jdata["data"];
 
                 // Each entry of "data" is a string "type_id_count"; for example, "1_7_1" is type
                 // 1, id 7, count 1. Only types 1 and 3 are handled, and other types add nothing.
                 // An entry needs three integer parts, or the indexing and int.Parse throw.
-                for (int i = 0; i < gjson.Count; i++)
+                for (int i = 0; i < rewards.Count; i++)
                 {
-                    string cdktype = gjson[i].ToString();
-                    string[] cdktypeParam = cdktype.Split('_');
-                    if (cdktypeParam[0] == "1")
+                    string reward = rewards[i].ToString();
+                    string[] rewardParts = reward.Split('_');
+                    if (rewardParts[0] == "1")
                     {
-                        sb.AppendFormat("{0}",SetConvertThing(int.Parse(cdktypeParam[0]), int.Parse(cdktypeParam[1]), int.Parse(cdktypeParam[2])));
+                        sb.AppendFormat("{0}",SetConvertThing(int.Parse(rewardParts[0]), int.Parse(rewardParts[1]), int.Parse(rewardParts[2])));
                     }
-                    else if (cdktypeParam[0] == "3")
+                    else if (rewardParts[0] == "3")
                     {
-                        sb.AppendFormat("{0}", SetConvertThing(int.Parse(cdktypeParam[0]), int.Parse(cdktypeParam[1]), int.Parse(cdktypeParam[2])));
+                        sb.AppendFormat("{0}", SetConvertThing(int.Parse(rewardParts[0]), int.Parse(rewardParts[1]), int.Parse(rewardParts[2])));
                     }
                 }
                 // All reward lines from one code are shown together in a single toast.
@@ -134,79 +134,79 @@ public class CDKPopupView : BaseView
         {
             // Ids 5 and 6 add one of each group member only when its count is zero, so redeeming
             // again never stacks copies. The count is used only in the text.
-            if (itemid == 5)
+            if (itemid == (int)ItemID.RolePackage)
             {
-                if (LItemManager.Instance.GetItem(102).Count <= 0)
+                if (LItemManager.Instance.GetItem((int)ItemID.Player2).Count <= 0)
                 {
-                    LItemManager.Instance.AddItem(102, 1);
+                    LItemManager.Instance.AddItem((int)ItemID.Player2, 1);
                 }
-                if (LItemManager.Instance.GetItem(103).Count <= 0)
+                if (LItemManager.Instance.GetItem((int)ItemID.Player3).Count <= 0)
                 {
-                    LItemManager.Instance.AddItem(103, 1);
+                    LItemManager.Instance.AddItem((int)ItemID.Player3, 1);
                 }
-                if (LItemManager.Instance.GetItem(104).Count <= 0)
+                if (LItemManager.Instance.GetItem((int)ItemID.Player4).Count <= 0)
                 {
-                    LItemManager.Instance.AddItem(104, 1);
+                    LItemManager.Instance.AddItem((int)ItemID.Player4, 1);
                 }
                 sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(itemid).name, "x", count.ToString(), "\n");
             }
-            else if (itemid == 6)
+            else if (itemid == (int)ItemID.PetPackage)
             {
-                if (LItemManager.Instance.GetItem(201).Count <= 0)
+                if (LItemManager.Instance.GetItem((int)ItemID.Pet1).Count <= 0)
                 {
-                    LItemManager.Instance.AddItem(201, 1);
+                    LItemManager.Instance.AddItem((int)ItemID.Pet1, 1);
                 }
-                if (LItemManager.Instance.GetItem(202).Count <= 0)
+                if (LItemManager.Instance.GetItem((int)ItemID.Pet2).Count <= 0)
                 {
-                    LItemManager.Instance.AddItem(202, 1);
+                    LItemManager.Instance.AddItem((int)ItemID.Pet2, 1);
                 }
-                if (LItemManager.Instance.GetItem(203).Count <= 0)
+                if (LItemManager.Instance.GetItem((int)ItemID.Pet3).Count <= 0)
                 {
-                    LItemManager.Instance.AddItem(203, 1);
+                    LItemManager.Instance.AddItem((int)ItemID.Pet3, 1);
                 }
-                if (LItemManager.Instance.GetItem(204).Count <= 0)
+                if (LItemManager.Instance.GetItem((int)ItemID.Pet4).Count <= 0)
                 {
-                    LItemManager.Instance.AddItem(204, 1);
+                    LItemManager.Instance.AddItem((int)ItemID.Pet4, 1);
                 }
-                if (LItemManager.Instance.GetItem(205).Count <= 0)
+                if (LItemManager.Instance.GetItem((int)ItemID.Pet5).Count <= 0)
                 {
-                    LItemManager.Instance.AddItem(205, 1);
+                    LItemManager.Instance.AddItem((int)ItemID.Pet5, 1);
                 }
                 sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(itemid).name, "x", count.ToString(), "\n");
             }
-            else if (itemid == 7)
+            else if (itemid == (int)ItemID.NewComerPackage)
             {
                 // Ids 7 and 8 grant fixed amounts whatever the count says.
-                LItemManager.Instance.AddItem(1, 15);
+                LItemManager.Instance.AddItem(ConstString.diamondId, 15);
                 sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(itemid).name, "x", count.ToString(), "\n");
             }
-            else if (itemid == 8)
+            else if (itemid == (int)ItemID.PennyPackage)
             {
-                LItemManager.Instance.AddItem(2, 1000);
+                LItemManager.Instance.AddItem(ConstString.coinThingId, 1000);
                 sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(itemid).name, "x", count.ToString(), "\n");
             }
-            else if (itemid == 301)
+            else if (itemid == (int)ItemID.Player1Awaken)
             {
                 // Ids 301-304 set the flag on player slots 0-3 and save straight away.
-                Data.self.savePlayers[0].hasAakening = 1;
+                Data.self.savePlayers[0].hasAakening = (int)LitJson.AwakenStatus.awaken;
                 Data.self.SetSaveData();
                 sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(itemid).name, "x",  count.ToString(), "\n");
             }
-            else if (itemid == 302)
+            else if (itemid == (int)ItemID.Player2Awaken)
             {
-                Data.self.savePlayers[1].hasAakening = 1;
+                Data.self.savePlayers[1].hasAakening = (int)LitJson.AwakenStatus.awaken;
                 Data.self.SetSaveData();
                 sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(itemid).name, "x",  count.ToString(), "\n");
             }
-            else if (itemid == 303)
+            else if (itemid == (int)ItemID.Player3Awaken)
             {
-                Data.self.savePlayers[2].hasAakening = 1;
+                Data.self.savePlayers[2].hasAakening = (int)LitJson.AwakenStatus.awaken;
                 Data.self.SetSaveData();
                 sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(itemid).name, "x",  count.ToString(), "\n");
             }
-            else if (itemid == 304)
+            else if (itemid == (int)ItemID.Player4Awaken)
             {
-                Data.self.savePlayers[3].hasAakening = 1;
+                Data.self.savePlayers[3].hasAakening = (int)LitJson.AwakenStatus.awaken;
                 Data.self.SetSaveData();
                 sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(itemid).name, "x",count.ToString(), "\n");
             }
@@ -214,84 +214,84 @@ public class CDKPopupView : BaseView
             {
                 // Ids 401-409 raise items 101-104 and 201-205 to maxGrade and mirror the level in
                 // the UI. The text uses the upgraded item's name, not the code id's.
-                LItemManager.Instance.UpgradeItem(101, PlayerDataMgr.maxGrade);
-                UiMgr.self.SetThingCurLevel(101, PlayerDataMgr.maxGrade);
-                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(101).name, "一键满级x", count.ToString(), "\n");
+                LItemManager.Instance.UpgradeItem((int)ItemID.Player1, PlayerDataMgr.maxGrade);
+                UiMgr.self.SetThingCurLevel((int)ItemID.Player1, PlayerDataMgr.maxGrade);
+                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem((int)ItemID.Player1).name, "一键满级x", count.ToString(), "\n");
             }
             else if (itemid == 402)
             {
-                LItemManager.Instance.UpgradeItem(102, PlayerDataMgr.maxGrade);
-                UiMgr.self.SetThingCurLevel(102, PlayerDataMgr.maxGrade);
-                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(102).name, "一键满级x", count.ToString(), "\n");
+                LItemManager.Instance.UpgradeItem((int)ItemID.Player2, PlayerDataMgr.maxGrade);
+                UiMgr.self.SetThingCurLevel((int)ItemID.Player2, PlayerDataMgr.maxGrade);
+                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem((int)ItemID.Player2).name, "一键满级x", count.ToString(), "\n");
             }
             else if (itemid == 403)
             {
-                LItemManager.Instance.UpgradeItem(103, PlayerDataMgr.maxGrade);
-                UiMgr.self.SetThingCurLevel(103, PlayerDataMgr.maxGrade);
-                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(103).name, "一键满级x", count.ToString(), "\n");
+                LItemManager.Instance.UpgradeItem((int)ItemID.Player3, PlayerDataMgr.maxGrade);
+                UiMgr.self.SetThingCurLevel((int)ItemID.Player3, PlayerDataMgr.maxGrade);
+                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem((int)ItemID.Player3).name, "一键满级x", count.ToString(), "\n");
             }
             else if (itemid == 404)
             {
-                LItemManager.Instance.UpgradeItem(104, PlayerDataMgr.maxGrade);
-                UiMgr.self.SetThingCurLevel(104, PlayerDataMgr.maxGrade);
-                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(104).name, "一键满级x", count.ToString(), "\n");
+                LItemManager.Instance.UpgradeItem((int)ItemID.Player4, PlayerDataMgr.maxGrade);
+                UiMgr.self.SetThingCurLevel((int)ItemID.Player4, PlayerDataMgr.maxGrade);
+                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem((int)ItemID.Player4).name, "一键满级x", count.ToString(), "\n");
             }
             else if (itemid == 405)
             {
-                LItemManager.Instance.UpgradeItem(201, PlayerDataMgr.maxGrade);
-                UiMgr.self.SetThingCurLevel(201, PlayerDataMgr.maxGrade);
-                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(201).name, "一键满级x", count.ToString(), "\n");
+                LItemManager.Instance.UpgradeItem((int)ItemID.Pet1, PlayerDataMgr.maxGrade);
+                UiMgr.self.SetThingCurLevel((int)ItemID.Pet1, PlayerDataMgr.maxGrade);
+                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem((int)ItemID.Pet1).name, "一键满级x", count.ToString(), "\n");
             }
             else if (itemid == 406)
             {
-                LItemManager.Instance.UpgradeItem(202, PlayerDataMgr.maxGrade);
-                UiMgr.self.SetThingCurLevel(202, PlayerDataMgr.maxGrade);
-                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(202).name, "一键满级x", count.ToString(), "\n");
+                LItemManager.Instance.UpgradeItem((int)ItemID.Pet2, PlayerDataMgr.maxGrade);
+                UiMgr.self.SetThingCurLevel((int)ItemID.Pet2, PlayerDataMgr.maxGrade);
+                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem((int)ItemID.Pet2).name, "一键满级x", count.ToString(), "\n");
             }
             else if (itemid == 407)
             {
-                LItemManager.Instance.UpgradeItem(203, PlayerDataMgr.maxGrade);
-                UiMgr.self.SetThingCurLevel(203, PlayerDataMgr.maxGrade);
-                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(203).name, "一键满级x", count.ToString(), "\n");
+                LItemManager.Instance.UpgradeItem((int)ItemID.Pet3, PlayerDataMgr.maxGrade);
+                UiMgr.self.SetThingCurLevel((int)ItemID.Pet3, PlayerDataMgr.maxGrade);
+                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem((int)ItemID.Pet3).name, "一键满级x", count.ToString(), "\n");
             }
             else if (itemid == 408)
             {
-                LItemManager.Instance.UpgradeItem(204, PlayerDataMgr.maxGrade);
-                UiMgr.self.SetThingCurLevel(204, PlayerDataMgr.maxGrade);
-                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(204).name, "一键满级x", count.ToString(), "\n");
+                LItemManager.Instance.UpgradeItem((int)ItemID.Pet4, PlayerDataMgr.maxGrade);
+                UiMgr.self.SetThingCurLevel((int)ItemID.Pet4, PlayerDataMgr.maxGrade);
+                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem((int)ItemID.Pet4).name, "一键满级x", count.ToString(), "\n");
             }
             else if (itemid == 409)
             {
-                LItemManager.Instance.UpgradeItem(205, PlayerDataMgr.maxGrade);
-                UiMgr.self.SetThingCurLevel(205, PlayerDataMgr.maxGrade);
-                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem(205).name, "一键满级x", count.ToString(), "\n");
+                LItemManager.Instance.UpgradeItem((int)ItemID.Pet5, PlayerDataMgr.maxGrade);
+                UiMgr.self.SetThingCurLevel((int)ItemID.Pet5, PlayerDataMgr.maxGrade);
+                sb.AppendFormat("{0}{1}{2}{3}", LItemManager.Instance.GetItem((int)ItemID.Pet5).name, "一键满级x", count.ToString(), "\n");
             }
             else if (itemid == 501)
             {
                 // Ids 501-505 grant fixed amounts, and the text hard-codes the same numbers, so
                 // change both together.
-                LItemManager.Instance.AddItem(2, 10000);
-                sb.AppendFormat("{0}{1}{2}", LItemManager.Instance.GetItem(2).name, "x10000", "\n");
+                LItemManager.Instance.AddItem(ConstString.coinThingId, 10000);
+                sb.AppendFormat("{0}{1}{2}", LItemManager.Instance.GetItem(ConstString.coinThingId).name, "x10000", "\n");
             }
             else if (itemid == 502)
             {
-                LItemManager.Instance.AddItem(2, 50000);
-                sb.AppendFormat("{0}{1}{2}", LItemManager.Instance.GetItem(2).name, "x50000", "\n");
+                LItemManager.Instance.AddItem(ConstString.coinThingId, 50000);
+                sb.AppendFormat("{0}{1}{2}", LItemManager.Instance.GetItem(ConstString.coinThingId).name, "x50000", "\n");
             }
             else if (itemid == 503)
             {
-                LItemManager.Instance.AddItem(1, 200);
-                sb.AppendFormat("{0}{1}{2}", LItemManager.Instance.GetItem(1).name, "x200", "\n");
+                LItemManager.Instance.AddItem(ConstString.diamondId, 200);
+                sb.AppendFormat("{0}{1}{2}", LItemManager.Instance.GetItem(ConstString.diamondId).name, "x200", "\n");
             }
             else if (itemid == 504)
             {
-                LItemManager.Instance.AddItem(1, 500);
-                sb.AppendFormat("{0}{1}{2}", LItemManager.Instance.GetItem(1).name, "x500", "\n");
+                LItemManager.Instance.AddItem(ConstString.diamondId, 500);
+                sb.AppendFormat("{0}{1}{2}", LItemManager.Instance.GetItem(ConstString.diamondId).name, "x500", "\n");
             }
             else if (itemid == 505)
             {
-                LItemManager.Instance.AddItem(1, 800);
-                sb.AppendFormat("{0}{1}{2}", LItemManager.Instance.GetItem(1).name, "x800", "\n");
+                LItemManager.Instance.AddItem(ConstString.diamondId, 800);
+                sb.AppendFormat("{0}{1}{2}", LItemManager.Instance.GetItem(ConstString.diamondId).name, "x800", "\n");
             }
             else
             {

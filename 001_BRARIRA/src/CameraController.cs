@@ -72,13 +72,13 @@ public class CameraController : MonoBehaviour {
 		{
 			Vector3 targetAngle = farTF.localEulerAngles;
 			cameraTF.DOMove(farTF.position,moveTime);
-			cameraTF.DOLocalRotate(new Vector3(targetAngle.x,targetAngle.y,targetAngle.z),moveTime);
+			cameraTF.DOLocalRotate(targetAngle,moveTime);
 		}
 		else if(type == CameraMoveType.NEAR)
 		{
 			Vector3 targetAngle = nearTF.localEulerAngles;
 			cameraTF.DOMove(nearTF.position,moveTime);
-			cameraTF.DOLocalRotate(new Vector3(targetAngle.x,targetAngle.y,targetAngle.z),moveTime);
+			cameraTF.DOLocalRotate(targetAngle,moveTime);
 		}
 	}
 
@@ -192,7 +192,7 @@ public class CameraController : MonoBehaviour {
 				petModels[i].transform.position = targetTran.position;
 				// Unlike the other placements, the pet keeps this transform's exact rotation with
 				// no 180 degree turn.
-				petModels [i].transform.rotation = Quaternion.Euler (new Vector3 (transform.localEulerAngles.x, transform.localEulerAngles.y, transform.localEulerAngles.z));
+				petModels [i].transform.rotation = Quaternion.Euler (transform.localEulerAngles);
 				petModels[i].SetActive(true);
 			}
 			else

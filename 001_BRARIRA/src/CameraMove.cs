@@ -47,7 +47,7 @@ public class CameraMove : MonoBehaviour
 	public bool autoFindTarget = true;
     [Range(0f, 2f)]
     public float attckDeepth; 
-    bool boolnear;
+    bool isNear;
 	[Range(0, 1)]
 	private float timescale = 0.4f; 
 	private float duration =0.9f;
@@ -127,13 +127,13 @@ public class CameraMove : MonoBehaviour
         {
             if (Player.self.curIsCollideGround)
             {
-				if (!boolnear)
+				if (!isNear)
 					thisTF.position = new Vector3(thisTF.position.x, thisTF.position.y, lookTarget.position.z + wide);
                 thisTF.position = Vector3.Lerp(thisTF.position, new Vector3(lookTarget.position.x + deepth, lookTarget.position.y + heigh, lookTarget.position.z + wide), Time.deltaTime * cameraDampSpeed);
             }
             else if (isLaunching)
             {
-                launchTimer += Time.deltaTime * 1;
+                launchTimer += Time.deltaTime;
                 // MoveTowards with a growing step, so the camera reaches the launch spot 4 closer
                 // on z within one second.
                 thisTF.position = Vector3.MoveTowards(thisTF.position, lookTarget.position + new Vector3(deepth, heigh, wide - 4), launchTimer);
@@ -149,7 +149,7 @@ public class CameraMove : MonoBehaviour
             {
                 if (launchResetCam)
                 {
-                    launchTimer += Time.deltaTime * 1;
+                    launchTimer += Time.deltaTime;
                     thisTF.position = Vector3.Lerp(thisTF.position, lookTarget.position + new Vector3(deepth, heigh, wide), launchTimer);
                     if (launchTimer >= 1)
                     {
@@ -165,7 +165,7 @@ public class CameraMove : MonoBehaviour
                 }
                 else if (Player.self.curIsCollideWall)
                 {
-					if (!boolnear)
+					if (!isNear)
 						thisTF.position = new Vector3(thisTF.position.x, thisTF.position.y, lookTarget.position.z + wide); 
                     thisTF.position = Vector3.Lerp(thisTF.position, new Vector3(lookTarget.position.x + deepth, lookTarget.position.y + heigh, lookTarget.position.z + wide), Time.deltaTime * cameraDampSpeed * 1.5f);
                 }
@@ -230,7 +230,7 @@ public class CameraMove : MonoBehaviour
     {
         // Faster damping while zoomed in; multiplied by 0.25 at the end to undo the 4x.
         cameraDampSpeed = cameraDampSpeed * 4;
-		boolnear = true; 
+		isNear = true; 
 		float baseDeepth = savedeepth; 
 		float baseWide = savewide;
 		savedeepth = nearScale * baseDeepth; 
@@ -243,7 +243,7 @@ public class CameraMove : MonoBehaviour
 		savedeepth = baseDeepth; 
 		savewide = baseWide;
 		yield return new WaitForSeconds (duration);
-		boolnear = false;
+		isNear = false;
         cameraDampSpeed = cameraDampSpeed * 0.25f;
 	}
 
@@ -273,19 +273,19 @@ public class CameraMove : MonoBehaviour
 		slerp = true;
 		targetView = end;
 	}
-	bool isshack;
+	bool isShaking;
 	public void shakeScreen()
 	{ 
-		if (isshack) {
+		if (isShaking) {
 			return;
 		}
-			if (isshack == false) {
-				isshack = true;
+			if (isShaking == false) {
+				isShaking = true;
 			if (thisTF == false)
 				return;
 			thisTF.DOLocalMoveY (thisTF.localPosition.y + 0.15f, 0.05f).SetLoops (1, LoopType.Yoyo).OnComplete(()=>{
 					thisTF.DOLocalMoveY (thisTF.localPosition.y - 0.15f, 0.05f).SetLoops (1, LoopType.Yoyo).OnComplete(()=>{
-							isshack = false;
+							isShaking = false;
 						});
 				});
 			}

@@ -73,7 +73,7 @@ public class ChangeBlackCamera : MonoBehaviour {
     {
         // Replaces the whole culling mask, hiding only layer 11. It is reassigned every frame in
         // RunAttack mode.
-        Camera.main.GetComponent<Camera>().cullingMask = ~(1 << 11);
+        Camera.main.cullingMask = ~(1 << 11);
         
     }
 }

@@ -13,7 +13,7 @@ public class ChangeRole : MonoBehaviour {
 			// The player is replaced by players[_roleIndex] at the same position, then this pickup
 			// is removed.
 			Destroy(other.gameObject);
-			Transform tran = (Instantiate(Data.self.players[_roleIndex].gameObject,pos,Quaternion.identity) as GameObject).transform;
+			Instantiate(Data.self.players[_roleIndex].gameObject,pos,Quaternion.identity);
 			Player.self.SetGameStartState();
 			Destroy(this.gameObject);
 		}

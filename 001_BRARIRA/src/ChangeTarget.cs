@@ -139,8 +139,7 @@ public class ChangeTarget : MonoBehaviour
 				if(_Active[i].CurActiveI < _Active[i]._ActiveWaves.Length)
 				{
 					//change target mode
-					ActiveEnum ActiveChangeMode = _Active[i]._ActiveEnum;
-					switch(ActiveChangeMode)
+					switch(_Active[i]._ActiveEnum)
 					{
 					case ActiveEnum.BlackCamera:
 					{

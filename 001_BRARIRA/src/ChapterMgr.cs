@@ -77,8 +77,8 @@ public class ChapterMgr : MonoBehaviour
     public Coroutine SetLoadMainChapter(int chapterI)
     {
         PlayerDataMgr.instance.curTempPlayerId = PlayerDataMgr.instance.curPlayerId;
-        int tempI = chapterI % 3;
-        UiMgr.self.gameBgAudioClip = UiMgr.self.gameBgAudioClips[tempI];
+        int bgClipI = chapterI % 3;
+        UiMgr.self.gameBgAudioClip = UiMgr.self.gameBgAudioClips[bgClipI];
 
         Data.self.curChapterMode = ChapterMode.Main;
         Data.self.curChapterI = chapterI;
@@ -93,9 +93,7 @@ public class ChapterMgr : MonoBehaviour
         System.GC.Collect();
         GuideMgr.Instance.CurStageGuideComplet();
 
-        Coroutine LoadCoroutine;
-        LoadCoroutine = StartCoroutine(UIDataMgr.Instance.LoadSecene(this.mainChapters[Data.self.curChapterI].sceneName, new MainMenuViewContext()));
-        yield return LoadCoroutine;
+        yield return StartCoroutine(UIDataMgr.Instance.LoadSecene(this.mainChapters[Data.self.curChapterI].sceneName, new MainMenuViewContext()));
 
         Data.self.SetInitData();
         Data.self.curGameMode = GameMode.Run;
@@ -136,7 +134,7 @@ public class ChapterMgr : MonoBehaviour
         Data.self.curChapterMode = ChapterMode.AttackEndless;
 
         Data.self.curChapterI = -2;
-        Data.self.CurEnemyLevelI((int)Data.self.saveAttackEndlessConvertWaveNum * 3);
+        Data.self.CurEnemyLevelI(Data.self.saveAttackEndlessConvertWaveNum * 3);
 
 
         return StartCoroutine(StartLoadAttackEndlessChapterScene());
@@ -145,8 +143,7 @@ public class ChapterMgr : MonoBehaviour
     {
         UiMgr.self.loadPanel.gameObject.SetActive(true);
         System.GC.Collect();
-        Coroutine LoadCoroutine = StartCoroutine(UiMgr.self.loadPanel.StartLoadScene("AttackEndless"));
-        yield return LoadCoroutine;
+        yield return StartCoroutine(UiMgr.self.loadPanel.StartLoadScene("AttackEndless"));
 
         Data.self.SetInitData();
         Data.self.curGameMode = GameMode.RunAttack;
@@ -173,9 +170,7 @@ public class ChapterMgr : MonoBehaviour
 
         Data.self.SetInitData();
         Data.self.curGameMode = GameMode.Run;
-        Coroutine LoadCoroutine1;
-        LoadCoroutine1 = StartCoroutine(SetInstantiatePureAttackPrefab());
-        yield return LoadCoroutine1;
+        yield return StartCoroutine(SetInstantiatePureAttackPrefab());
         yield return new WaitForSeconds(2.0f);
     }
 
@@ -217,11 +212,9 @@ public class ChapterMgr : MonoBehaviour
 
     IEnumerator SetLoadingRole()
     {
-        Transform playerTF;
-
         if (PlayerDataMgr.instance == null)
         {
-            playerTF = (Instantiate(Data.self.players[Data.self.curPlayerI].gameObject, ((Data.self.curChapterMode == ChapterMode.Main) ? GameObject.Find("StartPoint").transform.position : Vector3.zero), Quaternion.identity) as GameObject).transform;
+            Instantiate(Data.self.players[Data.self.curPlayerI].gameObject, ((Data.self.curChapterMode == ChapterMode.Main) ? GameObject.Find("StartPoint").transform.position : Vector3.zero), Quaternion.identity);
 
             if (Data.self.savePetI < 0 && Data.self.curChapterI == 2 && Data.self.savePassChapterI < 2)
             {
@@ -241,11 +234,11 @@ public class ChapterMgr : MonoBehaviour
         else
         {
             int playerIndex = PlayerDataMgr.instance.curPlayerId;
-            if (Data.self.savePlayers[PlayerDataMgr.instance.curPlayerId].hasAakening == 1)
+            if (Data.self.savePlayers[PlayerDataMgr.instance.curPlayerId].hasAakening == (int)LitJson.AwakenStatus.awaken)
             {
                 playerIndex += 4;
             }
-            playerTF = (Instantiate(Data.self.players[playerIndex].gameObject, ((Data.self.curChapterMode == ChapterMode.Main) ? GameObject.Find("StartPoint").transform.position : Vector3.zero), Quaternion.identity) as GameObject).transform;
+            Instantiate(Data.self.players[playerIndex].gameObject, ((Data.self.curChapterMode == ChapterMode.Main) ? GameObject.Find("StartPoint").transform.position : Vector3.zero), Quaternion.identity);
 
             Data.self.startPosition = GameObject.Find("StartPoint").transform.position;
 

@@ -55,7 +55,7 @@ namespace BRARIRA.GuideLine
 		}
 		
 		public void SetLaunchLogic(){
-			Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[17]);
+			Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.开炮]);
 			UiMgr.self.SetShakeCamera(0.5f,new Vector3(20,20,0));
             UIObjectPool.instance.GetObjectByName(launchEffect,null,true,false,transform.parent.position,true);
 			CameraMove.self.SetBeginLaunchInfo();

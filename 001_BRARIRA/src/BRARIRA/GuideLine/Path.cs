@@ -71,11 +71,10 @@ namespace BRARIRA.GuideLine
 			}
 			// Linear ease keeps the rate even along the whole path, which speed-based timing
 			// relies on.
-			Tween _Tween = moveTF.DOPath(pathPointV3s,speed,pathType)
+			return moveTF.DOPath(pathPointV3s,speed,pathType)
             .SetAs(tempTweenParams)
             .SetEase(Ease.Linear)
             .SetOptions(isClosePath);	
-            return _Tween;
         }
         void OnDrawGizmos()
         {

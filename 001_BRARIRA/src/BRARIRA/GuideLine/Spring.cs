@@ -63,13 +63,13 @@ namespace BRARIRA.GuideLine
                     tempPlayer.myRigidbody.useGravity = false;
                     tempPlayer.myRigidbody.velocity = Vector3.zero;
                     tempPlayer.SetRollLoopState(springPath.rollLoopI);
-                    int tempI = 0;
+                    int startPointI = 0;
                     // If this spring is not one of the path points, the ride starts from point 0.
                     for (int i = 0; i < springPath.pathPointTFs.Length; i++)
                     {
                         if (thisTF == springPath.pathPointTFs[i])
                         {
-                            tempI = i;
+                            startPointI = i;
                             break;
                         }
                     }
@@ -79,7 +79,7 @@ namespace BRARIRA.GuideLine
 					{
                         tempPlayer.moveTween.Kill(false);
                     }
-                    tempPlayer.moveTween = springPath.SetPathMove(tempPlayer.myTF, tempI).OnComplete(delegate ()
+                    tempPlayer.moveTween = springPath.SetPathMove(tempPlayer.myTF, startPointI).OnComplete(delegate ()
                     {
                         tempPlayer.pathTF = null;
                         tempPlayer.moveTween = null;
