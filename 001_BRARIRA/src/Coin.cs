@@ -110,10 +110,10 @@ public class Coin : MonoBehaviour
     public void CoinExplode()
     {
         int tempR = Random.Range(0, 100);
-        float zV3 = (tempR >= 50) ? Random.Range(ThisTF.position.z + ExplodeRadiusMin, ThisTF.position.z + ExplodeRadiusMax) : Random.Range(ThisTF.position.z - ExplodeRadiusMin, ThisTF.position.z - ExplodeRadiusMax);
+        float targetZ = (tempR >= 50) ? Random.Range(ThisTF.position.z + ExplodeRadiusMin, ThisTF.position.z + ExplodeRadiusMax) : Random.Range(ThisTF.position.z - ExplodeRadiusMin, ThisTF.position.z - ExplodeRadiusMax);
         stayForMove = true;
         tempWaitTm = 0;
-        ThisTF.DOMoveZ(zV3, 0.5f);
+        ThisTF.DOMoveZ(targetZ, 0.5f);
         ThisTF.DOMoveY(ThisTF.position.y + Random.Range(ExplodeHighMin, ExplodeHighMax), 0.5f);
     }
 

@@ -37,7 +37,7 @@ public class CoinGetSound : MonoBehaviour {
     public void PlayCoinPickupSound()
     {
         // When effects are off the streak is not updated either.
-        if (!(bool)Data.self.savaIsEffect)
+        if (!Data.self.savaIsEffect)
         {
             return;
         }

@@ -48,10 +48,6 @@ public class ConstString {
 	public static readonly string newComerPage="新手礼包界面";
 	public static readonly string pennyPage="金币礼包界面";
 	public static readonly string revivePage="复活界面";
-	/// <summary>
-	/// Values are compared as exact text, so keep them as they are even where the wording is
-	/// unusual.
-	/// </summary>
 	public static readonly string revivePage_RoleGift="复活界面较色礼包";
 
 	public static readonly int diamondId = (int)ItemID.Diamond;

@@ -373,7 +373,7 @@ public class Data : MonoBehaviour
 		Transform oldTF = Player.self.transform;
 		PlayerDataMgr.instance.curTempPlayerId = roleId;
 		Destroy(oldTF.gameObject);
-		Instantiate(players[savePlayers[roleId].hasAakening == 1 ? roleId + 4 : roleId].gameObject, oldTF.position, oldTF.rotation);
+		Instantiate(players[savePlayers[roleId].hasAakening == (int)LitJson.AwakenStatus.awaken ? roleId + roleCount : roleId].gameObject, oldTF.position, oldTF.rotation);
 		Player.self.SetGameStartRapidly();
 		if (Singleton<UIManager>.Instance.HasSingleUI(UIType.MainMenu))
 		{

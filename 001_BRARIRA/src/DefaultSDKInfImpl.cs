@@ -21,7 +21,7 @@ public class DefaultSDKInfImpl : LSDKInf
         if (isMaxLevel) {
             // Reports the highest passed chapter plus 2, capped at 30; for example, 28 and 29 both
             // give 30.
-            return (int)Data.self.savePassChapterI + 2 > 30 ? 30 : (int)Data.self.savePassChapterI + 2;
+            return Data.self.savePassChapterI + 2 > 30 ? 30 : Data.self.savePassChapterI + 2;
         }
         // Returns -9999 outside a level; inside one, it returns the 1-based chapter.
         return Data.self.IsInGame ? Data.self.curChapterI + 1 : -9999;

@@ -19,7 +19,7 @@ public class EffectMove : MonoBehaviour {
 		if(isDestroy==true)
 			return ;
 		RaycastHit hit;
-		if(Physics.Raycast(transform.position,transform.forward,out hit,100f,(int)Data.self.sceneLayerMask))
+		if(Physics.Raycast(transform.position,transform.forward,out hit,100f,Data.self.sceneLayerMask))
 		{
 			// Within 1 unit of the hit it spawns the first effect, waits two seconds, then removes
 			// itself; isDestroy stops this from firing again.
@@ -27,8 +27,8 @@ public class EffectMove : MonoBehaviour {
 			{ 
 				creatPoint = hit.point; 
 
-				GameObject a = Instantiate(distroyEffect,creatPoint,Quaternion.identity) as GameObject;
-				GameObject.Destroy(a,2);
+				GameObject effect = Instantiate(distroyEffect,creatPoint,Quaternion.identity) as GameObject;
+				GameObject.Destroy(effect,2);
 
 				StartCoroutine( destroySelf() );//协程
 
@@ -47,8 +47,8 @@ public class EffectMove : MonoBehaviour {
 	/// </summary>
 	IEnumerator destroySelf(){
 		yield return new WaitForSeconds(2);
-		GameObject a = Instantiate(destroyEffect,creatPoint,Quaternion.identity ) as GameObject;
-		Destroy(a,2);
+		GameObject effect = Instantiate(destroyEffect,creatPoint,Quaternion.identity ) as GameObject;
+		Destroy(effect,2);
 
 		Destroy(gameObject);
 	}

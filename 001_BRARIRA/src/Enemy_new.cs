@@ -131,8 +131,8 @@ public class Enemy_new : MonoBehaviour {
                     if (animatorStateInfo.IsName("Dead"))
                     {
                         _hasChangeEffect = true;
-                        GameObject _effectChangeObj = Resources.Load(changeEffectPath) as GameObject;
-                        UIObjectPool.instance.GetObjectByName(_effectChangeObj, null, true, false, transform.position, true);
+                        GameObject changeEffect = Resources.Load(changeEffectPath) as GameObject;
+                        UIObjectPool.instance.GetObjectByName(changeEffect, null, true, false, transform.position, true);
                     }
                 }
                 // At 0.7 the state becomes Over, which ends the Dead case and makes the animal
@@ -197,7 +197,7 @@ public class Enemy_new : MonoBehaviour {
             }
             _heartObj.SetActive(true);
             Data.self.spawnScoreAddEffectByNum(100 * (_animalIndex + 1));
-            Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[11]);
+            Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.接到动物]);
             UIObjectPool.instance.GetObjectByName(UiMgr.self.getAnimalEffect, null, true, false, this.transform.position, true);
             littleAnimalState = 1;
             littleAnimalParent = _heartObj.transform.parent;
@@ -282,11 +282,11 @@ public class Enemy_new : MonoBehaviour {
 
         if (UnityEngine.Random.value < 0.5f)
         {
-            Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[4]);
+            Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.小怪死亡1]);
         }
         else
         {
-            Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[5]);
+            Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.小怪死亡2]);
         }
         return true;
 
@@ -331,8 +331,8 @@ public class Enemy_new : MonoBehaviour {
     /// </summary>
     private void Dead()
     {
-        GameObject gameObject = GameObjectPoolTools.Instance.ShowGameObject(_deadEffectObj, transform.position);
-        GameObjectPoolTools.Instance.DelayDestroy(1.5f, gameObject);
+        GameObject deadEffect = GameObjectPoolTools.Instance.ShowGameObject(_deadEffectObj, transform.position);
+        GameObjectPoolTools.Instance.DelayDestroy(1.5f, deadEffect);
         this.gameObject.SetActive(false);
     }
 }

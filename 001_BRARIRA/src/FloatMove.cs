@@ -16,10 +16,8 @@ public class FloatMove : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // Speed and radius are randomized on start, overriding the inspector values.
-        float random = Random.Range(0.01f, 0.02f);
-        perRadian = random;
-        float random2 = Random.Range(0.15f, 0.5f);
-        radius = random2;
+        perRadian = Random.Range(0.01f, 0.02f);
+        radius = Random.Range(0.15f, 0.5f);
         oldPos = transform.position;
         if (_isRandom)
         {

@@ -12,7 +12,7 @@ public class GainThingItem : MonoBehaviour
     /// </summary>
     public void SetInfo(int thingitemid, int thingcount)
     {
-        if (thingitemid == 1 || thingitemid == 2)
+        if (thingitemid == ConstString.diamondId || thingitemid == ConstString.coinThingId)
         {
             GameHelper.SetSprite(thingImg, LItemManager.Instance.GetItem(thingitemid).spriteName + "_get");
         }

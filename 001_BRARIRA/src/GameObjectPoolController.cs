@@ -73,7 +73,7 @@ public static class GameObjectPoolController
 
 	private static Poolable CreateInstance(string key, GameObject prefab)
 	{
-		GameObject obj = Object.Instantiate(prefab) as GameObject;
+		GameObject obj = Object.Instantiate(prefab);
 		Poolable poolable = obj.GetComponent<Poolable>();
 		if (poolable == null)
 		{

@@ -9,4 +9,4 @@ public enum GiftPath
     Path_RevivePanel,
     Path_SuccessPanel,
     Path_BackToSelectRolePanelFromFighting,
-};
+}

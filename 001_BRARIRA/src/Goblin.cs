@@ -44,7 +44,7 @@ public class Goblin : MonoBehaviour {
         {
             transform.parent.rotation = Player.self.transform.rotation;
             _isActive = true;
-            SetState(2);
+            SetState((int)GoblinStateType.RUN);
             StartCoroutine(Logic());
             transform.parent.position = new Vector3(Player.self.transform.position.x, transform.parent.position.y, transform.parent.position.z);
         }
@@ -90,7 +90,7 @@ public class Goblin : MonoBehaviour {
                     {
                         if (animatorStateInfo.normalizedTime >= 1)
                         {
-                            SetState(2);
+                            SetState((int)GoblinStateType.RUN);
                         }
                     }
                 }
@@ -147,7 +147,7 @@ public class Goblin : MonoBehaviour {
             yield return new WaitForSeconds(2);
             // Value 3 is THROW in GoblinStateType; the numbers passed to SetState must follow the
             // enum order.
-            SetState(3);
+            SetState((int)GoblinStateType.THROW);
         }
         yield return new WaitForSeconds(99);
         StartRunOutScreen();

@@ -47,7 +47,7 @@ public class Hole : MonoBehaviour
     }
     private IEnumerator StartCameraMove()
     {
-        GameObject tempTF = Data.self.objectPool.SetSpawn(reviveEffectObj, reviveV3, Quaternion.identity,null,true);
+        GameObject reviveEffect = Data.self.objectPool.SetSpawn(reviveEffectObj, reviveV3, Quaternion.identity,null,true);
         yield return new WaitForSeconds(1f);
         player.myTF.position = reviveV3;
         Camera.main.GetComponent<CameraMove>().lookTarget = player.myTF;
@@ -56,7 +56,7 @@ public class Hole : MonoBehaviour
         player.myRigidbody.useGravity = true;
         player.myTF.eulerAngles = Vector3.zero;
         yield return new WaitForSeconds(2f);
-        tempTF.gameObject.SetActive(false);
+        reviveEffect.SetActive(false);
     }
     /// <summary>
     /// Returns the first point ahead of the player in z, or the last point if none is ahead. The

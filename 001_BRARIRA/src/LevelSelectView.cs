@@ -62,33 +62,33 @@ public class LevelSelectView : BaseView
     public void VideoCallBack()
     {
         //奖励
-        LItemManager.Instance.AddItem(1, 10);
+        LItemManager.Instance.AddItem(ConstString.diamondId, 10);
         // Grants item 1 ×10 and shows the same amount in the gain pop-up, so keep both numbers in
         // step.
-        UiMgr.self.SetGainThingItem(1, 10, 1);
+        UiMgr.self.SetGainThingItem(ConstString.diamondId, 10, 1);
     }
 
     //看广告失败的回掉
     public void VideoFailueCallBack()
     {
-        string lhstr;
-        AdPlayResultCode hg = SDKManager.instance.adResType;
+        string tipText;
+        AdPlayResultCode resultCode = SDKManager.instance.adResType;
 
         // Only the already-watched result gets its own message. Every other result code falls
         // through to the generic load-failure text.
-        if (hg == AdPlayResultCode.PERMISSION_DENIED)
+        if (resultCode == AdPlayResultCode.PERMISSION_DENIED)
         {
-            lhstr = "今天视频已经看完了，明天再看吧！";
+            tipText = "今天视频已经看完了，明天再看吧！";
         }
         else
         {
-            lhstr = "视频加载失败，请稍后再试！";
+            tipText = "视频加载失败，请稍后再试！";
         }
 
         // The popup context is pushed before its view is looked up, so GetSingleUI finds the
         // instance that SetInfo then fills.
         Singleton<ContextManager>.Instance.Push(new WhetherContinuePopupContext());
-        Singleton<UIManager>.Instance.GetSingleUI(UIType.WhetherContinueView).GetComponent<WhetherContinuePopupView>().SetInfo(null, null, lhstr);
+        Singleton<UIManager>.Instance.GetSingleUI(UIType.WhetherContinueView).GetComponent<WhetherContinuePopupView>().SetInfo(null, null, tipText);
     }
 
     /// <summary>
@@ -98,10 +98,10 @@ public class LevelSelectView : BaseView
     {
         // Pet-gift button is considered only once package 5 is bought, so at most one of the role
         // and pet buttons is shown.
-        if (UiMgr.self.SetJudgePackageIsBuide(5))
+        if (UiMgr.self.SetJudgePackageIsBuide((int)ItemID.RolePackage))
         {
             btnRoleGift.SetActive(false);
-            if (!UiMgr.self.SetJudgePackageIsBuide(6))
+            if (!UiMgr.self.SetJudgePackageIsBuide((int)ItemID.PetPackage))
             {
                 btnPetGift.SetActive(true);
                 SetMoveGift(btnPetGift);
@@ -118,19 +118,19 @@ public class LevelSelectView : BaseView
         }
 
         // A nonzero count of item 7 means the newcomer pack is owned, so its button is hidden.
-        if (LItemManager.Instance.GetItem(7).Count > 0)
+        if (LItemManager.Instance.GetItem((int)ItemID.NewComerPackage).Count > 0)
             btnNewComer.SetActive(false);
         else
             btnNewComer.SetActive(true);
 
-        string tempSpName = LAldenia.Instance.getChannelID();
+        string channelId = LAldenia.Instance.getChannelID();
 
         // These two channel IDs never show the penny button, whatever the carrier or item state.
-        if (tempSpName == "2000000" || tempSpName == "0002160")
+        if (channelId == "2000000" || channelId == "0002160")
         {
             btnPenny.SetActive(false);
         }
-        else if (LPayment.Instance.paySDK.IsCMCard == true && LItemManager.Instance.GetItem(8).Count <= 0)
+        else if (LPayment.Instance.paySDK.IsCMCard == true && LItemManager.Instance.GetItem((int)ItemID.PennyPackage).Count <= 0)
         {
             btnPenny.SetActive(true);
         }
@@ -218,9 +218,9 @@ public class LevelSelectView : BaseView
         // Derived values. The scroll offset is clamped at 24 levels. For example, level 10 gives
         // -107*10+1500 = 430, and 24 or more always gives -1068. Offsets are applied only from
         // level 7 upward.
-        int tempCurLevel = (int)Data.self.savePassChapterI;
+        int tempCurLevel = Data.self.savePassChapterI;
         float tempScrollerPos = 0.0f;
-        int tempSingleDuanJH = tempCurLevel < 24 ? tempCurLevel : 24;
+        int scrollLevel = tempCurLevel < 24 ? tempCurLevel : 24;
         if (tempCurLevel == 29)
         {
             // At saved chapter 29 the current-level marker is hidden.
@@ -229,21 +229,21 @@ public class LevelSelectView : BaseView
 
         if (tempCurLevel >= 7)
         {
-            tempScrollerPos = -107 * tempSingleDuanJH + 1500;
+            tempScrollerPos = -107 * scrollLevel + 1500;
             DOTween.Kill(_scrollView);
             _scrollView.DOLocalMoveX(tempScrollerPos, 1f);
         }
 
         for (int ii = 1; ii < _levesCount + 1; ii++)
         {
-            string lhLevelX = "Level" + ii.ToString();
-            Transform trans = _levesParent.FindChild(lhLevelX);
+            string levelName = "Level" + ii.ToString();
+            Transform trans = _levesParent.FindChild(levelName);
 
             AnimatedButton button = trans.FindChild("Button").GetComponent<AnimatedButton>();
             AnimatedUpButton upButton = trans.FindChild("Button").GetComponent<AnimatedUpButton>();
             Image imgLock = trans.FindChild("Button/imgLock").GetComponent<Image>();
             GameObject imgStars = trans.FindChild("Button/Stars/Stars").gameObject;
-            GameObject imgScore = trans.FindChild("Button/Lock").gameObject;
+            GameObject lockObj = trans.FindChild("Button/Lock").gameObject;
             GameObject imgLevelNo = trans.FindChild("Button/Text").gameObject;
 
             // Levels above savePassChapterI + 2 are locked. With savePassChapterI = 5, levels 1–7
@@ -253,7 +253,7 @@ public class LevelSelectView : BaseView
                 button.interactable = false;
                 upButton.interactable = false;
                 imgLock.sprite = _spriteLock;
-                imgScore.SetActive(true);
+                lockObj.SetActive(true);
                 imgStars.SetActive(false);
             }
             else
@@ -280,7 +280,7 @@ public class LevelSelectView : BaseView
                 else
                     imgLock.sprite = _spriteUnLock;
 
-                imgScore.SetActive(false);
+                lockObj.SetActive(false);
                 imgStars.SetActive(true);
                 if ((ii - 1) < _levesCount)
                 {
@@ -289,7 +289,7 @@ public class LevelSelectView : BaseView
                         GameObject star = imgStars.transform.GetChild(kk).gameObject;
                         // saveMissions is 0-based, so level ii reads index ii-1. Its value is the
                         // number of star children turned on.
-                        if (kk < (int)Data.self.saveMissions[ii - 1])
+                        if (kk < Data.self.saveMissions[ii - 1])
                             star.SetActive(true);
                         else
                             star.SetActive(false);
@@ -362,10 +362,10 @@ public class LevelSelectView : BaseView
         Singleton<ContextManager>.Instance.Pop();
         // Quick start loads the next chapter, except when that would reach 30 or more. In that
         // case it reloads the last passed chapter.
-        if ((int)(Data.self.savePassChapterI) + 1 >= 30)
-            ChapterMgr.self.SetLoadMainChapter((int)(Data.self.savePassChapterI));
+        if (Data.self.savePassChapterI + 1 >= 30)
+            ChapterMgr.self.SetLoadMainChapter(Data.self.savePassChapterI);
         else
-            ChapterMgr.self.SetLoadMainChapter((int)(Data.self.savePassChapterI) + 1);
+            ChapterMgr.self.SetLoadMainChapter(Data.self.savePassChapterI + 1);
         GuideMgr.Instance.SaveGuideData();
     }
 

@@ -33,8 +33,7 @@ public class LoadPanel : MonoBehaviour {
         // Waiting one frame lets the panel draw at zero before the load starts.
         yield return new WaitForEndOfFrame();
         //获取异步加载句柄
-        AsyncOperation SceneAsyncOperation = new AsyncOperation();
-        SceneAsyncOperation = Application.LoadLevelAsync(sceneI);
+        AsyncOperation SceneAsyncOperation = Application.LoadLevelAsync(sceneI);
 
         //循环加载当前已完成的工作
         while (!SceneAsyncOperation.isDone)
@@ -75,8 +74,7 @@ public class LoadPanel : MonoBehaviour {
         float ToProgress = 0;
         yield return new WaitForEndOfFrame();
         //获取异步加载句柄
-        AsyncOperation SceneAsyncOperation = new AsyncOperation();
-        SceneAsyncOperation = Application.LoadLevelAsync(sceneStr);
+        AsyncOperation SceneAsyncOperation = Application.LoadLevelAsync(sceneStr);
 
         //循环加载当前已完成的工作
         while (!SceneAsyncOperation.isDone)

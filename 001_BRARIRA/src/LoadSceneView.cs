@@ -21,15 +21,14 @@ public class LoadingView : BaseView
 
 
 
-    float[] originWidth;
+    float[] originX;
 
     public IEnumerator StartLoadScene(string sceneStr, BaseContext context)
     {
         float DisplayProgress = 0;
         float ToPlayProgress = 0;
         yield return new WaitForEndOfFrame();
-        AsyncOperation SceneAsyncOperation = new AsyncOperation();
-        SceneAsyncOperation = Application.LoadLevelAsync(sceneStr);
+        AsyncOperation SceneAsyncOperation = Application.LoadLevelAsync(sceneStr);
         while (!SceneAsyncOperation.isDone)
         {
             ToPlayProgress = SceneAsyncOperation.progress;
@@ -54,7 +53,7 @@ public class LoadingView : BaseView
             loadingText.text = (int)(DisplayProgress * 100f) + "%";
             // The selected role model slides right by up to 550 units from its start x as the bar
             // goes from 0 to 1.
-            roleModels[PlayerDataMgr.instance.curPlayerId].transform.localPosition = new Vector3(originWidth[PlayerDataMgr.instance.curPlayerId] + (DisplayProgress) * 550, roleModels[PlayerDataMgr.instance.curPlayerId].transform.localPosition.y, roleModels[PlayerDataMgr.instance.curPlayerId].transform.localPosition.z);
+            roleModels[PlayerDataMgr.instance.curPlayerId].transform.localPosition = new Vector3(originX[PlayerDataMgr.instance.curPlayerId] + (DisplayProgress) * 550, roleModels[PlayerDataMgr.instance.curPlayerId].transform.localPosition.y, roleModels[PlayerDataMgr.instance.curPlayerId].transform.localPosition.z);
             yield return null;
         }
 
@@ -79,12 +78,12 @@ public class LoadingView : BaseView
         base.OnEnter(context);
         roleModels[PlayerDataMgr.instance.curPlayerId].SetActive(true);
 
-        originWidth = new float[roleModels.Length];
+        originX = new float[roleModels.Length];
         for (int ii = 0; ii < roleModels.Length; ii++)
         {
             // Each slot stores the x of the currently selected model, which is the only one moved
             // by StartLoadScene.
-            originWidth[ii] = roleModels[PlayerDataMgr.instance.curPlayerId].transform.localPosition.x;
+            originX[ii] = roleModels[PlayerDataMgr.instance.curPlayerId].transform.localPosition.x;
         }
     }
 

@@ -72,10 +72,10 @@ public class MainMenuView : BaseView
         // same as on the level screen: pet only after role package 5 is owned.
         if (UiMgr.self.showRoleGiftFighting)
         {
-            if (UiMgr.self.SetJudgePackageIsBuide(5))
+            if (UiMgr.self.SetJudgePackageIsBuide((int)ItemID.RolePackage))
             {
                 btnRoleGift.SetActive(false);
-                if (!UiMgr.self.SetJudgePackageIsBuide(6))
+                if (!UiMgr.self.SetJudgePackageIsBuide((int)ItemID.PetPackage))
                     btnPetGift.SetActive(true);
                 else
                     btnPetGift.SetActive(false);

@@ -25,7 +25,7 @@ public class MessageController : MonoBehaviour
     /// </summary>
     public static void SetShowMessage(string message, Color color,string posstr="middle")
     {
-        GameObject go = Instantiate(instance.messagePrefab) as GameObject;
+        GameObject go = Instantiate(instance.messagePrefab);
         go.transform.SetParent(UIDataMgr.Instance.transform);
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;
