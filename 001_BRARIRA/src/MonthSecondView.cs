@@ -117,11 +117,11 @@ public class MonthSecondPopupView : BaseView
         }
         // Item id 2 maps to title 0 and item id 1 to title 1. Any other id falls back to title 2,
         // so titleImgs needs at least three entries.
-        if (UiMgr.self.tempBuyItemId == 2)
+        if (UiMgr.self.tempBuyItemId == ConstString.coinThingId)
         {
             titleImgs[0].SetActive(true);
         }
-        else if (UiMgr.self.tempBuyItemId == 1)
+        else if (UiMgr.self.tempBuyItemId == ConstString.diamondId)
         {
             titleImgs[1].SetActive(true);
         }

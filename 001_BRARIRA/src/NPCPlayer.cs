@@ -95,7 +95,7 @@ public class NPCPlayer : MonoBehaviour
                 // Role ids 1, 2 and 3 use the player2, player3 and player4 effects, and only while
                 // that role has hasAakening != 1. Each effect is hidden first, then re-shown after
                 // a delay.
-                if (PlayerDataMgr.instance.curTempPlayerId == 3 && Data.self.savePlayers[PlayerDataMgr.instance.curTempPlayerId].hasAakening != 1)
+                if (PlayerDataMgr.instance.curTempPlayerId == 3 && Data.self.savePlayers[PlayerDataMgr.instance.curTempPlayerId].hasAakening != (int)LitJson.AwakenStatus.awaken)
                 {
                     RoleSelectView roleselect = Singleton<UIManager>.Instance.GetSingleUI(UIType.RoleSelect).GetComponent<RoleSelectView>();
                     StopCoroutine("SetDelayShowPlayer4Effect");
@@ -105,7 +105,7 @@ public class NPCPlayer : MonoBehaviour
                     }
                     StartCoroutine("SetDelayShowPlayer4Effect");
                 }
-                else if (PlayerDataMgr.instance.curTempPlayerId == 1 && Data.self.savePlayers[PlayerDataMgr.instance.curTempPlayerId].hasAakening != 1)
+                else if (PlayerDataMgr.instance.curTempPlayerId == 1 && Data.self.savePlayers[PlayerDataMgr.instance.curTempPlayerId].hasAakening != (int)LitJson.AwakenStatus.awaken)
                 {
                     RoleSelectView roleselect = Singleton<UIManager>.Instance.GetSingleUI(UIType.RoleSelect).GetComponent<RoleSelectView>();
                     StopCoroutine("SetDelayShowPlayer2Effect");
@@ -114,7 +114,7 @@ public class NPCPlayer : MonoBehaviour
 
                     StartCoroutine("SetDelayShowPlayer2Effect");
                 }
-                else if (PlayerDataMgr.instance.curTempPlayerId == 2 && Data.self.savePlayers[PlayerDataMgr.instance.curTempPlayerId].hasAakening != 1)
+                else if (PlayerDataMgr.instance.curTempPlayerId == 2 && Data.self.savePlayers[PlayerDataMgr.instance.curTempPlayerId].hasAakening != (int)LitJson.AwakenStatus.awaken)
                 {
                     RoleSelectView roleselect = Singleton<UIManager>.Instance.GetSingleUI(UIType.RoleSelect).GetComponent<RoleSelectView>();
                     StopCoroutine("SetDelayShowPlayer3Effect");
@@ -252,7 +252,7 @@ public class NPCPlayer : MonoBehaviour
         if (!Singleton<UIManager>.Instance.HasSingleUI(UIType.RoleSelect)) return false;
         RoleSelectView roleselectview = Singleton<UIManager>.Instance.GetSingleUI(UIType.RoleSelect).GetComponent<RoleSelectView>();
 
-        if (Data.self.savePlayers[PlayerDataMgr.instance.curTempPlayerId].hasAakening == 1)
+        if (Data.self.savePlayers[PlayerDataMgr.instance.curTempPlayerId].hasAakening == (int)LitJson.AwakenStatus.awaken)
         {
             for (int i = 0; i < roleselectview._roles.Length; i++)
             {

@@ -17,7 +17,7 @@ public class NewComerpopupView : BaseView
     {
         // Worked out again on every enable. The offer shows only if the month button is allowed,
         // price range 7 applies and the month gift is not yet bought.
-        beBuyMonthGift = BuyMonthGiftManager.instance.BeShowBuyMonthGiftBtn() && BuyMonthGiftManager.instance.BeInBuyMonthGiftPriceRange(7) && !(LMonthGiftManager.GetIsMonthGiftHasBuy());
+        beBuyMonthGift = BuyMonthGiftManager.instance.BeShowBuyMonthGiftBtn() && BuyMonthGiftManager.instance.BeInBuyMonthGiftPriceRange((int)ItemID.NewComerPackage) && !(LMonthGiftManager.GetIsMonthGiftHasBuy());
         Refresh();
     }
 
@@ -45,17 +45,17 @@ public class NewComerpopupView : BaseView
         {
             // MonthGiftPriceUse 1 maps to thing 11, 2 maps to thing 12, and anything else to thing
             // 10. The shown price comes from that thing's pay config.
-            int thingID = 10;
+            int thingID = (int)ItemID.VIP会员礼包;
             if (LMonthGiftManager.MonthGiftPriceUse == 1)
             {
-                thingID = 11;
+                thingID = (int)ItemID.金牌会员礼包;
             }
             else if (LMonthGiftManager.MonthGiftPriceUse == 2)
             {
-                thingID = 12;
+                thingID = (int)ItemID.铂金会员礼包;
             }
             LPayItem item = LPaymentConfigManager.GetPayConfigItem(thingID, 1, DealPayReason.unlock, false);
-            tips.text = string.Format("购买{0}即可获赠{1}，费用{2}元每月，每天可领取大量道具奖励，点击确认立即购买", LItemManager.Instance.GetItem(thingID).name, LItemManager.Instance.GetItem(7).name, item.priceInRMB);
+            tips.text = string.Format("购买{0}即可获赠{1}，费用{2}元每月，每天可领取大量道具奖励，点击确认立即购买", LItemManager.Instance.GetItem(thingID).name, LItemManager.Instance.GetItem((int)ItemID.NewComerPackage).name, item.priceInRMB);
             tips.gameObject.SetActive(true);
             btnBuyMonth.SetActive(!UiMgr.self.isSpecialUser);
             btnBuyMonth_Special.SetActive(UiMgr.self.isSpecialUser);
@@ -145,14 +145,14 @@ public class NewComerpopupView : BaseView
         if (!this.beBuyMonthGift)
         {
             LPayment.Instance.StartBuyItem(
-                7,
+                (int)ItemID.NewComerPackage,
                 1,
                 (PayResult result, int code, int num) =>
                 {
                     OnBuyResult(result, code, num);
                 },
                 LogData.Get(
-                    LPayReason.PayReason_Gift, 7, 1, -1),
+                    LPayReason.PayReason_Gift, (int)ItemID.NewComerPackage, 1, -1),
                 true,
                 false
                 );
@@ -160,7 +160,7 @@ public class NewComerpopupView : BaseView
         else
         {
             UiMgr.self.SetBuyThingPassSDK(
-                7,
+                (int)ItemID.NewComerPackage,
                 1,
                 true,
                 OnBuyResult,
@@ -184,7 +184,7 @@ public class NewComerpopupView : BaseView
                 UIManager.Instance.GetSingleUI(UIType.LevelSelect).
                 GetComponent<LevelSelectView>().btnNewComer.SetActive(false);
             }
-            UiMgr.self.SetGainThingItem(1, 15, 1);
+            UiMgr.self.SetGainThingItem(ConstString.diamondId, 15, 1);
         }
     }
 }

@@ -74,13 +74,13 @@ public class Obstacle : MonoBehaviour {
 				Player.self.SetHurt();
 				
 				// Colliders are disabled so one obstacle hurts the player only once.
-				SphereCollider otherCollider0 = GetComponent<SphereCollider>();
-				if (otherCollider0){
-					otherCollider0.enabled = false;
+				SphereCollider sphereCollider = GetComponent<SphereCollider>();
+				if (sphereCollider){
+					sphereCollider.enabled = false;
 				}
-				BoxCollider otherCollider1 = GetComponent<BoxCollider>();
-				if (otherCollider1){
-					otherCollider1.enabled = false;
+				BoxCollider boxCollider = GetComponent<BoxCollider>();
+				if (boxCollider){
+					boxCollider.enabled = false;
 				}
 			}
 		}

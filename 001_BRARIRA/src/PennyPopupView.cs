@@ -59,7 +59,7 @@ public class PennyPopupView : BaseView
     {
         // Buys thing 8 through UiMgr's SDK path.
         UiMgr.self.SetBuyThingPassSDK(
-            8,
+            (int)ItemID.PennyPackage,
             1,
             true,
             OnBuyResult,
@@ -79,7 +79,7 @@ public class PennyPopupView : BaseView
                 UIManager.Instance.GetSingleUI(UIType.LevelSelect).
                 GetComponent<LevelSelectView>().btnPenny.SetActive(false);
             }
-            UiMgr.self.SetGainThingItem(2, 1000, 1);
+            UiMgr.self.SetGainThingItem(ConstString.coinThingId, 1000, 1);
         }
     }
 }

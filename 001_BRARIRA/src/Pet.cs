@@ -144,7 +144,7 @@ public class Pet : Biont
     {
         GameObject outGo = null;
         // The search radius is the test field; only colliders on the enemy layer mask count.
-        Collider[] overLaps = Physics.OverlapSphere(transform.position, test, (int)Data.self.enemyLayerMask);
+        Collider[] overLaps = Physics.OverlapSphere(transform.position, test, Data.self.enemyLayerMask);
         float close = 0;
         int minCloseEnemyIndex = -1;
         if (overLaps.Length > 0)
@@ -200,19 +200,19 @@ public class Pet : Biont
         GameObject targetGo = GetCanAttackedEnemy();
         if (targetGo)
         {
-            Weapon g = _gun.GetComponent<Weapon>();
-            if (g)
+            Weapon weapon = _gun.GetComponent<Weapon>();
+            if (weapon)
             {
-                g.Attacking(true);
-                g.SetWeaponLookTarget(targetGo);
+                weapon.Attacking(true);
+                weapon.SetWeaponLookTarget(targetGo);
             }
         }
         else
         {
-            Weapon g = _gun.GetComponent<Weapon>();
-            if (g)
+            Weapon weapon = _gun.GetComponent<Weapon>();
+            if (weapon)
             {
-                g.Attacking(false);
+                weapon.Attacking(false);
             }
         }
     }

@@ -19,7 +19,7 @@ public class PetGiftPopupView : BaseView
         // The month-pack offer replaces the plain gift offer only when the month button is
         // enabled, the price range check for item 6 passes and no month gift has been bought yet.
         beBuyMonthGift = (BuyMonthGiftManager.instance.BeShowBuyMonthGiftBtn()
-		                  && BuyMonthGiftManager.instance.BeInBuyMonthGiftPriceRange(6)
+		                  && BuyMonthGiftManager.instance.BeInBuyMonthGiftPriceRange((int)ItemID.PetPackage)
                           && !LMonthGiftManager.GetIsMonthGiftHasBuy());
 
         Refresh();
@@ -45,7 +45,7 @@ public class PetGiftPopupView : BaseView
 
 		// Once package 6 is owned, every buy button is hidden and only the bought marker stays
 		// visible.
-		if (UiMgr.self.SetJudgePackageIsBuide(6))
+		if (UiMgr.self.SetJudgePackageIsBuide((int)ItemID.PetPackage))
 		{
 			for (int i = 0; i < btnsBuy.Length; i++)
 			{
@@ -66,14 +66,14 @@ public class PetGiftPopupView : BaseView
         {
             // Item 10 is the default month item; MonthGiftPriceUse 1 picks 11 and 2 picks 12, and
             // any other value keeps 10.
-            int itemID = 10;
+            int itemID = (int)ItemID.VIP会员礼包;
             if (1 == LMonthGiftManager.MonthGiftPriceUse)
-                itemID = 11;
+                itemID = (int)ItemID.金牌会员礼包;
             else if (2 == LMonthGiftManager.MonthGiftPriceUse)
-                itemID = 12;
+                itemID = (int)ItemID.铂金会员礼包;
 
             LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(itemID, 1,  DealPayReason.unlock, false);
-            tips.text = string.Format("购买{0}即可获赠{1}，费用{2}元每月，每天可领取大量道具奖励，点击确认立即购买", LItemManager.Instance.GetItem(itemID).name, LItemManager.Instance.GetItem(6).name, payItem.priceInRMB); 
+            tips.text = string.Format("购买{0}即可获赠{1}，费用{2}元每月，每天可领取大量道具奖励，点击确认立即购买", LItemManager.Instance.GetItem(itemID).name, LItemManager.Instance.GetItem((int)ItemID.PetPackage).name, payItem.priceInRMB); 
             tips.gameObject.SetActive(true);
             btnBuyMonth.SetActive(!UiMgr.self.isSpecialUser);
             btnBuyMonth_Special.SetActive(UiMgr.self.isSpecialUser);
@@ -159,13 +159,13 @@ public class PetGiftPopupView : BaseView
         // through the SDK helper; both report to OnBuyResult.
         if (!beBuyMonthGift)
         {
-            LPayment.Instance.StartBuyItem(6, 1, (result, code, num) => {
+            LPayment.Instance.StartBuyItem((int)ItemID.PetPackage, 1, (result, code, num) => {
                                 OnBuyResult(result, code, num);
-                            }, LogData.Get(LPayReason.PayReason_Gift, 6, 1, -1), true, false);
+                            }, LogData.Get(LPayReason.PayReason_Gift, (int)ItemID.PetPackage, 1, -1), true, false);
         }
         else
         {
-			UiMgr.self.SetBuyThingPassSDK(6, 1, true, OnBuyResult, true);
+			UiMgr.self.SetBuyThingPassSDK((int)ItemID.PetPackage, 1, true, OnBuyResult, true);
         }
 	}
 	
@@ -186,11 +186,11 @@ public class PetGiftPopupView : BaseView
             // another purchase.
             beBuyMonthGift = false;
             Close();
-			UiMgr.self.SetGainThingItem(201, 1, 5);
-            UiMgr.self.SetGainThingItem(202, 1, 5);
-            UiMgr.self.SetGainThingItem(203, 1, 5);
-            UiMgr.self.SetGainThingItem(204, 1, 5);
-            UiMgr.self.SetGainThingItem(205, 1, 5);
+			UiMgr.self.SetGainThingItem((int)ItemID.Pet1, 1, 5);
+            UiMgr.self.SetGainThingItem((int)ItemID.Pet2, 1, 5);
+            UiMgr.self.SetGainThingItem((int)ItemID.Pet3, 1, 5);
+            UiMgr.self.SetGainThingItem((int)ItemID.Pet4, 1, 5);
+            UiMgr.self.SetGainThingItem((int)ItemID.Pet5, 1, 5);
 
 			// The pet and level screens underneath are refreshed so they stop offering a package
 			// that is now owned.

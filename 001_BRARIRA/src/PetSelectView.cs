@@ -79,8 +79,8 @@ public class PetSelectView : BaseView
     /// </summary>
     public void VideoCallBack()
     {
-        LItemManager.Instance.AddItem(1, 10);
-        UiMgr.self.SetGainThingItem(1, 10, 1);
+        LItemManager.Instance.AddItem(ConstString.diamondId, 10);
+        UiMgr.self.SetGainThingItem(ConstString.diamondId, 10, 1);
     }
 
     public void VideoFailueCallBack()
@@ -116,19 +116,19 @@ public class PetSelectView : BaseView
     int GetAppropriateIndex()
     {
         int petIndex = 4;
-        if (LItemManager.Instance.GetItem(205).Count <= 0)
+        if (LItemManager.Instance.GetItem((int)ItemID.Pet5).Count <= 0)
         {
             --petIndex;
-            if (LItemManager.Instance.GetItem(204).Count <= 0)
+            if (LItemManager.Instance.GetItem((int)ItemID.Pet4).Count <= 0)
             {
                 --petIndex;
-                if (LItemManager.Instance.GetItem(203).Count <= 0)
+                if (LItemManager.Instance.GetItem((int)ItemID.Pet3).Count <= 0)
                 {
                     --petIndex;
-                    if (LItemManager.Instance.GetItem(202).Count <= 0)
+                    if (LItemManager.Instance.GetItem((int)ItemID.Pet2).Count <= 0)
                     {
                         --petIndex;
-                        if (LItemManager.Instance.GetItem(201).Count <= 0)
+                        if (LItemManager.Instance.GetItem((int)ItemID.Pet1).Count <= 0)
                         {                    
                             petIndex = PlayerDataMgr.instance.curPlayerId;
                         }
@@ -164,7 +164,7 @@ public class PetSelectView : BaseView
 
 		// Coming from the role screen outside guide stage 0 queues the pet-screen gift path; the
 		// flag is cleared afterwards so this runs once per entry.
-		if (UiMgr.self.fromRoleToPetPanel && GuideMgr.Instance._curentGuideStage != 0)
+		if (UiMgr.self.fromRoleToPetPanel && GuideMgr.Instance._curentGuideStage != GuideStage.NONE)
         {
             UiMgr.self.tempGiftPanelPath = GiftPath.Path_ToSelectPetPanel;
 			SetJudgeAutoEnterGiftPanel ();
@@ -194,7 +194,7 @@ public class PetSelectView : BaseView
 	}
 
 	public void SetRefreshPetGiftBtn() {
-		if (UiMgr.self.SetJudgePackageIsBuide (6)) {
+		if (UiMgr.self.SetJudgePackageIsBuide ((int)ItemID.PetPackage)) {
 			btnPetGift.SetActive(false);
 		} else {
 			btnPetGift.SetActive(true);
@@ -332,7 +332,7 @@ public class PetSelectView : BaseView
         Debug.Log("GuideMgr.Instance._curentGuideStage++" + GuideMgr.Instance._curentGuideStage);
         // A pet that is owned, or guide stage 0, goes straight to level select; otherwise the buy
         // prompt is shown once, unless the player is a special user.
-        if (LItemManager.Instance.GetItem(itemId).Count > 0 || GuideMgr.Instance._curentGuideStage == 0)
+        if (LItemManager.Instance.GetItem(itemId).Count > 0 || GuideMgr.Instance._curentGuideStage == GuideStage.NONE)
         {
             SetNextStep();
         }
@@ -359,7 +359,7 @@ public class PetSelectView : BaseView
 
     private void SetBuyTipAction()
     {
-        LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(PetDataMgr.instance.allPetProperties[PetDataMgr.instance.curTempPetId].itemId, 1, DealPayReason.unlock, false);
+        LPaymentConfigManager.GetPayConfigItem(PetDataMgr.instance.allPetProperties[PetDataMgr.instance.curTempPetId].itemId, 1, DealPayReason.unlock, false);
         string showText = "还没有拥有" + LItemManager.Instance.GetItem(PetDataMgr.instance.allPetProperties[PetDataMgr.instance.curTempPetId].itemId).name + "哦！";
                              Singleton<ContextManager>.Instance.Push(new WhetherContinuePopupContext());
                              var buyThingView = Singleton<UIManager>.Instance.GetSingleUI(UIType.WhetherContinueView)
@@ -490,10 +490,10 @@ public class PetSelectView : BaseView
     private void SetBuyAction()
     {
         int itemId = PetDataMgr.instance.allPetProperties[PetDataMgr.instance.curTempPetId].itemId;
-        UiMgr.self.SetBuyThingPassSDK(itemId, 1, true, OnBuyPlayerResult, true);
+        UiMgr.self.SetBuyThingPassSDK(itemId, 1, true, OnBuyPetResult, true);
     }
 
-    private void OnBuyPlayerResult(PayResult result, int param1, int payType)
+    private void OnBuyPetResult(PayResult result, int param1, int payType)
     {
         if (result.code == PayResultCode.计费成功)
         {
@@ -531,10 +531,10 @@ public class PetSelectView : BaseView
             _btnOneKeyUpgrade.SetActive(true);
             _imgFullLevel.SetActive(false);
             int curLevel = PetDataMgr.instance.GetCurLevel(PetDataMgr.instance.curPetId);
-            LPayItem payitem = LPaymentConfigManager.GetPayConfigItem(itemId, curLevel + 1, DealPayReason.oneLevel, false);
-            UiMgr.self.SetShowThingPrice(upgradePriceImg, upgradePriceText, payitem, null);
-            LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(itemId, 1, DealPayReason.fullLevel, false);
-            UiMgr.self.SetShowThingPrice(oneKeyFullLevelPriceImg, oneKeyFullLevelPriceText, payItem, null);
+            LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(itemId, curLevel + 1, DealPayReason.oneLevel, false);
+            UiMgr.self.SetShowThingPrice(upgradePriceImg, upgradePriceText, payItem, null);
+            LPayItem fullLevelPayItem = LPaymentConfigManager.GetPayConfigItem(itemId, 1, DealPayReason.fullLevel, false);
+            UiMgr.self.SetShowThingPrice(oneKeyFullLevelPriceImg, oneKeyFullLevelPriceText, fullLevelPayItem, null);
             ShowBtUI.instance.SetJudgeIsLooseUI(ShowBtUI.instance.isLooseUI, oneKeyFullLevelStrictObj, oneKeyFullLevelLooseObj);
         }
         else

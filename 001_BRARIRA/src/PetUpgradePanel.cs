@@ -110,7 +110,7 @@ public class PetUpgradePanel : MonoBehaviour {
 		// match or the wrong level is upgraded.
 		int curlevel = PetDataMgr.instance.GetCurLevel (PetDataMgr.instance.curTempPetId);
 		if (curlevel < PetDataMgr.maxGrade) {
-			UiMgr.self.SetUpgrade(PetDataMgr.instance.GetCurPetData().itemId,curlevel+1,new System.Action<PayResult,int,int>(OnAdvanceResult));
+			UiMgr.self.SetUpgrade(PetDataMgr.instance.GetCurPetData().itemId,curlevel+1,OnAdvanceResult);
 		}
 	}
 
@@ -123,7 +123,7 @@ public class PetUpgradePanel : MonoBehaviour {
 
 	public void SetSuperAdvancePet()
 	{
-		UiMgr.self.SetOneKeyFullLevel (PetDataMgr.instance.GetCurPetData().itemId,PetDataMgr.maxGrade,new System.Action<PayResult,int,int>(OnSuperAdvanceResult));
+		UiMgr.self.SetOneKeyFullLevel (PetDataMgr.instance.GetCurPetData().itemId,PetDataMgr.maxGrade,OnSuperAdvanceResult);
 	}
 
 	public void OnSuperAdvanceResult(PayResult result, int param1,int payType)

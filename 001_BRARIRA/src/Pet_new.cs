@@ -34,7 +34,7 @@ public class Pet_new : MonoBehaviour
             transform.position = Player.self.myTF.position + _followPositionOffset;
         }
         // 1 is IDLE's value. _curState is left unchanged, so a later SetState(IDLE) still runs.
-        _curAnimator.SetInteger("State", 1);
+        _curAnimator.SetInteger("State", (int)PET_STATE_TYPE.IDLE);
         if (_isUI)
         {
             SetIdle();
@@ -223,15 +223,15 @@ public class Pet_new : MonoBehaviour
         // Any flying enemy in range is chosen over all others, nearest first. Returns null when
         // nothing is hit.
         Collider[] cols = Physics.OverlapSphere(transform.position, _attackRange, Data.self.enemyLayerMask);
-        float mixDis = 0;
+        float minDis = 0;
         int index = -1;
         if (cols.Length > 0)
         {
             List<GameObject> flys = new List<GameObject>();
-            mixDis = Vector3.Distance(transform.position, cols[0].transform.position);
+            minDis = Vector3.Distance(transform.position, cols[0].transform.position);
             for (int i = 0; i < cols.Length; i++)
             {
-                float num = Vector3.Distance(transform.position, cols[i].transform.position);
+                float distance = Vector3.Distance(transform.position, cols[i].transform.position);
                 SceneEnemy se = cols[i].GetComponent<SceneEnemy>();
                 if (se != null && se._curEnemyTYpe == SceneEnemy.EnemyType.FLY)
                 {
@@ -239,21 +239,21 @@ public class Pet_new : MonoBehaviour
                     continue;
                 }
                 // >= lets a later collider at equal distance replace an earlier one.
-                if (mixDis >= num)
+                if (minDis >= distance)
                 {
-                    mixDis = num;
+                    minDis = distance;
                     index = i;
                 }
             }
             if (flys.Count > 0)
             {
-                mixDis = Vector3.Distance(transform.position, flys[0].transform.position);
+                minDis = Vector3.Distance(transform.position, flys[0].transform.position);
                 for (int i = 0; i < flys.Count; i++)
                 {
-                    float num = Vector3.Distance(transform.position, flys[i].transform.position);
-                    if (mixDis >= num)
+                    float distance = Vector3.Distance(transform.position, flys[i].transform.position);
+                    if (minDis >= distance)
                     {
-                        mixDis = num;
+                        minDis = distance;
                         index = i;
                     }
                 }
