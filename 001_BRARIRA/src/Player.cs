@@ -273,28 +273,28 @@ public class Player : Biont
 		SetState(StateType.Move);
 
 		// 恢复武器属性
-		if (Data.self.curChapterI != 1 || (int) Data.self.savePassChapterI >= 1)
+		if (Data.self.curChapterI != 1 || Data.self.savePassChapterI >= 1)
         {
 
 			// The saved weaponsLevel is one running total across all weapons, so the maxLevel of
 			// every earlier weapon is taken off to get the level within the current one. For
 			// example, with weapons[0].maxLevel 5, a saved total of 7 and weaponI 1, the current
 			// weapon's level is 2.
-			curWeaponI = (int)Data.self.savePlayers[id].weaponI;
-			int weaponsLevel = (int) Data.self.savePlayers[id].weaponsLevel;
+			curWeaponI = Data.self.savePlayers[id].weaponI;
+			int weaponsLevel = Data.self.savePlayers[id].weaponsLevel;
 			for (int i = 0; i < curWeaponI; i++)
 			{
 				weaponsLevel -= weapons[i].maxLevel;
 			}
 			curWeaponsLevel = weaponsLevel;
 			//翅膀系统
-			curNormalWingI = (int) Data.self.savePlayers[id].normalWingI;
+			curNormalWingI = Data.self.savePlayers[id].normalWingI;
 			// A negative normalWingI means no normal wing is equipped, so the wing save table is
 			// not read.
 			if (curNormalWingI >= 0)
             {
-				curNormalWingStageI = (int)Data.self.saveNormalWings[curNormalWingI].stageI;
-				curNormalWingStageLevel = (int)Data.self.saveNormalWings[curNormalWingI].stageLevel;
+				curNormalWingStageI = Data.self.saveNormalWings[curNormalWingI].stageI;
+				curNormalWingStageLevel = Data.self.saveNormalWings[curNormalWingI].stageLevel;
 			}
 		}
 		else
@@ -307,7 +307,7 @@ public class Player : Biont
 			curNormalWingStageI = 0;
 			curNormalWingStageLevel = 0;
 		}
-		curPetI = (int)Data.self.savePetI;
+		curPetI = Data.self.savePetI;
 		// This must run before curHp is filled, because maxHp is computed inside SetInitAttribute.
 		SetInitAttribute();
 		curHp = maxHp;
@@ -327,15 +327,15 @@ public class Player : Biont
 
         if (PlayerDataMgr.instance.curTempPlayerId == 0)
         {
-            Data.self.SetPlaySpeakAC(MusicMgr.instance.fightClips[7]);
+            Data.self.SetPlaySpeakAC(MusicMgr.instance.fightClips[(int)FightClips.熊大开场]);
         }
         else if (PlayerDataMgr.instance.curTempPlayerId == 1 || PlayerDataMgr.instance.curTempPlayerId == 2)
         {
-            Data.self.SetPlaySpeakAC(MusicMgr.instance.fightClips[8]);
+            Data.self.SetPlaySpeakAC(MusicMgr.instance.fightClips[(int)FightClips.熊二开场]);
         }
         else if (PlayerDataMgr.instance.curTempPlayerId == 3)
         {
-            Data.self.SetPlaySpeakAC(MusicMgr.instance.fightClips[9]);
+            Data.self.SetPlaySpeakAC(MusicMgr.instance.fightClips[(int)FightClips.光头强开场]);
         }
     }
 
@@ -372,7 +372,7 @@ public class Player : Biont
         // Two short rays look ahead along the facing direction, 0.1 past the body radius: one from
         // head height and one from wallRaycastPointTF. Either hit counts as touching a wall.
         if (Physics.Raycast(bodyCenterV3 + capsuleColliderCenterV3 + new Vector3(0, 0.2F, 0), myTF.forward, 0.1F + bodyRadius, Data.self.sceneLayerMask)
-			|| Physics.Raycast(wallRaycastPointTF.position + new Vector3(0,0.2F,0), myTF.forward, 0.1F + bodyRadius, (int)Data.self.sceneLayerMask))
+			|| Physics.Raycast(wallRaycastPointTF.position + new Vector3(0,0.2F,0), myTF.forward, 0.1F + bodyRadius, Data.self.sceneLayerMask))
 		{
 			curIsCollideWall = true;
 		}
@@ -499,7 +499,7 @@ public class Player : Biont
 	private void SetInitAttribute()
 	{
 		// Example: maxHpBase 3, maxHpAddWithLevel 1 and a saved level of 2 give maxHp 5.
-		maxHp = maxHpBase + (int) Data.self.savePlayers[id].level * maxHpAddWithLevel;
+		maxHp = maxHpBase + Data.self.savePlayers[id].level * maxHpAddWithLevel;
 		curAttackAttach = 0;
 		curHurtMultiple = 1F;
 		// A crit deals 1.5 times normal damage.
@@ -735,15 +735,15 @@ public class Player : Biont
                 {
 					if (PlayerDataMgr.instance.curPlayerId == 0)
 					{
-						Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[19]);
+						Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.熊大死亡]);
 					}
 					else if (PlayerDataMgr.instance.curPlayerId == 1 || PlayerDataMgr.instance.curPlayerId == 2)
 					{
-						Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[21]);
+						Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.熊二死亡]);
 					}
 					else if (PlayerDataMgr.instance.curPlayerId == 3)
 					{
-						Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[23]);
+						Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.小强死亡]);
 					}
 					// 失败界面走拉新的流程
 					Singleton<ContextManager>.Instance.Push(new ReliveContext());
@@ -1042,8 +1042,8 @@ public class Player : Biont
                         Coin CurCoin = cols[i].GetComponent<Coin>();
                         // Only silver coins inside the radius are swapped for a pooled gold coin.
                         // A coin that was already being pulled keeps being pulled after the swap.
-                        bool isAdd = CurCoin._coinEnum == Coin.CoinEnum.SilverCoin;
-                        if (isAdd)
+                        bool isSilverCoin = CurCoin._coinEnum == Coin.CoinEnum.SilverCoin;
+                        if (isSilverCoin)
                         {
 							Data.self.objectPool.SetSpawn(CoinEffectObj, cols[i].transform.position, Quaternion.identity, null, true);
 							Coin goldCoin = Data.self.objectPool.SetSpawn(Data.self.goldCoinObj, cols[i].transform.position, Quaternion.identity, null, true).GetComponent<Coin>();
@@ -1085,7 +1085,7 @@ public class Player : Biont
 		{
 			// Without the magnet buff, coins within the same magnetBuffRadius are still pulled in.
 			// The buff adds its effect and end effect but no larger radius.
-			Collider[] cols = Physics.OverlapSphere(myTF.position, magnetBuffRadius, (int)Data.self.triggerLayerMask);
+			Collider[] cols = Physics.OverlapSphere(myTF.position, magnetBuffRadius, Data.self.triggerLayerMask);
 			for (int i = 0; i < cols.Length; i++)
 			{
 				if (cols[i].CompareTag("Coin"))
@@ -1266,7 +1266,7 @@ public class Player : Biont
 		// it.
 		if (inLargeState)
 			return;
-		Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[15]);
+		Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.变大]);
 		// The buff's timer covers the 1.5 s grow transition as well as the requested time.
 		largeTime = time + changetime;
 		largeTimer = 0f;
@@ -1568,7 +1568,7 @@ public class Player : Biont
 						// There is a 60% chance of a voice clip on the second jump.
 						if (UnityEngine.Random.value < 0.6f)
 						{
-							Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[13]);
+							Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.二段跳音效2]);
 						}
 					}
 				}
@@ -1708,8 +1708,8 @@ public class Player : Biont
 	public void SetAddCoin(int num)
 	{
 		Data.self.curCoin += num;
-		LItemManager.Instance.AddItem(2, num);
-		Data.self.saveCoin = (int)Data.self.saveCoin + num;
+		LItemManager.Instance.AddItem(ConstString.coinThingId, num);
+		Data.self.saveCoin = Data.self.saveCoin + num;
 
 		// The session pickup count also adds curCoinAttach on every call. The saved coin total
 		// does not.
@@ -1728,7 +1728,7 @@ public class Player : Biont
 		if (_atkType == AtkType.CloseAtk)
             return;
 
-		var gun = _gun.gameObject.GetComponent<Weapon>();
+		var gun = _gun.GetComponent<Weapon>();
 		if(gun)
 		{
 			gun.Attacking(attacking);
@@ -1741,7 +1741,7 @@ public class Player : Biont
 		// A ranged character only fires the gun. No lunge, melee hit or voice line follows.
 		if (_atkType == AtkType.LongAtk)
         {
-			var gun = _gun.gameObject.GetComponent<Weapon>();
+			var gun = _gun.GetComponent<Weapon>();
 			if (gun)
             {
 				gun.Attack1(false);
@@ -1769,11 +1769,11 @@ public class Player : Biont
 			bool isAttackHaveMonster = false;
 			for (int i = 0; i < hitColliders.Length; i++)
 			{
-				Biont saveBiont = hitColliders[i].GetComponent<Biont>();
+				Biont hitBiont = hitColliders[i].GetComponent<Biont>();
 				// Only enemies less than 90° from the facing direction are hit.
-				if (Vector3.Angle((saveBiont.myTF.position - myTF.position), myTF.forward) < 90)
+				if (Vector3.Angle((hitBiont.myTF.position - myTF.position), myTF.forward) < 90)
                 {
-					float tempDistanceZ = saveBiont.myTF.position.z - myTF.position.z;
+					float tempDistanceZ = hitBiont.myTF.position.z - myTF.position.z;
 					// Knockback is strongest up close and weakest at the edge of reach. Lerp
 					// clamps its factor to 0–1, so an enemy behind gets the full maxForceZ, pushed
 					// away along z. Example: Distance 2 and an enemy 1 ahead give the midpoint of
@@ -1785,15 +1785,15 @@ public class Player : Biont
 						// Damage is (weapon attack + bonus) × swing multiple × 1.5 on a crit, cut
 						// to int before the random spread. Example: 10 × 1 × 1.5 = 15. Outside
 						// RunAttack mode each hit deals 1.
-						saveBiont.SetReceiveAttack(Tool.GetAddRandom((int)((curWeaponAttack + curAttackAttach) * attacks[curAttackI].attackMultiple * (isCrit ? curCritDamageMultiple : 1F))), tempForce, isCrit);
+						hitBiont.SetReceiveAttack(Tool.GetAddRandom((int)((curWeaponAttack + curAttackAttach) * attacks[curAttackI].attackMultiple * (isCrit ? curCritDamageMultiple : 1F))), tempForce, isCrit);
 					}
 					else
                     {
-						 saveBiont.SetReceiveAttack(1, tempForce);
+						 hitBiont.SetReceiveAttack(1, tempForce);
 					}
 					for (int j = 0; j < attackEnemyEffectObjs.Length; j++)
 					{
-						Data.self.objectPool.SetSpawn(attackEnemyEffectObjs[j], saveBiont.bodyCenterV3, Quaternion.identity, null, true);
+						Data.self.objectPool.SetSpawn(attackEnemyEffectObjs[j], hitBiont.bodyCenterV3, Quaternion.identity, null, true);
 					}
 
 					isAttackHaveMonster = true;
@@ -2037,14 +2037,14 @@ public class Player : Biont
 		for (int i = 0; i < Data.self.curAttackModeEnemyBionts.Count; i++)
 		{
 			Biont biont = Data.self.curAttackModeEnemyBionts[i];
-			float distribution = Vector3.Distance(myTF.position, biont.myTF.position);
-			if (distribution < mindistance)
+			float distance = Vector3.Distance(myTF.position, biont.myTF.position);
+			if (distance < mindistance)
 			{
 				// A candidate must be in reach in the x/y plane only. Its z offset is ignored for
 				// reach but counts toward picking the nearest.
 				if (Vector3.Distance(biont.myTF.position, new Vector3(myTF.position.x, myTF.position.y, biont.myTF.position.z)) <= normalAttacks[0].Distance + bodyRadius)
 				{
-					mindistance = distribution;
+					mindistance = distance;
 					resultBiont = biont;
 				}
 			}
@@ -2061,7 +2061,7 @@ public class Player : Biont
 	public void SetHurt()
 	{
 		// 剧情版不会受伤
-		if (_isInvincible || (int)Data.self.savePassChapterI < 0)
+		if (_isInvincible || Data.self.savePassChapterI < 0)
 			return;
 		// Damage is counted in hpShowNum, not curHp. Death comes when it reaches 0; isWaitDead
 		// lets the Dead animation finish before revive or relive.
@@ -2141,7 +2141,7 @@ public class Player : Biont
         }
         else
         {
-			Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[16]);
+			Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.撞墙]);
 			UiMgr.self.SetShakeCamera(0.5F, new Vector3(20F, 20F, 0F));
 			inReboundState = true;
 			_canControl = false;

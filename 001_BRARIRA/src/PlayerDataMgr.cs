@@ -93,14 +93,14 @@ public class PlayerDataMgr : MonoBehaviour
 			pp.hpMax = int.Parse (node ["hpMax"].InnerText);
 			string value = node ["playerPower"].InnerText;
 			// Comma-separated ints, one per level. Spaces or an empty field make int.Parse throw.
-			string[] test_string = value.Split (',');
-			for (int i = 0; i < test_string.Length; i++) {
-				pp.playerPower.Add (int.Parse (test_string [i]));
-			}
-			value = node ["playerHp"].InnerText;
 			string[] power_string = value.Split (',');
 			for (int i = 0; i < power_string.Length; i++) {
-				pp.playerHp.Add (int.Parse (power_string [i]));
+				pp.playerPower.Add (int.Parse (power_string [i]));
+			}
+			value = node ["playerHp"].InnerText;
+			string[] hp_string = value.Split (',');
+			for (int i = 0; i < hp_string.Length; i++) {
+				pp.playerHp.Add (int.Parse (hp_string [i]));
 			}
 			value = node ["addPercent"].InnerText;
 			string[] addpercent_string = value.Split (',');

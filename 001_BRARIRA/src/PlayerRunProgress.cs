@@ -7,7 +7,7 @@ public class PlayerRunProgress : MonoBehaviour {
     public Transform MapStartPointTF;  //MAP移动起点坐标
     Transform MapEndPointTF;    //MAP移动终点坐标
     public List<Transform> MapAttackPointTFs = new List<Transform>();  //MAP移动攻击点坐标
-    List<GameObject> attackRoomTF = new List<GameObject>();
+    List<GameObject> attackRoomObjs = new List<GameObject>();
     public RectTransform UIStartPoint;
     public RectTransform UIEndPoint;
     public GameObject AttackRoom;
@@ -32,7 +32,7 @@ public class PlayerRunProgress : MonoBehaviour {
         PlayerSelf.localPosition = UIStartPoint.localPosition;
         MapStartPointTF = GameObject.Find("StartPoint").transform;
         MapAttackPointTFs.Clear();
-        attackRoomTF.Clear();
+        attackRoomObjs.Clear();
         GameObject attsObj = GameObject.Find("AttackModes");
         Transform atts = attsObj != null ? attsObj.transform : null;
         if (atts != null)
@@ -64,10 +64,10 @@ public class PlayerRunProgress : MonoBehaviour {
             {
                 // Fraction of the run, e.g. an attack point 30 units along a 120-unit map gives
                 // 0.25, a quarter of UIDistance from the start.
-                float tempSchedule = Mathf.Abs(MapAttackPointTFs[i].position.z - MapStartPointTF.position.z) / MapDistance;
-                float tempX = UIStartPoint.localPosition.x + tempSchedule * UIDistance;
+                float pointProgress = Mathf.Abs(MapAttackPointTFs[i].position.z - MapStartPointTF.position.z) / MapDistance;
+                float tempX = UIStartPoint.localPosition.x + pointProgress * UIDistance;
                 GameObject go = (GameObject)Instantiate(AttackRoom, new Vector3(tempX, 0, 0), Quaternion.identity);
-                attackRoomTF.Add(go);
+                attackRoomObjs.Add(go);
                 go.transform.SetParent(AttackRoomParent, false);
                 // Takes the player icon's sibling index, which pushes the icon later in the list
                 // so it draws on top of the markers.
@@ -100,8 +100,8 @@ public class PlayerRunProgress : MonoBehaviour {
             {
                 return;
             }
-            float schedule = Mathf.Abs(Player.self.transform.position.z - MapStartPointTF.position.z) / MapDistance;
-            PlayerSelf.localPosition = new Vector3(UIStartPoint.localPosition.x + schedule * UIDistance, 0, 0);
+            float progress = Mathf.Abs(Player.self.transform.position.z - MapStartPointTF.position.z) / MapDistance;
+            PlayerSelf.localPosition = new Vector3(UIStartPoint.localPosition.x + progress * UIDistance, 0, 0);
         }
         
 	}
@@ -110,9 +110,9 @@ public class PlayerRunProgress : MonoBehaviour {
     void OnDisable()
     {
         // Markers are rebuilt on every OnEnable, so they are destroyed here to avoid duplicates.
-        for(int i=0;i<attackRoomTF.Count;i++)
+        for(int i=0;i<attackRoomObjs.Count;i++)
         {
-            Destroy(attackRoomTF[i]);
+            Destroy(attackRoomObjs[i]);
         }
     }
     

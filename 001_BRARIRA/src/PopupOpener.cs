@@ -18,7 +18,7 @@ public class PopupOpener : MonoBehaviour
 
     public void OpenPopup()
     {
-        GameObject popupInstance = Instantiate(_popupPrefab) as GameObject;
+        GameObject popupInstance = Instantiate(_popupPrefab);
         popupInstance.SetActive(true);
         // Zero scale keeps the new instance invisible until something scales it up.
         popupInstance.transform.localScale = Vector3.zero;

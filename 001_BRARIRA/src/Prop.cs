@@ -93,7 +93,7 @@ public class Prop : MonoBehaviour
 			Player.self.SetBeginAccelerate (speedOfAcce, _speedUpTime);
 			// The voice line plays on about half of the pickups.
 			if (Random.value < 0.5f)
-				Data.self.SetPlayeSpeakAcOnece (MusicMgr.instance.fightClips [2]);
+				Data.self.SetPlayeSpeakAcOnece (MusicMgr.instance.fightClips [(int)FightClips.冲刺1]);
 			break;
 
 		case PropEnum.JumpOncePlatform:

@@ -25,7 +25,7 @@ public class PropSmileStar : MonoBehaviour
 
 	private void UpdateDistanceWithPlayer()
 	{
-		if ((bool)Player.self && !_isTrigger && base.transform.position.z < Player.self.transform.position.z - 1f)
+		if (Player.self && !_isTrigger && base.transform.position.z < Player.self.transform.position.z - 1f)
 		{
 			base.transform.GetComponent<BoxCollider>().enabled = false;
 			_smileStar.SetActive(false);
@@ -44,15 +44,15 @@ public class PropSmileStar : MonoBehaviour
 			_catchEffect.SetActive(true);
 			base.transform.parent = Camera.main.transform;
 			Vector3 localPosition = base.transform.localPosition;
-			Vector3 vector = new Vector3(3f, 4f, localPosition.z);
-			float x = Random.value * (vector.x - localPosition.x) + localPosition.x;
-			float y = Random.value * (vector.y - localPosition.y) + localPosition.y;
-			Vector3 end = new Vector3(x, y, localPosition.z);
-			Vector3[] path = new Vector3[3] { localPosition, end, vector };
-			FloatMove component = _smileStar.GetComponent<FloatMove>();
-			if ((bool)component)
+			Vector3 pathEnd = new Vector3(3f, 4f, localPosition.z);
+			float x = Random.value * (pathEnd.x - localPosition.x) + localPosition.x;
+			float y = Random.value * (pathEnd.y - localPosition.y) + localPosition.y;
+			Vector3 midPoint = new Vector3(x, y, localPosition.z);
+			Vector3[] path = new Vector3[3] { localPosition, midPoint, pathEnd };
+			FloatMove floatMove = _smileStar.GetComponent<FloatMove>();
+			if (floatMove)
 			{
-				component.enabled = false;
+				floatMove.enabled = false;
 			}
 			base.transform.DOLocalPath(path, 1f);
 			Sequence sequence = DOTween.Sequence();
@@ -65,7 +65,7 @@ public class PropSmileStar : MonoBehaviour
 				mainmenu.SetChangeScoreImgScale();
 			});
 			GetComponent<BoxCollider>().enabled = false;
-			Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[6]);
+			Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.接到星星]);
 			_effectTrail.SetActive(true);
 			Data.self.spawnScoreAddEffectByNum(50);
 			Data.self.receiveStarNum++;

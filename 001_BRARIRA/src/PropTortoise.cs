@@ -38,7 +38,7 @@ public class PropTortoise : MonoBehaviour
 			_isVisble = false;
 			_hasTrigger = true;
 			_effectObj.SetActive(true);
-			if ((bool)_collideAc)
+			if (_collideAc)
 			{
 				Data.self.SetPlayEffectAC(_collideAc);
 			}

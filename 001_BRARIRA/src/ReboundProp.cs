@@ -52,14 +52,14 @@ public class ReboundProp : MonoBehaviour
 		}
 		else if (other.gameObject.layer == LayerMask.NameToLayer("Bullet") && other.gameObject.GetComponent<Shoot>()._shootType != ShootType.PET_BULLET)
 		{
-			Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[16]);
+			Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.撞墙]);
 			SetReceiveDamage(1);
 		}
 	}
 
 	private void SetDisappear()
 	{
-		Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[18]);
+		Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.墙碎]);
 		base.gameObject.SetActive(false);
 		if (disappearEffect != null)
 		{

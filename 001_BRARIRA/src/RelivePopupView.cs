@@ -71,18 +71,18 @@ public class RelivePopupView : BaseView
     /// </summary>
     public void VideoFailueCallBack()
     {
-        string pp;
+        string message;
         if (SDKManager.instance.adResType == AdPlayResultCode.PERMISSION_DENIED)
         {
-            pp = "今天视频已经看完了，明天再看吧！";
+            message = "今天视频已经看完了，明天再看吧！";
         }
         else
         {
-            pp = "视频加载失败，请稍后再试！";
+            message = "视频加载失败，请稍后再试！";
         }
         // The continue prompt is pushed first so its view exists before SetInfo is called on it.
         Singleton<ContextManager>.Instance.Push(new WhetherContinuePopupContext());
-        UIManager.Instance.GetSingleUI(UIType.WhetherContinueView).GetComponent<WhetherContinuePopupView>().SetInfo(null, null, pp);
+        UIManager.Instance.GetSingleUI(UIType.WhetherContinueView).GetComponent<WhetherContinuePopupView>().SetInfo(null, null, message);
     }
     /// <summary>
     /// Free revive: counts the revive, restores the player, returns to the in-game music and pops
@@ -125,10 +125,7 @@ public class RelivePopupView : BaseView
 
         Data.self.SetDeathLog();
         UiMgr.self.loadPanel.gameObject.SetActive(true);
-        Coroutine LoadCoroutine = StartCoroutine(UIDataMgr.Instance.LoadSecene("Clear", new RoleSelectContext()));
-     
-
-        yield return LoadCoroutine;
+        yield return StartCoroutine(UIDataMgr.Instance.LoadSecene("Clear", new RoleSelectContext()));
         Data.self.SetPlayBgAC(UiMgr.self.uiBgAudioClip);
 
     }
@@ -150,12 +147,12 @@ public class RelivePopupView : BaseView
             UiMgr.self.consumeType = ConsumeType.Buy;
             // Item 9, quantity 1, is the revive purchase; SetReviveAction runs once the currency
             // step passes.
-            UiMgr.self.SetPublicBuyDiamondOrCoin(9, 1, DealPayReason.unlock, SetReviveAction);
+            UiMgr.self.SetPublicBuyDiamondOrCoin((int)ItemID.Revive, 1, DealPayReason.unlock, SetReviveAction);
         }
     }
     void SetReviveAction()
     {
-        UiMgr.self.SetBuyThingPassSDK(9, 1, true, OnBuyReviveResult, true);
+        UiMgr.self.SetBuyThingPassSDK((int)ItemID.Revive, 1, true, OnBuyReviveResult, true);
     }
     public void SetBeStrong()
     {
@@ -195,15 +192,15 @@ public class RelivePopupView : BaseView
         // Player ids 1 and 2 share a revive sound; ids above 3 get no effect sound.
         if (PlayerDataMgr.instance.curPlayerId == 0)
         {
-            Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[20]);
+            Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.熊大复活]);
         }
         else if (PlayerDataMgr.instance.curPlayerId == 1 || PlayerDataMgr.instance.curPlayerId == 2)
         {
-            Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[22]);
+            Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.熊二复活]);
         }
         else if (PlayerDataMgr.instance.curPlayerId == 3)
         {
-            Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[24]);
+            Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.小强复活]);
         }
         Data.self.SetPlayBgAC(UiMgr.self.gameBgAudioClip);
         Singleton<ContextManager>.Instance.Pop();

@@ -25,7 +25,7 @@ public class RoleGiftPoputView : BaseView
     /// </summary>
     void OnEnable()
     {
-        beBuyMonthGift = BuyMonthGiftManager.instance.BeShowBuyMonthGiftBtn() && BuyMonthGiftManager.instance.BeInBuyMonthGiftPriceRange(5) && !LMonthGiftManager.GetIsMonthGiftHasBuy();
+        beBuyMonthGift = BuyMonthGiftManager.instance.BeShowBuyMonthGiftBtn() && BuyMonthGiftManager.instance.BeInBuyMonthGiftPriceRange((int)ItemID.RolePackage) && !LMonthGiftManager.GetIsMonthGiftHasBuy();
         Refresh();
     }
 
@@ -43,7 +43,7 @@ public class RoleGiftPoputView : BaseView
         }
 
         // Once pack 5 is owned every buy button is hidden and the bought marker shown.
-        if (UiMgr.self.SetJudgePackageIsBuide(5))
+        if (UiMgr.self.SetJudgePackageIsBuide((int)ItemID.RolePackage))
         {
             for (int i = 0; i < btnsBuy.Length; i++)
             {
@@ -60,19 +60,19 @@ public class RoleGiftPoputView : BaseView
         {
             // Month pay key follows the price tier: tier 1 uses 11, tier 2 uses 12, any other tier
             // 10.
-            int monthKey = 10;
+            int monthKey = (int)ItemID.VIP会员礼包;
 
             if (LMonthGiftManager.MonthGiftPriceUse == 1)
             {
-                monthKey = 11;
+                monthKey = (int)ItemID.金牌会员礼包;
             }
             else if (LMonthGiftManager.MonthGiftPriceUse == 2)
             {
-                monthKey = 12;
+                monthKey = (int)ItemID.铂金会员礼包;
             }
             LPayItem payCorrespondItemMont = LPaymentConfigManager.GetPayConfigItem(monthKey, 1, DealPayReason.unlock, false);
 
-            tips.text = string.Format("购买{0}即可获赠{1}，费用{2}元每月，每天可领取大量道具奖励，点击确认立即购买", LItemManager.Instance.GetItem(monthKey).name, LItemManager.Instance.GetItem(5).name, payCorrespondItemMont.priceInRMB.ToString());
+            tips.text = string.Format("购买{0}即可获赠{1}，费用{2}元每月，每天可领取大量道具奖励，点击确认立即购买", LItemManager.Instance.GetItem(monthKey).name, LItemManager.Instance.GetItem((int)ItemID.RolePackage).name, payCorrespondItemMont.priceInRMB.ToString());
 
             tips.gameObject.SetActive(true);
 
@@ -156,12 +156,12 @@ public class RoleGiftPoputView : BaseView
         {
             // Without the month offer, pack 5 is bought directly through payment with a
             // shop-upgrade log entry.
-            LPayment.Instance.StartBuyItem(5, 1, (s, i, o) => { OnBuyResult(s, i, o); }, 
+            LPayment.Instance.StartBuyItem((int)ItemID.RolePackage, 1, (s, i, o) => { OnBuyResult(s, i, o); }, 
                 LogData.Get(LPayReason.PayReason_Gift, 6, 1, -1), true, false);
         }
         else
         {
-            UiMgr.self.SetBuyThingPassSDK(5, 1, true, OnBuyResult, true);
+            UiMgr.self.SetBuyThingPassSDK((int)ItemID.RolePackage, 1, true, OnBuyResult, true);
         }
     }
 
@@ -190,9 +190,9 @@ public class RoleGiftPoputView : BaseView
             Close();
 
             // Bonus items 102-104 are granted after the popup closes.
-            UiMgr.self.SetGainThingItem(102, 1, 3);
-            UiMgr.self.SetGainThingItem(103, 1, 3);
-            UiMgr.self.SetGainThingItem(104, 1, 3);
+            UiMgr.self.SetGainThingItem((int)ItemID.Player2, 1, 3);
+            UiMgr.self.SetGainThingItem((int)ItemID.Player3, 1, 3);
+            UiMgr.self.SetGainThingItem((int)ItemID.Player4, 1, 3);
 
             if (UIManager.Instance.HasSingleUI(UIType.RoleSelect))
             {
