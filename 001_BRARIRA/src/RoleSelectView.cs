@@ -134,7 +134,7 @@ public class RoleSelectView : BaseView
 
         // Gift offers open on their own only after the guide stage has left 0, so the guide is not
         // covered by a popup.
-        if (UiMgr.self.fromHomeToSelectRolePanel && GuideMgr.Instance._curentGuideStage != 0)
+        if (UiMgr.self.fromHomeToSelectRolePanel && GuideMgr.Instance._curentGuideStage != GuideStage.NONE)
         {
             UiMgr.self.tempGiftPanelPath = GiftPath.Path_ToSelectRolePanel;
             SetJudgeAutoEnterGiftPanel();
@@ -145,7 +145,7 @@ public class RoleSelectView : BaseView
             // Cleared first so that a later Init from the same return does not offer the gift
             // again.
             UiMgr.self.backToSelectRoleFromFighting = false;
-            if (GuideMgr.Instance._curentGuideStage != 0)
+            if (GuideMgr.Instance._curentGuideStage != GuideStage.NONE)
             {
                 UiMgr.self.tempGiftPanelPath = GiftPath.Path_BackToSelectRolePanelFromFighting;
                 SetJudgeAutoEnterGiftPanel();
@@ -209,13 +209,13 @@ public class RoleSelectView : BaseView
     private int GetAppropriateIndex()
     {
         int index = 3;
-        if (LItemManager.Instance.GetItem(104).Count <= 0)
+        if (LItemManager.Instance.GetItem((int)ItemID.Player4).Count <= 0)
         {
             index--;//2
-            if (LItemManager.Instance.GetItem(103).Count <= 0)
+            if (LItemManager.Instance.GetItem((int)ItemID.Player3).Count <= 0)
             {
                 index--;//1
-                if (LItemManager.Instance.GetItem(102).Count <= 0)
+                if (LItemManager.Instance.GetItem((int)ItemID.Player2).Count <= 0)
                 {
                     return PlayerDataMgr.instance.curPlayerId;
                 }
@@ -231,7 +231,7 @@ public class RoleSelectView : BaseView
     {
         // The role gift button hides once package 5 is bought, as judged by
         // SetJudgePackageIsBuide.
-        if (UiMgr.self.SetJudgePackageIsBuide(5))
+        if (UiMgr.self.SetJudgePackageIsBuide((int)ItemID.RolePackage))
         {
             btnRoleGift.SetActive(false);
         }
@@ -384,9 +384,9 @@ public class RoleSelectView : BaseView
         {
             for (int i = 0; i < _imgSelectedFrames.Length; i++)
             {
-                _imgSelectedFrames[i].gameObject.SetActive(false);
+                _imgSelectedFrames[i].SetActive(false);
             }
-            _imgSelectedFrames[_currentObjIndex].gameObject.SetActive(true);
+            _imgSelectedFrames[_currentObjIndex].SetActive(true);
 
             NPCPlayer curPlayer;
             // Awakened roles show from _wakeningRoles, the rest from _roles, at the same index.
@@ -476,13 +476,12 @@ public class RoleSelectView : BaseView
     /// </summary>
     private void SetBuyPlayerActionNextStep()
     {
-        LPayItem payItem = LPaymentConfigManager.GetPayConfigItem(PlayerDataMgr.instance.allPlayerProperties[PlayerDataMgr.instance.curTempPlayerId].itemId,
+        LPaymentConfigManager.GetPayConfigItem(PlayerDataMgr.instance.allPlayerProperties[PlayerDataMgr.instance.curTempPlayerId].itemId,
             1, DealPayReason.unlock);//获取需要的金币数
 
         string content = "您还没拥有" + LItemManager.Instance.GetItem(PlayerDataMgr.instance.allPlayerProperties[PlayerDataMgr.instance.curTempPlayerId].itemId).name + "哦！";
         Singleton<ContextManager>.Instance.Push(new WhetherContinuePopupContext());
-        // Cancel runs SetBackHaveRole, which calls Init again; confirm runs SetNextStep. The
-        // payItem above is not used.
+        // Cancel runs SetBackHaveRole, which calls Init again; confirm runs SetNextStep.
         Singleton<UIManager>.Instance.GetSingleUI(UIType.WhetherContinueView).GetComponent<WhetherContinuePopupView>().SetInfo(SetBackHaveRole, SetNextStep, content);
     }
 
@@ -702,7 +701,7 @@ public class RoleSelectView : BaseView
             // A full-level buy also adds 2 to that player's MaxHP, saved at once.
             Data.MaxHP[PlayerDataMgr.instance.curPlayerId] += 2;
             Data.self.SetSaveData();
-            _playerAttribute.RefreshAttribute(_currentObjIndex); ;
+            _playerAttribute.RefreshAttribute(_currentObjIndex);
             RefreshButton();
             _upgradeSuccess.gameObject.SetActive(true);
         }

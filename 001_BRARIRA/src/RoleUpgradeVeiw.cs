@@ -50,10 +50,6 @@ public class RoleUpgradeView : BaseView
     {
         Data.self.playerUpdataId = PlayerDataMgr.instance.curPlayerId;
         Data.self.SetSaveData();
-        if (UiMgr.self.isSpecialUser == true)
-        {
-
-        }
         SetAwakeningAction();
     }
 
@@ -144,16 +140,16 @@ public class RoleUpgradeView : BaseView
         switch (PlayerDataMgr.instance.curPlayerId)
         {
             case 0:
-                itemId = 301;
+                itemId = (int)ItemID.Player1Awaken;
                 break;
             case 1:
-                itemId = 302;
+                itemId = (int)ItemID.Player2Awaken;
                 break;
             case 2:
-                itemId = 303;
+                itemId = (int)ItemID.Player3Awaken;
                 break;
             case 3:
-                itemId = 304;
+                itemId = (int)ItemID.Player4Awaken;
                 break;
             default:
                 break;

@@ -16,8 +16,7 @@ public class SDKCallbackImpl : SDKCallback
 
 	public string GetUserData()
 	{
-		string result = "100_1_5,101_1_3,102_1_1,103_0_0,104_0_0";
-		return result;
+		return "100_1_5,101_1_3,102_1_1,103_0_0,104_0_0";
 	}
 
 	public void OnMailCountChanged(int count)

@@ -55,23 +55,23 @@ public class SDKManager : MonoBehaviour
 			switch (chargeId)
 			{
 			case 1:
-				if (LItemManager.Instance.GetItem(102).Count <= 0)
+				if (LItemManager.Instance.GetItem((int)ItemID.Player2).Count <= 0)
 				{
-					LItemManager.Instance.AddItem(102, 1);
+					LItemManager.Instance.AddItem((int)ItemID.Player2, 1);
 					textID.Add(chargeId);
 				}
 				break;
 			case 2:
-				if (LItemManager.Instance.GetItem(103).Count <= 0)
+				if (LItemManager.Instance.GetItem((int)ItemID.Player3).Count <= 0)
 				{
-					LItemManager.Instance.AddItem(103, 1);
+					LItemManager.Instance.AddItem((int)ItemID.Player3, 1);
 					textID.Add(chargeId);
 				}
 				break;
 			case 3:
-				if (LItemManager.Instance.GetItem(104).Count <= 0)
+				if (LItemManager.Instance.GetItem((int)ItemID.Player4).Count <= 0)
 				{
-					LItemManager.Instance.AddItem(104, 1);
+					LItemManager.Instance.AddItem((int)ItemID.Player4, 1);
 					textID.Add(chargeId);
 				}
 				break;
@@ -80,87 +80,87 @@ public class SDKManager : MonoBehaviour
 				textID.Add(chargeId);
 				break;
 			case 5:
-				if (LItemManager.Instance.GetItem(203).Count <= 0)
+				if (LItemManager.Instance.GetItem((int)ItemID.Pet3).Count <= 0)
 				{
-					LItemManager.Instance.AddItem(203, 1);
+					LItemManager.Instance.AddItem((int)ItemID.Pet3, 1);
 					textID.Add(chargeId);
 				}
 				break;
 			case 6:
-				if (LItemManager.Instance.GetItem(205).Count <= 0)
+				if (LItemManager.Instance.GetItem((int)ItemID.Pet5).Count <= 0)
 				{
-					LItemManager.Instance.AddItem(205, 1);
+					LItemManager.Instance.AddItem((int)ItemID.Pet5, 1);
 					textID.Add(chargeId);
 				}
 				break;
 			case 7:
-				if (LItemManager.Instance.GetItem(201).Count <= 0)
+				if (LItemManager.Instance.GetItem((int)ItemID.Pet1).Count <= 0)
 				{
-					LItemManager.Instance.AddItem(201, 1);
+					LItemManager.Instance.AddItem((int)ItemID.Pet1, 1);
 				}
-				if (LItemManager.Instance.GetItem(202).Count <= 0)
+				if (LItemManager.Instance.GetItem((int)ItemID.Pet2).Count <= 0)
 				{
-					LItemManager.Instance.AddItem(202, 1);
+					LItemManager.Instance.AddItem((int)ItemID.Pet2, 1);
 				}
-				if (LItemManager.Instance.GetItem(203).Count <= 0)
+				if (LItemManager.Instance.GetItem((int)ItemID.Pet3).Count <= 0)
 				{
-					LItemManager.Instance.AddItem(203, 1);
+					LItemManager.Instance.AddItem((int)ItemID.Pet3, 1);
 				}
-				if (LItemManager.Instance.GetItem(204).Count <= 0)
+				if (LItemManager.Instance.GetItem((int)ItemID.Pet4).Count <= 0)
 				{
-					LItemManager.Instance.AddItem(204, 1);
+					LItemManager.Instance.AddItem((int)ItemID.Pet4, 1);
 				}
-				if (LItemManager.Instance.GetItem(205).Count <= 0)
+				if (LItemManager.Instance.GetItem((int)ItemID.Pet5).Count <= 0)
 				{
-					LItemManager.Instance.AddItem(205, 1);
+					LItemManager.Instance.AddItem((int)ItemID.Pet5, 1);
 				}
 				textID.Add(chargeId);
 				break;
 			case 8:
-				if (LItemManager.Instance.GetItem(102).Count <= 0)
+				if (LItemManager.Instance.GetItem((int)ItemID.Player2).Count <= 0)
 				{
-					LItemManager.Instance.AddItem(102, 1);
+					LItemManager.Instance.AddItem((int)ItemID.Player2, 1);
 				}
-				if (LItemManager.Instance.GetItem(103).Count <= 0)
+				if (LItemManager.Instance.GetItem((int)ItemID.Player3).Count <= 0)
 				{
-					LItemManager.Instance.AddItem(103, 1);
+					LItemManager.Instance.AddItem((int)ItemID.Player3, 1);
 				}
-				if (LItemManager.Instance.GetItem(104).Count <= 0)
+				if (LItemManager.Instance.GetItem((int)ItemID.Player4).Count <= 0)
 				{
-					LItemManager.Instance.AddItem(104, 1);
+					LItemManager.Instance.AddItem((int)ItemID.Player4, 1);
 				}
 				textID.Add(chargeId);
 				break;
 			case 9:
-				Data.self.savePlayers[Data.self.playerUpdataId].hasAakening = 1;
+				Data.self.savePlayers[Data.self.playerUpdataId].hasAakening = (int)LitJson.AwakenStatus.awaken;
 				textID.Add(chargeId);
 				break;
 			case 10:
-				LItemManager.Instance.AddItem(1, 200);
+				LItemManager.Instance.AddItem(ConstString.diamondId, 200);
 				textID.Add(chargeId);
 				break;
 			case 11:
-				LItemManager.Instance.AddItem(1, 500);
+				LItemManager.Instance.AddItem(ConstString.diamondId, 500);
 				textID.Add(chargeId);
 				break;
 			case 12:
-				LItemManager.Instance.AddItem(1, 800);
+				LItemManager.Instance.AddItem(ConstString.diamondId, 800);
 				textID.Add(chargeId);
 				break;
 			case 13:
-				LItemManager.Instance.AddItem(2, 10000);
+				LItemManager.Instance.AddItem(ConstString.coinThingId, 10000);
 				textID.Add(chargeId);
 				break;
 			case 14:
-				LItemManager.Instance.AddItem(2, 50000);
+				LItemManager.Instance.AddItem(ConstString.coinThingId, 50000);
 				textID.Add(chargeId);
 				break;
 			case 15:
-				LItemManager.Instance.AddItem(2, 1000);
+				LItemManager.Instance.AddItem(ConstString.coinThingId, 1000);
 				textID.Add(chargeId);
 				break;
 			case 16:
-				LItemManager.Instance.AddItem(1, 15);
+				LItemManager.Instance.AddItem(ConstString.diamondId, 15);
 				textID.Add(chargeId);
 				break;
 			case 17:

@@ -121,7 +121,7 @@ public class SceneEnemy : Enemy {
 		Player.self.SetAddCombo();
 
 		for(int i=0; i<hurtEffectObjs.Length; i++){
-			GameObject hurtEffectObj = Data.self.objectPool.SetSpawn(hurtEffectObjs[i], bodyCenterV3, Quaternion.identity);
+			Data.self.objectPool.SetSpawn(hurtEffectObjs[i], bodyCenterV3, Quaternion.identity);
 		}
 
 		if(curHp <= 0){

@@ -31,7 +31,7 @@ public class SelectRoleCamera : MonoBehaviour {
 		{
 			Vector3 targetAngle = farTF.localEulerAngles;
 			cameraTF.DOMove(farTF.position,moveTime);
-			cameraTF.DOLocalRotate(new Vector3(targetAngle.x,targetAngle.y,targetAngle.z),moveTime);
+			cameraTF.DOLocalRotate(targetAngle,moveTime);
 			// The background tweens with the camera: it returns to initPos in the far view and
 			// moves to farBgPos in the near view.
 			bgTF.DOMove (initPos.position, moveTime);
@@ -41,7 +41,7 @@ public class SelectRoleCamera : MonoBehaviour {
 		{
 			Vector3 targetAngle = nearTF.localEulerAngles;
 			cameraTF.DOMove(nearTF.position,moveTime);
-			cameraTF.DOLocalRotate(new Vector3(targetAngle.x,targetAngle.y,targetAngle.z),moveTime);
+			cameraTF.DOLocalRotate(targetAngle,moveTime);
 			bgTF.DOMove (farBgPos.position, moveTime);
 			setPlayersRotate (true);
 		}

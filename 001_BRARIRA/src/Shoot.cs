@@ -16,7 +16,7 @@ public class Shoot : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		if(_deadEffect){
-			GameObjectPoolController.AddEntry(_deadEffect.name,_deadEffect.gameObject,5,10);
+			GameObjectPoolController.AddEntry(_deadEffect.name,_deadEffect,5,10);
 		}
 	}
 	

@@ -57,11 +57,6 @@ public class ShopPopupView : BaseView
     {
         tempIndex = id;
 
-        if (UiMgr.self.isSpecialUser == true)
-        {
-
-        }
-
         // Packs 0..4: 10000 and 50000 coins, then 200, 500 and 800 diamonds; other ids buy
         // nothing.
         switch (id)

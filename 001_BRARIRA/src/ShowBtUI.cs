@@ -41,7 +41,7 @@ public class ShowBtUI : MonoBehaviour
             }
             else
             {
-                isLooseUI = showBtUI ? false : true;
+                isLooseUI = !showBtUI;
             }
         }
         // In the recharge-amount mode the flag is only ever set to true here, never cleared.

@@ -126,8 +126,7 @@ public class ShowGiftBox : MonoBehaviour
                 giftParams = new int[gbox.Length][];
                 for (int i = 0; i < gbox.Length; i++)
                 {
-                    int[] gparam = GetIntData(gbox[i]);
-                    giftParams[i] = gparam;
+                    giftParams[i] = GetIntData(gbox[i]);
                 }
             }
             else
@@ -156,12 +155,12 @@ public class ShowGiftBox : MonoBehaviour
         if(idata.Contains("_"))
         {
             string[] str = idata.Split('_');
-            int[] daato = new int[str.Length];
+            int[] values = new int[str.Length];
             for (int k = 0; k < str.Length; k++)
             {
-                daato[k] = int.Parse(str[k]);
+                values[k] = int.Parse(str[k]);
             }
-            return daato;
+            return values;
         }
         return null;
     }
@@ -202,26 +201,26 @@ public class ShowGiftBox : MonoBehaviour
                     }
                     // Range(1, 101) on ints yields 1-100, so a percent of 45 passes 45% of the
                     // time, 100 always passes and 0 never does.
-                    int addNum = UnityEngine.Random.Range(1, 101);
-                    if (addNum <= giftParams[i][2])
+                    int roll = UnityEngine.Random.Range(1, 101);
+                    if (roll <= giftParams[i][2])
                     {
                         switch(giftParams[i][0])
                         {
                             case 1:
                                 giftsShowTimes[i] ++;
-                                hadShowGiftTypes.Add(1);
+                                hadShowGiftTypes.Add((int)GiftType.RolePackage);
                                 return GiftType.RolePackage;
                             case 2:
                                 giftsShowTimes[i] ++;
-                                hadShowGiftTypes.Add(2);
+                                hadShowGiftTypes.Add((int)GiftType.petPackage);
                                 return GiftType.petPackage;
                             case 3:
                                 giftsShowTimes[i] ++;
-                                hadShowGiftTypes.Add(3);
+                                hadShowGiftTypes.Add((int)GiftType.NewComerPackage);
                                 return GiftType.NewComerPackage;
                             case 4:
                                 giftsShowTimes[i] ++;
-                                hadShowGiftTypes.Add(4);
+                                hadShowGiftTypes.Add((int)GiftType.MonthPackage);
                                 return GiftType.MonthPackage;
                             // An unknown type is not counted, and the scan moves on.
                             default:

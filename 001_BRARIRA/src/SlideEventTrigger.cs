@@ -23,7 +23,7 @@ public class SlideEventTrigger : MonoBehaviour {
     bool isChangeRole;
 
     float LastMousePositionX;
-    float LastMousePositionX_X;
+    float LastFrameMousePositionX;
     /// <summary>
     /// Static, so every instance and other scripts share the most recent drag delta.
     /// </summary>
@@ -41,14 +41,14 @@ public class SlideEventTrigger : MonoBehaviour {
         {
             if (Input.touchCount == 1)
             {
-                // Android tracks only LastMousePositionX; the _X field and isChangeRole are set on
-                // desktop only.
+                // Android tracks only LastMousePositionX; LastFrameMousePositionX and isChangeRole
+                // are set on desktop only.
                 LastMousePositionX = Input.GetTouch(0).position.x;
             }
         } else
         {
             LastMousePositionX = Input.mousePosition.x;
-            LastMousePositionX_X = Input.mousePosition.x;
+            LastFrameMousePositionX = Input.mousePosition.x;
             isChangeRole = true;
         }
     }
@@ -132,8 +132,9 @@ public class SlideEventTrigger : MonoBehaviour {
             // On desktop the offset is measured from the drag start, so a switch fires once the
             // total passes 100 px; isChangeRole keeps it from repeating.
             offset = Input.mousePosition.x - LastMousePositionX;
-            // The shared offset is the per-frame delta, because _X is rebased each update.
-            SlideEventTrigger.offset = Input.mousePosition.x - LastMousePositionX_X;
+            // The shared offset is the per-frame delta, because LastFrameMousePositionX is rebased
+            // each update.
+            SlideEventTrigger.offset = Input.mousePosition.x - LastFrameMousePositionX;
             if (offset >= 100f && isChangeRole)
             {
                 BtnLeft();
@@ -153,7 +154,7 @@ public class SlideEventTrigger : MonoBehaviour {
                 isChangeRole = false;
             }
 
-            LastMousePositionX_X = Input.mousePosition.x;
+            LastFrameMousePositionX = Input.mousePosition.x;
         }
     }
 

@@ -123,13 +123,13 @@ public class SpecialSecondPopupView : BaseView
             titleImgs[i].SetActive(false);
         }
 
-        // Item id 2 shows the first title and id 1 the second; every other id falls back to the
-        // third, so titleImgs needs at least three entries.
-        if (UiMgr.self.tempBuyItemId == 2)
+        // The coin id shows the first title and the diamond id the second; every other id falls
+        // back to the third, so titleImgs needs at least three entries.
+        if (UiMgr.self.tempBuyItemId == ConstString.coinThingId)
         {
             titleImgs[0].SetActive(true);
         }
-        else if (UiMgr.self.tempBuyItemId == 1)
+        else if (UiMgr.self.tempBuyItemId == ConstString.diamondId)
         {
             titleImgs[1].SetActive(true);
         }

@@ -14,7 +14,7 @@ public class SplitBullet : MonoBehaviour {
 	
 	void Awake(){
 		if(_splitEffect){
-			GameObjectPoolController.AddEntry(_splitEffect.name,_splitEffect.gameObject,5,10);
+			GameObjectPoolController.AddEntry(_splitEffect.name,_splitEffect,5,10);
 		}
 	}
 	

@@ -16,7 +16,7 @@ public class StartBtnMove : MonoBehaviour {
     public float ColorTime;    
     bool isTrans;
     bool isShow;
-    int i;
+    int curLightI;
     int j;
 
     void Start()
@@ -29,7 +29,7 @@ public class StartBtnMove : MonoBehaviour {
     void OnEnable()
     {        
         intervalCreatTime = Time.time;       
-        i = 0;
+        curLightI = 0;
         isTrans = false;
         isShow = false;
         this.transform.DOLocalMoveX(0, 1).OnComplete(()=> { isTrans=true; });
@@ -41,16 +41,16 @@ public class StartBtnMove : MonoBehaviour {
         {
             // Only one image is lit at a time: each step turns on the next image and turns off the
             // one before it.
-            if (i<lightTrans.Length)
+            if (curLightI<lightTrans.Length)
             {
                 if (Time.time > intervalCreatTime + intervalTime)
                 {
-                    lightTrans[i].gameObject.SetActive(true);
-                    if (i > 0)
+                    lightTrans[curLightI].gameObject.SetActive(true);
+                    if (curLightI > 0)
                     {
-                        lightTrans[i-1].gameObject.SetActive(false);
+                        lightTrans[curLightI-1].gameObject.SetActive(false);
                     }
-                    i++;
+                    curLightI++;
                     intervalCreatTime = Time.time;
                 }
             }
@@ -60,21 +60,21 @@ public class StartBtnMove : MonoBehaviour {
                 isTrans = false;
                 // The index is reused for the mask sequence, so it is reset before that sequence
                 // starts.
-                i = 0;
+                curLightI = 0;
             }
             
         }
 
-        if (isShow && i < lightMask.Length)
+        if (isShow && curLightI < lightMask.Length)
         {
             if (Time.time > intervalCreatTime + intervalTime)
             {
-                lightMask[i].gameObject.SetActive(true);
-                if (i > 0)
+                lightMask[curLightI].gameObject.SetActive(true);
+                if (curLightI > 0)
                 {
-                    lightMask[i - 1].gameObject.SetActive(false);
+                    lightMask[curLightI - 1].gameObject.SetActive(false);
                 }
-                i++;
+                curLightI++;
                 intervalCreatTime = Time.time;
             }
         }
