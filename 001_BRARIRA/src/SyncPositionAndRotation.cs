@@ -29,7 +29,7 @@ public class SyncPositionAndRotation : MonoBehaviour {
 	
 	void SetSync()
 	{
-		myTF.position = targetTF.transform.position;
+		myTF.position = targetTF.position;
 		myTF.rotation = targetTF.rotation;
 	}
 }

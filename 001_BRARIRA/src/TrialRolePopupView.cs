@@ -27,7 +27,7 @@ public class TrialRolePopupView : BaseView
     public void SetBuyRole()
     {
         // Item 104 is the same purchase the win screen shows in its third slot.
-        UiMgr.self.SetBuyThingPassSDK(104, 1, true, OnBuyPlayerResult, true);
+        UiMgr.self.SetBuyThingPassSDK((int)ItemID.Player4, 1, true, OnBuyPlayerResult, true);
     }
 
     private void OnBuyPlayerResult(PayResult result, int param1, int payType)
@@ -35,7 +35,7 @@ public class TrialRolePopupView : BaseView
         if (result.code == PayResultCode.计费成功)
         {
             Singleton<ContextManager>.Instance.Pop();
-            UiMgr.self.SetGainThingItem(104, 1, 1);
+            UiMgr.self.SetGainThingItem((int)ItemID.Player4, 1, 1);
 
 
             // The win popup's third slot is updated directly so that it shows as bought once this

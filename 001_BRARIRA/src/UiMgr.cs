@@ -335,7 +335,7 @@ public class UiMgr : MonoBehaviour
 	/// <summary>
 	/// The current power of every role, each with the current pet.
 	/// </summary>
-	public RolePower[] uselessData
+	public RolePower[] rolePowers
 	{
 		get
 		{
@@ -392,13 +392,13 @@ public class UiMgr : MonoBehaviour
 		switch (ShowGiftBox.instance.GetGiftAutoShow(path))
 		{
 			case GiftType.RolePackage:
-				action = SetJudgePackageIsBuide(5) ? null : roleAction;
+				action = SetJudgePackageIsBuide((int)ItemID.RolePackage) ? null : roleAction;
 				break;
 			case GiftType.petPackage:
-				action = SetJudgePackageIsBuide(6) ? null : petAction;
+				action = SetJudgePackageIsBuide((int)ItemID.PetPackage) ? null : petAction;
 				break;
 			case GiftType.NewComerPackage:
-				action = SetJudgePackageIsBuide(7) ? null : newComerAction;
+				action = SetJudgePackageIsBuide((int)ItemID.NewComerPackage) ? null : newComerAction;
 				break;
 			case GiftType.MonthPackage:
 				action = LMonthGiftManager.GetIsMonthGiftHasBuy() ? null : monthAction;

@@ -70,16 +70,16 @@ public class UpPanel : MonoBehaviour
         rolePower = UiMgr.self.GetCurTrueTotalPower();
         // Splits the power into four digits, e.g. 3472 gives 3, 4, 7, 2; values of 10000 or more
         // leave a first digit above 9.
-        int ten = rolePower / 1000;
-        int hundred = (rolePower % 1000) / 100;
-        int decade = (rolePower % 1000 % 100) / 10;
-        int numritts = (rolePower % 1000 % 100 % 10);
+        int thousands = rolePower / 1000;
+        int hundreds = (rolePower % 1000) / 100;
+        int tens = (rolePower % 1000 % 100) / 10;
+        int ones = (rolePower % 1000 % 100 % 10);
         powerNumber.Clear();
-        powerNumber.Add(ten);
-        powerNumber.Add(hundred);
-         powerNumber.Add(decade);
-        powerNumber.Add(numritts);
-        int tempCoin = 0;
+        powerNumber.Add(thousands);
+        powerNumber.Add(hundreds);
+         powerNumber.Add(tens);
+        powerNumber.Add(ones);
+        int exceedNum = 0;
         // exceedPlayerNum must be sorted by rising power; the last threshold reached decides, and
         // it counts only when the old power was below it.
         for (int i = 0; i < exceedPlayerNum.Length; i++)
@@ -88,11 +88,11 @@ public class UpPanel : MonoBehaviour
             {
                 if (UiMgr.self.playerOldPower[Data.self.curPlayerI] < exceedPlayerNum[i].power)
                 {
-                    tempCoin = exceedPlayerNum[i].playerNum;
+                    exceedNum = exceedPlayerNum[i].playerNum;
                 }
                 else
                 {
-                    tempCoin = 0;
+                    exceedNum = 0;
                 }
             }
             else
@@ -100,15 +100,15 @@ public class UpPanel : MonoBehaviour
                 break;
             }
         }
-        if (tempCoin != 0)
+        if (exceedNum != 0)
         {
             canShowExceed = true;
             exceedNumber.Clear();
             // Two digits, e.g. 25 gives 2 and 5.
-            int ten1 = tempCoin / 10;
-            int numritts1 = (tempCoin % 10);
-            exceedNumber.Add(ten1);           
-            exceedNumber.Add(numritts1);
+            int exceedTens = exceedNum / 10;
+            int exceedOnes = (exceedNum % 10);
+            exceedNumber.Add(exceedTens);           
+            exceedNumber.Add(exceedOnes);
         }
         else
         {
@@ -324,9 +324,9 @@ public class UpPanel : MonoBehaviour
         right.gameObject.SetActive(false);
         // Saves the current powers as the old ones, so the next reveal only counts newly crossed
         // thresholds.
-        for (int i = 0; i < UiMgr.self.uselessData.Length; i++)
+        for (int i = 0; i < UiMgr.self.rolePowers.Length; i++)
         {
-            UiMgr.self.playerOldPower[i] = UiMgr.self.uselessData[i].FightingPower;
+            UiMgr.self.playerOldPower[i] = UiMgr.self.rolePowers[i].FightingPower;
         }
         for(int i=0;i<lightSatrs.Length;i++)
         {

@@ -146,8 +146,8 @@ public class Weapon : MonoBehaviour {
 			}else if ( _curAtkType == AtkType.ATTACK_DISPERSIVE ){
 				// Tilts the bullet about x and launches it along the bullet's own forward, not the
 				// weapon's.
-				float offsetYE = Random.Range(-bullet_DIspersive_OffsetsEuler.x, bullet_DIspersive_OffsetsEuler.x );
-				shootInstance.transform.eulerAngles = new Vector3(offsetYE, 0,0);
+				float offsetEulerX = Random.Range(-bullet_DIspersive_OffsetsEuler.x, bullet_DIspersive_OffsetsEuler.x );
+				shootInstance.transform.eulerAngles = new Vector3(offsetEulerX, 0,0);
 				move._direction = transform.forward;
 			move.ShootOnce(Vector3.Normalize(shootInstance.transform.forward) * _shootSpeed);
 			}else {

@@ -93,8 +93,8 @@ public class WinPopupView : BaseView
 
     public void VideoCallBack()
     {
-        LItemManager.Instance.AddItem(1, 10);
-        UiMgr.self.SetGainThingItem(1, 10, 1);
+        LItemManager.Instance.AddItem(ConstString.diamondId, 10);
+        UiMgr.self.SetGainThingItem(ConstString.diamondId, 10, 1);
     }
 
     public void VideoFailueCallBack()
@@ -147,27 +147,27 @@ public class WinPopupView : BaseView
         }
         percent = playerProperty.addPercent[playLevel];
 
-        float percent2 = 0;
+        float petPercent = 0;
         int petId = PetDataMgr.instance.curPetId;
         // A pet id of -1 or below means there is no pet, and its bonus stays at 0.
         if (petId > -1)
         {
             PetProperty petProperty = PetDataMgr.instance.GetCurPetData();
-            int playLevel2 = PetDataMgr.instance.GetCurLevel(petId);
-            if (playLevel2 > PetDataMgr.maxGrade)
+            int petLevel = PetDataMgr.instance.GetCurLevel(petId);
+            if (petLevel > PetDataMgr.maxGrade)
             {
-                playLevel2 = PetDataMgr.maxGrade;
+                petLevel = PetDataMgr.maxGrade;
             }
-            percent2 = petProperty.addPercent[playLevel2];
+            petPercent = petProperty.addPercent[petLevel];
         }
         // Both bonuses are percentages added to the base score: for example, 1000 points with 20%
         // and 10% gives 1000 * 1.3 = 1300.
-        float prescore = Data.self.curChapterScore * (1 + percent2 / 100 + percent / 100);
+        float prescore = Data.self.curChapterScore * (1 + petPercent / 100 + percent / 100);
         _textScore.text = ((int)prescore).ToString();
 
         // The displayed percentage is the truncated sum of the two bonuses, e.g. 20 + 10 shows
         // "30%".
-        _textAddPercent.text = ((int)(percent2 + percent)).ToString() + "%";
+        _textAddPercent.text = ((int)(petPercent + percent)).ToString() + "%";
 
         //2.是否完美关卡
         int starCount = 1;
@@ -196,7 +196,7 @@ public class WinPopupView : BaseView
         StartCoroutine(SetShowStar(starCount));
 
         //3.星数结束记录
-        if ((int)Data.self.saveMissions[Data.self.curChapterI] < starCount)
+        if (Data.self.saveMissions[Data.self.curChapterI] < starCount)
         {
             // Only a better star count is stored, so replaying a level never lowers its saved
             // record.
@@ -211,7 +211,7 @@ public class WinPopupView : BaseView
             // The flag is set before the ownership and channel checks, so the trial offer is
             // considered at most once, even when it is not shown.
             UiMgr.self.hasTrialRole = true;
-            if (LItemManager.Instance.GetItem(104).Count <= 0)
+            if (LItemManager.Instance.GetItem((int)ItemID.Player4).Count <= 0)
             {
                 string channel = LAldenia.Instance.getChannelID();
 
@@ -285,7 +285,7 @@ public class WinPopupView : BaseView
         //开始-胜利
         LAldenia.Instance.logSender.sendPlayLog(true, Data.self.curPayReviveNum,
         Data.self.curRunDistance,
-        (float)Data.self.curChapterScore, (int)Data.self.curRunTime, 
+        Data.self.curChapterScore, (int)Data.self.curRunTime, 
         Data.self.curCoinGetNum);
         WinLogic();
 
@@ -317,26 +317,26 @@ public class WinPopupView : BaseView
     {
         // Only one character is offered, checked in the order 104, 103, 102; once all three are
         // owned, the offer panel is hidden.
-        if (LItemManager.Instance.GetItem(104).Count <= 0)
+        if (LItemManager.Instance.GetItem((int)ItemID.Player4).Count <= 0)
         {
             playerBuyInfos[2].SetActive(true);
             btnsBuy[2].SetActive(true);
             btnsBuied[2].SetActive(false);
-            playerShowItemid = 104;
+            playerShowItemid = (int)ItemID.Player4;
         }
-        else if (LItemManager.Instance.GetItem(103).Count <= 0)
+        else if (LItemManager.Instance.GetItem((int)ItemID.Player3).Count <= 0)
         {
             playerBuyInfos[1].SetActive(true);
             btnsBuy[1].SetActive(true);
             btnsBuied[1].SetActive(false);
-            playerShowItemid = 103;
+            playerShowItemid = (int)ItemID.Player3;
         }
-        else if (LItemManager.Instance.GetItem(102).Count <= 0)
+        else if (LItemManager.Instance.GetItem((int)ItemID.Player2).Count <= 0)
         {
             playerBuyInfos[0].SetActive(true);
             btnsBuy[0].SetActive(true);
             btnsBuied[0].SetActive(false);
-            playerShowItemid = 102;
+            playerShowItemid = (int)ItemID.Player2;
         }
         else
         {
@@ -362,19 +362,19 @@ public class WinPopupView : BaseView
             UiMgr.self.SetGainThingItem(playerShowItemid, 1, 1);
 
             // Items 104, 103 and 102 map to slots 2, 1 and 0 and to player ids 3, 2 and 1.
-            if (playerShowItemid == 104)
+            if (playerShowItemid == (int)ItemID.Player4)
             {
                 btnsBuy[2].SetActive(false);
                 btnsBuied[2].SetActive(true);
                 PlayerDataMgr.instance.curPlayerId = 3;
             }
-            else if (playerShowItemid == 103)
+            else if (playerShowItemid == (int)ItemID.Player3)
             {
                 btnsBuy[1].SetActive(false);
                 btnsBuied[1].SetActive(true);
                 PlayerDataMgr.instance.curPlayerId = 2;
             }
-            else if (playerShowItemid == 102)
+            else if (playerShowItemid == (int)ItemID.Player2)
             {
                 btnsBuy[0].SetActive(false);
                 btnsBuied[0].SetActive(true);

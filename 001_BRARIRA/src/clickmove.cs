@@ -349,8 +349,8 @@ public class clickmove : MonoBehaviour
 
         // && binds tighter than ||, so a truthy guidePass alone takes this branch.
         if (PetDataMgr.instance.GetCurPetData().petId == GuideMgr.Instance._oneceTimePetId &&
-            GuideMgr.Instance._curentGuideStage == 0 &&
-            Data.self.build.isNeedGuide || (bool)Data.self.guidePass)
+            GuideMgr.Instance._curentGuideStage == GuideStage.NONE &&
+            Data.self.build.isNeedGuide || Data.self.guidePass)
         {
             availablePetIndex = GuideMgr.Instance._oneceTimePetId;
             return;

@@ -78,15 +78,15 @@ public class AchievesPopupView : BaseView
             // Player ids 0, 1–2 and 3 each get their own revive sound; other ids get none.
             if (PlayerDataMgr.instance.curPlayerId == 0)
             {
-                Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[20]);
+                Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.熊大复活]);
             }
             else if (PlayerDataMgr.instance.curPlayerId == 1 || PlayerDataMgr.instance.curPlayerId == 2)
             {
-                Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[22]);
+                Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.熊二复活]);
             }
             else if (PlayerDataMgr.instance.curPlayerId == 3)
             {
-                Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[24]);
+                Data.self.SetPlayEffectAC(MusicMgr.instance.fightClips[(int)FightClips.小强复活]);
             }
 
             Data.self.SetPlayBgAC(UiMgr.self.gameBgAudioClip);

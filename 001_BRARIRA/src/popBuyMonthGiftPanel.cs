@@ -68,7 +68,7 @@ public class BuyMonthGiftPopupView : BaseView
         string result = string.Empty;
         for (int i = 0; i < getList.Count; i++)
         {
-            result += LItemManager.Instance.GetItem((int)getList[i].itemId).name;
+            result += LItemManager.Instance.GetItem(getList[i].itemId).name;
             result += " * ";
             result += getList[i].count;
             if(i < getList.Count - 1)

@@ -30,7 +30,7 @@ public class ExchangerPopupView : BaseView
     /// </summary>
     void OnEnable()
     {
-        if(LItemManager.Instance.GetItem(204).Count > 0)
+        if(LItemManager.Instance.GetItem((int)ItemID.Pet4).Count > 0)
         {
             buyPetBtn.SetActive(false);
             CantBuyPetBtn.SetActive(true);
@@ -85,7 +85,7 @@ public class ExchangerPopupView : BaseView
 
     void SetBuyAction_First()
     {
-        UiMgr.self.SetBuyThingPassSDK(2, 1000, false, OnBuyResult, true);
+        UiMgr.self.SetBuyThingPassSDK(ConstString.coinThingId, 1000, false, OnBuyResult, true);
     }
     /// <summary>
     /// Grants depend on the index stored by the last SetExchanger call; other indexes grant
@@ -95,27 +95,27 @@ public class ExchangerPopupView : BaseView
     {
         if (result.code == PayResultCode.计费成功)
         {
-            switch (tempIndex)
+            switch (exchangeIndex)
             {
                 case 0:
-                    UiMgr.self.SetGainThingItem(2, 1000, 1);
+                    UiMgr.self.SetGainThingItem(ConstString.coinThingId, 1000, 1);
                     break;
                 case 2:
-                    UiMgr.self.SetGainThingItem(1, 50, 1);
+                    UiMgr.self.SetGainThingItem(ConstString.diamondId, 50, 1);
                     break;
                 default:
                     break;
             }
         }
     }
-    int tempIndex;
+    int exchangeIndex;
     /// <summary>
     /// 兑换金币 钻石 猪
     /// </summary>
     public void SetExchanger(int index)
     {
         // Stored for OnBuyResult.
-        this.tempIndex = index;
+        this.exchangeIndex = index;
         switch (index)
         {
             case 1:
@@ -125,8 +125,8 @@ public class ExchangerPopupView : BaseView
                 {
                     Data.self.donutCount -= 50;
                     Data.self.SetSaveData();
-                    UiMgr.self.SetGainThingItem(2, 1000, 1);
-                    LItemManager.Instance.AddItem(2, 1000);
+                    UiMgr.self.SetGainThingItem(ConstString.coinThingId, 1000, 1);
+                    LItemManager.Instance.AddItem(ConstString.coinThingId, 1000);
                 }
                 else
                 {
@@ -139,8 +139,8 @@ public class ExchangerPopupView : BaseView
                 {
                     Data.self.donutCount -= 100;
                     Data.self.SetSaveData();
-                    UiMgr.self.SetGainThingItem(1, 50, 1);
-                    LItemManager.Instance.AddItem(1, 50);
+                    UiMgr.self.SetGainThingItem(ConstString.diamondId, 50, 1);
+                    LItemManager.Instance.AddItem(ConstString.diamondId, 50);
                 }
                 else
                 {
@@ -152,8 +152,8 @@ public class ExchangerPopupView : BaseView
                 {
                     Data.self.donutCount -= 300;
                     Data.self.SetSaveData();
-                    UiMgr.self.SetGainThingItem(204, 1, 1);
-                    LItemManager.Instance.AddItem(204, 1);
+                    UiMgr.self.SetGainThingItem((int)ItemID.Pet4, 1, 1);
+                    LItemManager.Instance.AddItem((int)ItemID.Pet4, 1);
                     // Saved again so the pet flags persist with the deduction.
                     Data.self.isUpdate = true;
                     Data.self.isBuyPet = true;

@@ -27,14 +27,14 @@ public class GiftBoxView : BaseView
         UiMgr.self.autoBackToMainCity = true;
 
         // Random.Range with ints excludes the maximum: 200–399 and 2–4.
-        var temp = UnityEngine.Random.Range(200, 400);
-        var temp1 = UnityEngine.Random.Range(2, 5);
+        var coinCount = UnityEngine.Random.Range(200, 400);
+        var diamondCount = UnityEngine.Random.Range(2, 5);
 
-        LSDK.LItemManager.Instance.AddItem(2, temp);
-        LSDK.LItemManager.Instance.AddItem(1, temp1);
+        LSDK.LItemManager.Instance.AddItem(ConstString.coinThingId, coinCount);
+        LSDK.LItemManager.Instance.AddItem(ConstString.diamondId, diamondCount);
 
-        UiMgr.self.SetGainThingItem(2, temp, 2);
-        UiMgr.self.SetGainThingItem(1, temp1, 2);
+        UiMgr.self.SetGainThingItem(ConstString.coinThingId, coinCount, 2);
+        UiMgr.self.SetGainThingItem(ConstString.diamondId, diamondCount, 2);
     }
 
     public override void OnEnter(BaseContext context)
