@@ -40,7 +40,7 @@ public class LevelSelectView : BaseView
         // Fires every time the object is enabled, not only on OnEnter, so re-enabling the screen
         // requests the ad again.
         SDKManager.instance.OpenScreenAdvertisement(5);
-        if (SDKManager.instance.GetADType(PushType.Video))
+        if (SDKManager.instance.GetADType(PushType.VIDEO))
             videoBtn.SetActive(true);
         else
             videoBtn.SetActive(false);

@@ -40,7 +40,7 @@ public class WinPopupView : BaseView
     {
         Debug.Log("Data.self.curChapterI" + Data.self.curChapterI);
         // The video button is shown only when a video ad is available.
-        if (SDKManager.instance.GetADType(PushType.Video))
+        if (SDKManager.instance.GetADType(PushType.VIDEO))
         {
             videoBtn.SetActive(true);
         }

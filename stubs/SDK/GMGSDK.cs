@@ -28,11 +28,11 @@ public enum AdPlayResultCode
 	SUCCESS, ERROR, PLAY_FILED, ERR_RUMTIME, NO_VIDEO, TIMEOUT, CANCEL, NET_ERROR, PERMISSION_DENIED,
 }
 
-/// <summary>Ad kinds: GIFT (a screen ad) or VIDEO (every video spelling). Also passed as an ad position (int).</summary>
+/// <summary>Ad kinds: GIFT (a screen ad) or VIDEO; the video placements are VIDEO here. Also passed as an ad position (int).</summary>
 public readonly record struct PushType(int id)
 {
 	public static readonly PushType GIFT = new PushType(1), VIDEO = new PushType(2),
-		Video = VIDEO, Video_Pkg = VIDEO, Video_Revive = VIDEO, RoleSelected = VIDEO, PT_ReceiveBagUI = VIDEO;
+		Video_Pkg = VIDEO, Video_Revive = VIDEO, RoleSelected = VIDEO, PT_ReceiveBagUI = VIDEO;
 
 	public static implicit operator int(PushType type) => type.id;
 }
